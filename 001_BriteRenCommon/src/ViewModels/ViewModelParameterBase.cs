@@ -1,0 +1,12 @@
+namespace BriteRen.Common.ViewModels
+{
+    /// <summary>
+    /// Empty base class for navigation parameter types.
+    /// </summary>
+    public class ViewModelParameterBase
+    {
+        public ViewModelParameterBase()
+        {
+        }
+    }
+}

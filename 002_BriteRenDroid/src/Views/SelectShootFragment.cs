@@ -1,0 +1,27 @@
+using Android.OS;
+using Android.Runtime;
+
+using MvvmCross.Droid.Views.Attributes;
+
+using BriteRen.Common.ViewModels;
+
+namespace BriteRen.Droid.Views
+{
+    /// <summary>
+    /// Shown in the shoots container's content frame. The bindings come from the layout alone.
+    /// </summary>
+    [MvxFragmentPresentationAttribute(
+        typeof(ShootsContainerViewModel),
+        Resource.Id.content_frame,
+        true,
+        exitAnimation: 2130968595,
+        popEnterAnimation: 2130968592)]
+    [Register("briteren.droid.views.SelectShootFragment")]
+    public class SelectShootFragment : BaseFragment<SelectShootViewModel>
+    {
+        /// <summary>
+        /// This screen adds no behaviour beyond inflating its layout.
+        /// </summary>
+        protected override int LayoutId => Resource.Layout.SelectShootView;
+    }
+}

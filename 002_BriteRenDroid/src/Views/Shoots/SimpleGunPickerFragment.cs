@@ -1,0 +1,25 @@
+using Android.App;
+using Android.Content;
+using Android.Graphics;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using MvvmCross.Droid.Views.Attributes;
+using BriteRen.Common.Models;
+using BriteRen.Common.ViewModels;
+using BriteRen.Common.ViewModels.Shoots;
+
+namespace BriteRen.Droid.Views.Shoots
+{
+    /// <summary>
+    /// Picker screen for inviting guns; it has no code of its own beyond its layout, and all
+    /// behaviour comes from the view model binding.
+    /// </summary>
+    [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.ShootContentFrame, addToBackStack: true, exitAnimation: 2130968595, popEnterAnimation: 2130968592)]
+    [Register("SimpleGunPickerFragment")]
+    class SimpleGunPickerFragment : BaseFragment<SimpleGunPickerViewModel>
+    {
+        protected override int LayoutId => Resource.Layout.layout_invite_participants_view;
+    }
+}
