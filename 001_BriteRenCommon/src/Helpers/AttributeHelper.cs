@@ -16,7 +16,7 @@ namespace BriteRen.Common.Helpers
             var attribute = enumerationValue.GetCustomAttribute<CaptionAttribute>();
             if (attribute == null) return enumerationValue.ToString();
             if (!string.IsNullOrEmpty(attribute.Label))
-                return StringResourcesHelper.GetStringResourceValueFromKey(attribute.Label);
+                return ViewModels.StringResourceHelpers.GetValueFromKey(attribute.Label);
             return attribute.Label ?? string.Empty;
         }
 

@@ -9,8 +9,8 @@ namespace BriteRen.Common.Helpers
         /// <summary>
         /// Falls back to defaultImage only when the source URL is blank.
         /// </summary>
-        public static string ToCloudinaryUrlWithDefaultImage(string originalUrl, string defaultImage,
-            CloudinaryOptions options)
+        public static string ToCloudinaryUrlWithDefaultImage(this string originalUrl, string defaultImage,
+            CloudinaryOptions options = null)
         {
             var url = ToCloudinaryUrl(originalUrl, options);
 
@@ -23,7 +23,7 @@ namespace BriteRen.Common.Helpers
         /// <summary>
         /// Adds transformations after "upload/"; a URL without that marker is returned unchanged.
         /// </summary>
-        public static string ToCloudinaryUrl(string originalUrl, CloudinaryOptions options)
+        public static string ToCloudinaryUrl(this string originalUrl, CloudinaryOptions options)
         {
             if (string.IsNullOrWhiteSpace(originalUrl))
                 return originalUrl;

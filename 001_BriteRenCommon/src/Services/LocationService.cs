@@ -13,7 +13,6 @@ using BriteRen.Common.Helpers;
 using BriteRen.Common.Models;
 using BriteRen.Common.Resources;
 using BriteRen.Common.Services.Interfaces;
-using BriteRen.Common.Services.RequestBodies;
 using BriteRen.Common.Transformers.Base;
 
 namespace BriteRen.Common.Services

@@ -26,12 +26,12 @@ namespace BriteRen.Common.ViewModels
         }
 
         /// <summary>
-        /// When forceSet is true, the value is stored and the change is raised even if the value is
+        /// When broadcast is true, the value is stored and the change is raised even if the value is
         /// equal. This lets a binding refresh after setting the same value again.
         /// </summary>
-        public bool SetProperty<T>(ref T storage, T value, bool forceSet = false, [CallerMemberName] string propertyName = null)
+        public bool SetProperty<T>(ref T storage, T value, bool broadcast = false, [CallerMemberName] string propertyName = null)
         {
-            if (forceSet)
+            if (broadcast)
             {
                 storage = value;
                 RaisePropertyChanged(propertyName);
@@ -67,6 +67,8 @@ namespace BriteRen.Common.ViewModels
         protected readonly IPlatformService PlatformService;
         protected readonly IPushNotificationService PushNotificationService;
         protected readonly IAnalyticsService AnalyticsService;
+
+        public static bool CanOpenDrawer { get => BaseViewModel.CanOpenDrawer; set => BaseViewModel.CanOpenDrawer = value; }
 
         private string _title;
         private bool _isBusy;
@@ -166,7 +168,7 @@ namespace BriteRen.Common.ViewModels
                 PlatformService.OpenPhoneStore();
             }
 
-            if (arguments.Location == PushNotificationLocation.Profile)
+            if (arguments.Location == PushNotificationLocation.GunInvitations)
             {
                 await NavigationService.Navigate<PendingInvitationsViewModel>();
             }

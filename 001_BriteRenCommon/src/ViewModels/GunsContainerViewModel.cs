@@ -7,7 +7,6 @@ using BriteRen.Common.Services.Interfaces;
 using BriteRen.Common.ViewModels.Guns;
 using MvvmCross;
 using BriteRen.Common.Services;
-using BriteRen.Common.ViewModels.Chat;
 using BriteRen.Common.Helpers;
 namespace BriteRen.Common.ViewModels
 {

@@ -54,7 +54,7 @@ namespace BriteRen.Common.ViewModels
             new CircleTransformation()
         };
 
-        public GunsInviteGunItemViewModel(Gun gun, CloudinaryOptions options)
+        public GunsInviteGunItemViewModel(Gun gun, CloudinaryOptions options = null)
         {
             // Options are set before Gun because the Gun setter raises Image, which reads them.
             _options = options;

@@ -87,7 +87,7 @@ namespace BriteRen.Common.ViewModels
         /// The user's own cell only shows when both kinds can be invited and the screen is not in
         /// recommend mode.
         /// </summary>
-        public bool ShowUserCell => InviteType == InvitationTypes.Both  && !_recommendScreen;
+        public bool ShowUserCell => InviteType == InvitationTypes.All  && !_recommendScreen;
 
         public string UserImage => (UserInfo?.Avatar).ToCloudinaryUrlWithDefaultImage("res:empty_profile.png", GunOptions);
 
@@ -137,7 +137,7 @@ namespace BriteRen.Common.ViewModels
         /// Syndicates are hidden for GunsOnly invitations even when some were loaded.
         /// </summary>
         public bool HasSyndicates
-            => SyndicateList?.Count > 0 && (InviteType == InvitationTypes.Both || InviteType == InvitationTypes.SyndicatesOnly);
+            => SyndicateList?.Count > 0 && (InviteType == InvitationTypes.All || InviteType == InvitationTypes.SyndicatesOnly);
 
         public IMvxCommand DoOnGunSelectedCommand
             => new MvxCommand<GunsInviteGunItemViewModel>(GunSelected);
@@ -242,12 +242,12 @@ namespace BriteRen.Common.ViewModels
 
                 // Syndicates are built before guns so that BuildGunItemViewModels can apply the
                 // selection of a preselected syndicate to its members.
-                if (InviteType == InvitationTypes.Both || InviteType == InvitationTypes.SyndicatesOnly)
+                if (InviteType == InvitationTypes.All || InviteType == InvitationTypes.SyndicatesOnly)
                 {
                     BuildSyndicateItemViewModels(await _syndicateService.GetSyndicatesAsync());
                 }
 
-                if (InviteType == InvitationTypes.Both || InviteType == InvitationTypes.GunsOnly)
+                if (InviteType == InvitationTypes.All || InviteType == InvitationTypes.GunsOnly)
                 {
                     UserInfo = await _gunService.GetGunUserDetailsAsync();
                     var result = await _gunService.GetGunsForUserAsync();
@@ -638,7 +638,7 @@ namespace BriteRen.Common.ViewModels
         {
             // On iOS, a GunsOnly invite for an existing syndicate closes the whole flow instead of
             // only this screen.
-            if (InviteType == InvitationTypes.GunsOnly && _selectedSyndicate != null && PlatformService.DeviceOS() == DeviceOS.iOS)
+            if (InviteType == InvitationTypes.GunsOnly && _selectedSyndicate != null && PlatformService.DeviceOS() == DeviceType.iOS)
             {
                 NavigationService.ChangePresentation(new FinishCurrentFlowPresentationHint());
             }

@@ -319,7 +319,7 @@ namespace BriteRen.Common.ViewModels
         /// </summary>
         private void BuildSubscriptionToken() 
         {
-            if (_invitedGunEmailSubscriptionToken == null && PlatformService.DeviceOS() == DeviceOS.iOS)
+            if (_invitedGunEmailSubscriptionToken == null && PlatformService.DeviceOS() == DeviceType.iOS)
             {
                 _invitedGunEmailSubscriptionToken = _messenger.Subscribe<ReloadDataMessage>(async (invitedGunMessage) =>
                 {
@@ -407,7 +407,7 @@ namespace BriteRen.Common.ViewModels
                         gunWithChannel.Add(new GunChatItemViewModel(gun, groupChannel, GunOptions));
                     }
                 }
-                else if (gun.Accepted == GunConnected.WaitingAccepted)
+                else if (gun.Accepted == GunConnected.Requested)
                 {
                     // A waiting gun that also sent the user an invitation is shown as an
                     // invitation, not counted again as a request.
@@ -454,7 +454,7 @@ namespace BriteRen.Common.ViewModels
 
             foreach (var gun in _guns ?? new List<Gun>())
             {
-                if (gun.Accepted == GunConnected.WaitingAccepted)
+                if (gun.Accepted == GunConnected.Requested)
                 {
                     var notSelfInvite = InvitationsList?.FirstOrDefault(item => item.Sender.Id == gun.Id);
                     if (notSelfInvite == null)

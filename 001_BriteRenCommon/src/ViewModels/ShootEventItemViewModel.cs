@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using AutoMapper;
 using BriteRen.Common.Enum;
-using BriteRen.Common.Enum.Bucket;
 using BriteRen.Common.Helpers;
-using BriteRen.Common.Mappers;
 using BriteRen.Common.Models;
 using Xamarin.Essentials;
 
@@ -136,7 +134,7 @@ namespace BriteRen.Common.ViewModels
             CloudinaryOptions syndicateOptions,
             ShootInvitationStatus shootInvitationStatus,
             bool mostRecent = false,                       
-            bool showFullEventDetails = true)
+            bool showView = true)
         {
             // The options are stored before Shoot is assigned, because assigning Shoot raises
             // CoverImage and InvitedGuns, which read them.
@@ -145,7 +143,7 @@ namespace BriteRen.Common.ViewModels
             ShootInvitationStatus = shootInvitationStatus;
             Shoot = shoot;
             IsMostRecent = mostRecent;
-            ShowFullEventDetails = showFullEventDetails;
+            ShowFullEventDetails = showView;
         }
 
         public void SetSyndicateOptions(CloudinaryOptions options)

@@ -3,6 +3,7 @@ using MvvmCross.Core.ViewModels;
 
 using BriteRen.Common.Enum;
 using BriteRen.Common.ViewModels.Guns;
+using BriteRen.Common.Services;
 using BriteRen.Common.Services.Interfaces;
 
 namespace BriteRen.Common.ViewModels

@@ -6,7 +6,6 @@ using BriteRen.Common.Enum;
 using BriteRen.Common.Exceptions;
 using BriteRen.Common.Helpers;
 using BriteRen.Common.Models;
-using BriteRen.Common.Models.Responses;
 using BriteRen.Common.Presenters;
 using BriteRen.Common.Resources;
 using BriteRen.Common.Services;

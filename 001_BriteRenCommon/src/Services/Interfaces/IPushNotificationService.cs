@@ -1,5 +1,4 @@
 using System;
-using BriteRen.Common.Associations;
 using BriteRen.Common.EventArguments;
 using BriteRen.Common.Models;
 using Notification = BriteRen.Common.Models.Notification;

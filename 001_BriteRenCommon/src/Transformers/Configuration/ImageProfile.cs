@@ -12,6 +12,7 @@ namespace BriteRen.Common.Transformers.Configuration
 		public ImageProfile()
 		{
 			CreateMap<ImageDto, Image>();
+			CreateMap<ImageStateDto, ImageState>();
 		}
 	}
 }

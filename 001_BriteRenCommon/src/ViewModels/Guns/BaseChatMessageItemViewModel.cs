@@ -144,7 +144,7 @@ namespace BriteRen.Common.ViewModels.Guns
         {
             // Messages from before today show the full date and time, for example 03/04/2021 2:05
             // PM, while today's messages show only the short time.
-            if (DateTimeHelper.DateBefore(DateTime.Now, _dateTimeStamp, false))
+            if (DateTimeHelper.DateBefore(_dateTimeStamp, DateTime.Now, false))
             {
                 return _dateTimeStamp.ToString("MM/dd/yyyy h:mm tt");
             }

@@ -238,7 +238,7 @@ namespace BriteRen.Common.ViewModels.Guns
             base.ViewDisappeared();
 
             // iOS only: asks other screens to refresh after leaving the chat.
-            if (PlatformService.DeviceOS() == DevicePlatform.iOS)
+            if (PlatformService.DeviceOS() == DeviceType.iOS)
             {
                 _messenger.Publish(new ReloadDataMessage(this));
             }
@@ -360,7 +360,7 @@ namespace BriteRen.Common.ViewModels.Guns
             {
                 // The in-list typing row is added only on iOS; other platforms rely on
                 // PersonTyping.
-                if (PlatformService.DeviceOS() == DevicePlatform.iOS)
+                if (PlatformService.DeviceOS() == DeviceType.iOS)
                 {
                     if (Items.LastOrDefault() is TypingViewModel typing)
                     {
@@ -666,7 +666,7 @@ namespace BriteRen.Common.ViewModels.Guns
 
             AnalyticsService.TrackEvent("UpcomingShoot", new Dictionary<string, string> { { "Navigation", "Navigates to Guns Invite screen" } });
             // In a two-person chat the picker chooses a syndicate to join instead of guns to add.
-            NavigationService.Navigate<GunsInviteViewModel, GunsInviteViewModel.Parameters>(new GunsInviteViewModel.Parameters { InviteType = _syndicateChat ? InvitationTypes.AddGuns : InvitationTypes.AddGunsToSyndicate, SelectedSyndicate = _chatSyndicate });
+            NavigationService.Navigate<GunsInviteViewModel, GunsInviteViewModel.Parameters>(new GunsInviteViewModel.Parameters { InviteType = _syndicateChat ? InvitationTypes.GunsOnly : InvitationTypes.SyndicatesOnly, SelectedSyndicate = _chatSyndicate });
         }
 
         async Task HandleSelectedGuns(GunsSelectedMessage message)

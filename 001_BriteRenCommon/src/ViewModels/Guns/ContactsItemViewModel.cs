@@ -1,6 +1,5 @@
 using BriteRen.Common.Helpers;
 using BriteRen.Common.Models;
-using BriteRen.Common.Resources.Localization;
 using MvvmCross;
 
 namespace BriteRen.Common.ViewModels.Guns

@@ -1,12 +1,7 @@
 using BriteRen.Common.Helpers;
 using BriteRen.Common.Models;
-using BriteRen.Common.Request.Gun;
-using BriteRen.Common.Request.UniSender;
 using BriteRen.Common.Services;
 using BriteRen.Common.Services.Interfaces;
-using BriteRen.Common.ViewModels.Base;
-using BriteRen.Common.Views.Controls;
-using BriteRen.Common.Views.Dialogs.Cells;
 using MvvmCross.Core.Navigation;
 
 namespace BriteRen.Common.ViewModels.Guns

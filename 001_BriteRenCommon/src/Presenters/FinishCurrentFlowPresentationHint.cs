@@ -1,0 +1,8 @@
+using MvvmCross.Core.ViewModels;
+
+namespace BriteRen.Common.Presenters
+{
+    public class FinishCurrentFlowPresentationHint : MvxPresentationHint
+    {
+    }
+}
