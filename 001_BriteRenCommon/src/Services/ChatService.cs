@@ -395,9 +395,12 @@ namespace BriteRen.Common.Services
                 OnUserJoined = (channel, user) => OnUserJoinedLeftChannel?.Invoke(this, new ChatEventArguments(channel, user, false)),
                 OnUserLeft = (channel, user) =>  OnUserJoinedLeftChannel?.Invoke(this, new ChatEventArguments(channel, user, true))
             };
-            // This overrides the OnChannelChanged set above, so OnChatTitleUpdated is never raised
-            // from here.
-            channelHandler.OnChannelChanged = channel =>  OnChanelChangedAction?.Invoke();
+            // A changed channel updates an open chat's title and the list of chats.
+            channelHandler.OnChannelChanged = channel =>
+            {
+                OnChatTitleUpdated?.Invoke(this, new ChatEventArguments(channel));
+                OnChanelChangedAction?.Invoke();
+            };
 
             AddChannelHandler(UNIQUE_HANDLER_ID, channelHandler);
         }

@@ -148,11 +148,10 @@ namespace BriteRen.Common.Services {
                 if (success)
                 {
                     latestShoot.NotesUpdatedOffline = false;
-                    // Written back under the shoot id, unlike UpdateStoredShootNote and
-                    // LookForLatestShootAsync, which use the user id.
+                    // Written back under the user id, the key LookForLatestShootAsync reads.
                     await _eventDatabaseService.UpdateAsync(new EventData()
                     {
-                        Id = latestShoot.Id,
+                        Id = _authenticationService.UserDetails.UserId,
                         JsonData = JsonConvert.SerializeObject(latestShoot)
                     });
                 }

@@ -350,7 +350,7 @@ namespace BriteRen.Common.ViewModels
         {
             if (_closeViewModelSubscriptionToken != null)
             {
-                _messenger.Unsubscribe<GunsSelectedMessage>(_closeViewModelSubscriptionToken);
+                _messenger.Unsubscribe<CloseViewModelMessage>(_closeViewModelSubscriptionToken);
                 _closeViewModelSubscriptionToken = null;
             }
             base.ViewDestroy(viewFinishing);

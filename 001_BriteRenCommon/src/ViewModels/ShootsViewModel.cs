@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using MvvmCross.Core.Navigation;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Plugins.Messenger;
+using Newtonsoft.Json;
 using BriteRen.Common.Enum;
 using BriteRen.Common.Messages;
 using BriteRen.Common.Models;
@@ -22,6 +23,8 @@ namespace BriteRen.Common.ViewModels
     {
         private readonly IShootService _shootService;
         private readonly IMvxMessenger _messenger;
+        private readonly IEventDatabaseService _eventDatabaseService;
+        private readonly IAuthenticationService _authenticationService;
         private readonly MvxSubscriptionToken _reloadSubscriptionToken;
 
         public CloudinaryOptions CloudinaryOptions { get; } = new CloudinaryOptions { Height = 110, Width = 110 };
@@ -33,6 +36,8 @@ namespace BriteRen.Common.ViewModels
         public ShootsViewModel(
             IShootService shootService,
             IMvxMessenger messenger,
+            IEventDatabaseService eventDatabaseService,
+            IAuthenticationService authenticationService,
             IMvxNavigationService navigationService,
             IUserInteractionService userInteractionService,
             IPushNotificationService pushNotificationService,
@@ -42,6 +47,8 @@ namespace BriteRen.Common.ViewModels
         {
             _shootService = shootService;
             _messenger = messenger;
+            _eventDatabaseService = eventDatabaseService;
+            _authenticationService = authenticationService;
             // A shoot screen publishes this when it closes, so the list shows its changes.
             _reloadSubscriptionToken = _messenger.Subscribe<ReloadDataMessage>(async message => await LoadShootEventsAsync());
         }
@@ -61,6 +68,7 @@ namespace BriteRen.Common.ViewModels
                 AddSection(items, StringResources.GameCardTitle,
                     shoots.Where(shoot => shoot.TimeStatus == TimeStatus.Past).OrderByDescending(shoot => shoot.Date));
                 Items = items;
+                await CacheLatestShootAsync(shoots);
             }
             catch (Exception e)
             {
@@ -83,6 +91,26 @@ namespace BriteRen.Common.ViewModels
             }
 
             return base.OnItemClickAsync(item);
+        }
+
+        /// <summary>
+        /// Keeps the shoot in progress, or else the next one, for offline use, under the user's id:
+        /// the key OfflineCachingService reads.
+        /// </summary>
+        private async Task CacheLatestShootAsync(IEnumerable<Shoot> shoots)
+        {
+            var latestShoot = shoots.Where(shoot => shoot.TimeStatus != TimeStatus.Past).OrderBy(shoot => shoot.Date).FirstOrDefault();
+            var userId = _authenticationService.UserDetails?.UserId;
+            if (latestShoot == null || userId == null)
+            {
+                return;
+            }
+
+            var eventData = new EventData { Id = userId, JsonData = JsonConvert.SerializeObject(latestShoot) };
+            if (await _eventDatabaseService.UpdateAsync(eventData) == 0)
+            {
+                await _eventDatabaseService.InsertAsync(eventData);
+            }
         }
 
         private void AddSection(MvxObservableCollection<BaseItemViewModel> items, string title, IEnumerable<Shoot> shoots)

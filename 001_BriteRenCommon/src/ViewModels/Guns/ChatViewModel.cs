@@ -704,7 +704,7 @@ namespace BriteRen.Common.ViewModels.Guns
                                     _chatService.OnListOfChannelsReceived += (object sender, ChatEventArguments args) =>
                                     {
                                         var channel = args.GroupChannels.FirstOrDefault(c => c.Url == message.SelectedSyndicate.ChatUrl);
-                                        channel.InviteWithUserId(_authenticationService.UserDetails.UserEmail.ToLower(), (e) =>
+                                        channel.InviteWithUserId(_authenticationService.UserDetails.UserId, (e) =>
                                         {
                                             if (e != null)
                                             {
