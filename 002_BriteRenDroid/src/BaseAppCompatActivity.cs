@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Android.Content.PM;
 using Android.OS;
@@ -14,6 +15,7 @@ using MvvmCross.Droid.Support.V7.AppCompat;
 using MvvmCross.Platform;
 using MvvmCross.Plugins.Messenger;
 using MvvmCross.Droid.Views.Attributes;
+using Plugin.CurrentActivity;
 using Plugin.Permissions;
 using BriteRen.Common.ViewModels;
 using BriteRen.Common.Services.Interfaces;
@@ -26,20 +28,18 @@ namespace BriteRen.Droid
     [MvxActivityPresentation]
     public abstract class BaseAppCompatActivity : MvxAppCompatActivity
     {
-        /// <summary>
-        /// Fragments are shown in this container; CurrentFragment looks it up by this id.
-        /// </summary>
-        public const int FragmentContainerId = Resource.Id.MainContentFrame;
-
         protected abstract int LayoutId { get; }
         protected virtual bool Fullscreen
         {
             get { return false; }
         }
 
+        /// <summary>
+        /// The fragment shown last, whichever of the host's frames it was presented into.
+        /// </summary>
         protected BaseFragment CurrentFragment
         {
-            get { return SupportFragmentManager.FindFragmentById(FragmentContainerId) as BaseFragment; }
+            get { return SupportFragmentManager.Fragments?.OfType<BaseFragment>().LastOrDefault(fragment => fragment.IsVisible); }
         }
 
         new public IBaseViewModel ViewModel
@@ -53,6 +53,10 @@ namespace BriteRen.Droid
             // The inflater factory must be set before any view is inflated, hence before
             // base.OnCreate.
             LayoutInflaterCompat.SetFactory(LayoutInflater, new TextFactoryEx());
+
+            // The device services (platform, map, contacts) and the permission plugin read the
+            // activity in front from here.
+            CrossCurrentActivity.Current.Init(this, bundle);
 
             if (Fullscreen)
             {

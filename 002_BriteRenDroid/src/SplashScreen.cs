@@ -4,6 +4,7 @@ using Android.Runtime;
 using MvvmCross.Droid.Views;
 using Plugin.Permissions;
 using Android.OS;
+using BriteRen.Common;
 
 namespace BriteRen.Droid
 {
@@ -20,6 +21,8 @@ namespace BriteRen.Droid
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
+            // Set when a push notification was tapped, so the main screen opens on the guns tab.
+            SharedConfig.IsOpenedWithPush = Intent.GetBooleanExtra("OpenGuns", false);
         }
 
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)

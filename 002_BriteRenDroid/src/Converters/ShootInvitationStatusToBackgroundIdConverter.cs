@@ -16,10 +16,10 @@ namespace BriteRen.Droid.Converters
         {
             var statusToBackgroundDictionary = new Dictionary<ShootInvitationStatus, int>
             {
-                {ShootInvitationStatus.HotPlace, Resource.Drawable.button_rectangle_orange},
-                {ShootInvitationStatus.Confirmed, Resource.Drawable.button_rectangle_blue},
+                {ShootInvitationStatus.Host, Resource.Drawable.button_rectangle_orange},
+                {ShootInvitationStatus.Accepted, Resource.Drawable.button_rectangle_blue},
                 {ShootInvitationStatus.Declined, Resource.Drawable.square_frame_grey},
-                {ShootInvitationStatus.Pending, Resource.Drawable.square_frame_pending},
+                {ShootInvitationStatus.Invited, Resource.Drawable.square_frame_pending},
                 {ShootInvitationStatus.Cancelled, Resource.Drawable.square_frame_grey}
             };
 

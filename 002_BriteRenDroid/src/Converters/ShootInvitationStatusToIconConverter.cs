@@ -15,10 +15,10 @@ namespace BriteRen.Droid.Converters
         {
             var statusToBackgroundDictionary = new Dictionary<ShootInvitationStatus, int>
             {
-                {ShootInvitationStatus.Confirmed, Resource.Drawable.tick},
-                {ShootInvitationStatus.HotPlace, Resource.Drawable.hot},
+                {ShootInvitationStatus.Accepted, Resource.Drawable.tick},
+                {ShootInvitationStatus.Host, Resource.Drawable.hot},
                 {ShootInvitationStatus.Declined, Resource.Drawable.thumbs_down},
-                {ShootInvitationStatus.Pending, Resource.Drawable.pending},
+                {ShootInvitationStatus.Invited, Resource.Drawable.pending},
                 {ShootInvitationStatus.Cancelled, Resource.Drawable.thumbs_down}
             };
 

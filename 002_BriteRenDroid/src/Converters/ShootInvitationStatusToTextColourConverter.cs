@@ -19,10 +19,10 @@ namespace BriteRen.Droid.Converters
         {
             var statusToBackgroundDictionary = new Dictionary<ShootInvitationStatus, int>
             {
-                {ShootInvitationStatus.Confirmed, Resource.Color.white},
-                {ShootInvitationStatus.HotPlace, Resource.Color.breakers},
+                {ShootInvitationStatus.Accepted, Resource.Color.white},
+                {ShootInvitationStatus.Host, Resource.Color.breakers},
                 {ShootInvitationStatus.Declined, Resource.Color.risingGrey},
-                {ShootInvitationStatus.Pending, Resource.Color.pending_grey},
+                {ShootInvitationStatus.Invited, Resource.Color.pending_grey},
                 {ShootInvitationStatus.Cancelled, Resource.Color.risingGrey}
             };
 

@@ -16,10 +16,10 @@ namespace BriteRen.Droid.Converters
         {
             var statusToBackgroundDictionary = new Dictionary<ShootInvitationStatus, int>
             {
-                {ShootInvitationStatus.HotPlace, Resource.Drawable.hot_list},
-                {ShootInvitationStatus.Confirmed, Resource.Drawable.tick_list},
+                {ShootInvitationStatus.Host, Resource.Drawable.hot_list},
+                {ShootInvitationStatus.Accepted, Resource.Drawable.tick_list},
                 {ShootInvitationStatus.Declined, Resource.Drawable.declined_icon},
-                {ShootInvitationStatus.Pending, Resource.Drawable.pending_icon}
+                {ShootInvitationStatus.Invited, Resource.Drawable.pending_icon}
             };
 
             return !statusToBackgroundDictionary.ContainsKey(status) ? -1 : statusToBackgroundDictionary[status];

@@ -15,7 +15,7 @@ namespace BriteRen.Droid.Helpers
         /// Fades the view while animating its height between 0 and 25dp, in either direction. The
         /// alpha fade runs for its own default length, not for duration.
         /// </summary>
-        public static void AnimateViewVisibility(View view, bool show, int duration = 300)
+        public static void AnimateViewVisibility(this View view, bool show, int duration = 300)
         {
             ValueAnimator animator;
 
@@ -40,7 +40,7 @@ namespace BriteRen.Droid.Helpers
         /// Changes only the alpha. The view becomes Visible before a fade-in starts and Gone once a
         /// fade-out ends, so a hidden view takes no space.
         /// </summary>
-        public static void AnimateViewAlpha(View view, bool show, int duration = 300)
+        public static void AnimateViewAlpha(this View view, bool show, int duration = 300)
         {
             if (show)
             {

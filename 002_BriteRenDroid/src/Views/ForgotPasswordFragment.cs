@@ -12,7 +12,6 @@ using BriteRen.Common.Resources;
 using BriteRen.Common.ViewModels;
 using BriteRen.Common;
 using MvvmCross.Droid.Views.Attributes;
-using BriteRen.Common.Utils;
 
 using BriteRen.Droid.Extensions;
 using Android.Util;

@@ -11,7 +11,6 @@ using MvvmCross.Binding;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Droid.Support.V7.RecyclerView.ItemTemplates;
 using MvvmCross.Droid.Views.Attributes;
-using BriteRen.Common.Extensions;
 using BriteRen.Common.Models;
 using BriteRen.Common.ViewModels;
 using BriteRen.Droid.Extensions;

@@ -1,7 +1,6 @@
 using Android.Content;
 using Android.Graphics;
 using Android.Util;
-using Com.Appyvet.Materialrangebar;
 using System;
 
 namespace BriteRen.Droid.Views.CustomComponents

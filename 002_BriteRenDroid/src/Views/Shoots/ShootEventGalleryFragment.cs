@@ -12,7 +12,6 @@ using MvvmCross.Droid.Views.Attributes;
 using BriteRen.Common.ViewModels;
 using BriteRen.Droid.Extensions;
 using BriteRen.Droid.Helpers;
-using BriteRen.Common.ValueConverters;
 using Android.Support.V4.Widget;
 using MvvmCross.Droid.Support.V7.RecyclerView;
 using Android.Support.V7.Widget;

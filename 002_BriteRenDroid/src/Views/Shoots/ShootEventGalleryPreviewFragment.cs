@@ -18,7 +18,6 @@ using BriteRen.Common.Models;
 using BriteRen.Common.ViewModels;
 using BriteRen.Common.ViewModels.Shoots;
 using BriteRen.Droid.Helpers;
-using BriteRen.Droid.Views.Profile;
 
 namespace BriteRen.Droid.Views.Shoots
 {
@@ -92,17 +91,17 @@ namespace BriteRen.Droid.Views.Shoots
             popup.Inflate(Resource.Menu.ImageOptions);
             switch (ViewModel.GetImageOptions())
             {
-                case Common.Enum.ImageOptions.SaveAndReport:
+                case Common.Enum.ImageOptions.DeleteImage:
                     // The key and value lists of e.Options are read by the same index, so their
                     // order has to match the ImageOptions cases.
                     popup.Menu.Add(e.Options.Keys.ToList()[0]);
                     itemToActivate = 0;
                     break;
-                case Common.Enum.ImageOptions.MakeCoverAndReport:
+                case Common.Enum.ImageOptions.HideImage:
                     popup.Menu.Add(e.Options.Keys.ToList()[1]);
                     itemToActivate = 1;
                     break;
-                case Common.Enum.ImageOptions.MakeCoverAndDelete:
+                case Common.Enum.ImageOptions.UnhideImage:
                     popup.Menu.Add(e.Options.Keys.ToList()[2]);
                     itemToActivate = 2;
                     break;

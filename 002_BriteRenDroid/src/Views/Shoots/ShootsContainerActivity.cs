@@ -5,8 +5,6 @@ using Android.OS;
 using MvvmCross.Droid.Support.V7.AppCompat;
 using MvvmCross.Droid.Views;
 using BriteRen.Common.ViewModels;
-using BriteRen.Common.ViewModels.Profile;
-using BriteRen.Common.ViewModels.Root;
 using BriteRen.Droid.Views.Offline;
 
 namespace BriteRen.Droid.Views.Shoots

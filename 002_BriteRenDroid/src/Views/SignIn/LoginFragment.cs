@@ -10,7 +10,6 @@ using BriteRen.Common.Resources;
 using BriteRen.Common.ViewModels;
 using BriteRen.Droid.Extensions;
 using BriteRen.Droid.Views.CustomComponents;
-using BriteRen.Droid.Views.CustomComponents.Validation;
 
 namespace BriteRen.Droid.Views.SignIn
 {
