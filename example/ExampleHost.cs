@@ -279,19 +279,24 @@ namespace BriteRen.Example
         /// Closes the top view model through the navigation service; a container activity left
         /// without a fragment closes too, as the container activities do on back.
         /// </summary>
-        private Task Back()
+        /// <summary>
+        /// As BaseAppCompatActivity.OnBackPressed: the shown view model's own OnGoBackAsync; an
+        /// activity whose last fragment closed closes with it.
+        /// </summary>
+        private async Task Back()
         {
             var stack = Presenter.Stack.ToList();
             var top = stack.Last();
             var navigation = Mvx.Resolve<IMvxNavigationService>();
-            var closing = navigation.Close(top.ViewModel);
+            await (top.ViewModel is IBaseViewModel viewModel ? viewModel.OnGoBackAsync() : navigation.Close(top.ViewModel));
+            // The presenter applies a close on this UI thread after the call that asked for it.
+            await Task.Yield();
             var activity = stack.FindLastIndex(s => s.Kind == ViewKind.Activity);
-            if (top.Kind == ViewKind.Fragment && activity >= 0 && stack[activity].Tabs == null
+            if (top.Kind == ViewKind.Fragment && activity >= 0 && stack[activity].Tabs == null && !Presenter.Stack.Contains(top)
                 && stack.Skip(activity + 1).Count(s => s.Kind == ViewKind.Fragment) == 1)
             {
-                navigation.Close(stack[activity].ViewModel);
+                await navigation.Close(stack[activity].ViewModel);
             }
-            return closing;
         }
 
         /// <summary>
