@@ -61,7 +61,7 @@ namespace BriteRen.Example
         };
 
         private static readonly Regex ViewClass = new Regex(@"class\s+\w+\s*:\s*(BaseAppCompatActivity|BaseFragment|BaseDialogFragment)<(\w+)>");
-        private static readonly Regex HostAttribute = new Regex(@"\[\s*Mvx(?:Dialog)?FragmentPresentation\s*\([^\]]*?typeof\((\w+)\)");
+        private static readonly Regex HostAttribute = new Regex(@"\[\s*Mvx(?:Dialog)?FragmentPresentation(?:Attribute)?\s*\([^\]]*?typeof\((\w+)\)");
         private static readonly Dictionary<string, (ViewKind Kind, string[] Hosts)> Views = ReadDroidViews();
 
         private readonly object _lock = new object();

@@ -19,7 +19,10 @@ namespace BriteRen.Common.Models
         public GunConnected Accepted { get; }
         public ShootInvitationStatus Status { get; private set; }
 
-        public string GunId => Id;
+        /// <summary>
+        /// The key a shoot invitation sends: the id, else BackupName for a gun picked from contacts.
+        /// </summary>
+        public string GunId => !string.IsNullOrWhiteSpace(Id) ? Id : BackupName;
 
         /// <summary>
         /// Stands in for the id of a gun not yet registered: its e-mail, else its phone number.

@@ -253,10 +253,9 @@ namespace BriteRen.Common.ViewModels
             } 
 
             _chatService.GetUnreadMessages();
+            // Loaded first, so received invitations are not counted as sent requests.
+            await LoadInvitations();
             _chatService.GetListOfChannels();
-            // Started without waiting, so UpdateInvitations may filter against an InvitationsList
-            // that is still null or stale.
-            LoadInvitations();
             await UpdateInvitations();
         }
 
@@ -473,10 +472,10 @@ namespace BriteRen.Common.ViewModels
         }
 
         /// <summary>
-        /// async void: the rethrown token exception cannot be caught by LoadGunData. REST failures
-        /// are only tracked and leave InvitationsList unchanged.
+        /// The token exception is rethrown to LoadGunData. REST failures are only tracked and leave
+        /// InvitationsList unchanged.
         /// </summary>
-        private async void LoadInvitations()
+        private async Task LoadInvitations()
         {
             try
             {

@@ -242,9 +242,8 @@ namespace BriteRen.Common.ViewModels
         /// </summary>
         private async Task<string> HandleInviteGun(Models.Contact contact)
         {
-            // Email is lower-cased before sending, and a null Email throws here, outside the try
-            // in AddGunToUserAsync.
-            var addSucessful = await AddGunToUserAsync(contact.Email.ToLower(), contact.PhoneNumber);
+            // Email is lower-cased before sending; a phone-only contact has none.
+            var addSucessful = await AddGunToUserAsync(contact.Email?.ToLower(), contact.PhoneNumber);
             if (!string.IsNullOrWhiteSpace(addSucessful))
             {
                 AnalyticsService.TrackEvent("GunsInvite", new Dictionary<string, string> { { "Chat", "Creates new chat with gun" } });

@@ -373,6 +373,7 @@ namespace BriteRen.Common.ViewModels
       {
         ScreenTitle = StringResources.GunsWhoShotHereTitle,
         Items = GunsWhoShotHere,
+        CanClickOnCells = true,
         ComingFromLocationDetails = true
       });
     }

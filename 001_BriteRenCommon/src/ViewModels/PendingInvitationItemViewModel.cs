@@ -124,7 +124,7 @@ namespace BriteRen.Common.ViewModels
                 // stack trace now starts at this line.
                 throw ex;
             }
-            catch (RestClient.Standard.RestClientException)
+            catch (GunServiceException)
             {
                 // REST errors are swallowed: no event is raised, and the item is left without
                 // buttons or a banner.

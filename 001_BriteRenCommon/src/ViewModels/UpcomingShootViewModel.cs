@@ -338,6 +338,8 @@ namespace BriteRen.Common.ViewModels
                     await NavigationService.Close(this);
                 }
                 ShootItem = new ShootEventItemViewModel(shoot, new CloudinaryOptions(), SyndicateOptions, _shootService.GetUserStatusForEvent(shoot), false, true);
+                // Prepare had no shoot to place, so the position that directions need is loaded here.
+                await LoadCoordinates();
             }
             catch (Exception e)
             {

@@ -104,7 +104,7 @@ namespace BriteRen.Common.ViewModels.Alerts
             {
                 throw ex;
             }
-            catch (RestClientException)
+            catch (GunServiceException)
             {
             }
             finally

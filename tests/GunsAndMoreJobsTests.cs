@@ -1,0 +1,413 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+using BriteRen.Common;
+using BriteRen.Common.EventArguments;
+using BriteRen.Common.Resources;
+using BriteRen.Common.ViewModels;
+using BriteRen.Common.ViewModels.Alerts;
+using BriteRen.Common.ViewModels.Guns;
+using Xunit;
+
+namespace BriteRen.Tests
+{
+    /// <summary>
+    /// Jobs 30-38 (guns tab, chat, invites, syndicates, alerts). The signed-in user is driven
+    /// through the app; other guns act through raw HTTP to the stand-in server (Api below).
+    /// </summary>
+    public partial class GunsAndMoreJobsTests
+    {
+        // Job 30: an accepted gun's chat shows its unread message, the main screen counts it, and a received invite shows the banner.
+        [Fact]
+        public async Task GunsTabListsChatsWithUnreadCountAndInvitationBanner()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var friend = await Api.Register("Bob");
+            await Api.Friends(friend, me);
+            await Api.Say(friend, await Api.Channel(friend, me), "Morning!");
+            await Api.Call(await Api.Register("Cat"), HttpMethod.Put, "/addGun", new { email = me.Email });
+
+            await h.Run("tab 3");
+            var guns = await h.WaitFor<GunsViewModel>(vm => vm.GunChats?.Count == 1 && vm.ShowPendingInvitationsBanner);
+            Assert.True(guns.GunChats[0].HasUnreadMessages);
+            Assert.Equal("Bob: Morning!", guns.GunChats[0].Message);
+            Assert.Equal(1, ((MainScreenViewModel)h.Host.Presenter.CurrentViewModel).UnreadChatCount);
+        }
+
+        // Job 31: one gun sends a message through the app; the other receives it through the chat stand-in.
+        [Fact]
+        public async Task ChatMessageSentByOneGunReachesTheOther()
+        {
+            string folder, email;
+            using (var hb = await TestHost.StartAsync())
+            {
+                email = await hb.SignUpAsync(firstName: "Bea");
+                folder = hb.Folder;
+            }
+            var bea = await Api.Login(email, "Bea");
+
+            using (var ha = await TestHost.StartAsync())
+            {
+                await Api.Friends(await Api.Login(await ha.SignUpAsync(firstName: "Al"), "Al"), bea);
+                await OpenFirstGunChat(ha);
+                await ha.Run("Message = Hello Bea");
+                await ha.Run("SendMessageCommand");
+                await ha.WaitFor<ChatViewModel>(vm => vm.Items.OfType<ChatMessageItemViewModel>().Any(m => m.Message == "Hello Bea" && m.IsCurrentUser));
+            }
+
+            using var h = await TestHost.StartAsync(folder);
+            await h.WaitFor<MainScreenViewModel>();
+            await h.Run("tab 3");
+            await h.WaitFor<GunsViewModel>(vm => vm.GunChats?.Count == 1 && vm.GunChats[0].HasUnreadMessages);
+            await h.Run("ItemSelectedCommand GunChats[0]");
+            await h.WaitFor<ChatViewModel>(vm => vm.Items?.OfType<ChatMessageItemViewModel>().Any(m => m.Message == "Hello Bea" && !m.IsCurrentUser) == true);
+        }
+
+        // Job 31, live path: a message arriving while the chat is open is added to it; blank text is not sent.
+        [Fact]
+        public async Task OpenChatShowsIncomingMessageAndSendsNoBlankText()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var bob = await Api.Register("Bob");
+            await Api.Friends(me, bob);
+            var chat = await OpenFirstGunChat(h);
+
+            await h.Run("Message = \"   \"");
+            await h.Run("SendMessageCommand");
+            await Api.Say(bob, await Api.Channel(bob, me), "Live one");
+
+            chat = await h.WaitFor<ChatViewModel>(vm => vm.Items?.OfType<ChatMessageItemViewModel>().Any(m => m.Message == "Live one" && !m.IsCurrentUser) == true);
+            Assert.Single(chat.Items.OfType<ChatMessageItemViewModel>());
+        }
+
+        // Job 32: phone contacts (one with an e-mail, one with a number only) are invited with a message.
+        [Fact]
+        public async Task InviteGunsFromPhoneContacts()
+        {
+            using var h = await TestHost.StartAsync();
+            var eve = await Api.Register("Eve");
+            Directory.CreateDirectory(h.Folder);
+            File.WriteAllText(Path.Combine(h.Folder, "contacts.json"),
+                $"[{{\"name\":\"Eve Gun\",\"email\":\"{eve.Email}\"}},{{\"name\":\"Dan Phone\",\"phone\":\"07700 900{new Random().Next(100, 999)}\"}}]");
+            var me = await Api.Login(await h.SignUpAsync());
+
+            await h.Run("tab 3");
+            await h.WaitFor<GunsViewModel>(vm => !vm.Loading);
+            await h.Run("InviteNewGunCommand");
+            var contacts = await h.WaitFor<ContactsViewModel>(vm => vm.Items?.OfType<ContactsItemViewModel>().Count() == 2);
+            Assert.True(contacts.Items.OfType<ContactsItemViewModel>().Single(c => c.ContactName == "Eve Gun").ShowRegistedUser);
+            foreach (var i in Enumerable.Range(0, contacts.Items.Count).Where(i => contacts.Items[i] is ContactsItemViewModel))
+            {
+                await h.Run($"ItemSelectCommand Items[{i}]");
+            }
+            await h.Run("ConfirmCommand");
+            await h.WaitFor<InvitationMessageViewModel>();
+            await h.Run("Message = Come shooting");
+            await h.Run("ConfirmMessageCommand");
+
+            await h.WaitFor<ConfirmationScreenViewModel>();
+            var guns = (await Api.Call(me, HttpMethod.Get, "/guns"))["contents"].AsArray();
+            Assert.Equal(2, guns.Count(g => (int)g["accepted"] == 0));
+            Assert.Contains(guns, g => (string)g["_id"] == eve.Id);
+        }
+
+        // Job 33: a syndicate is created with an accepted gun; both become members and the guns tab lists its chat.
+        [Fact]
+        public async Task CreateSyndicateWithAcceptedGun()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var bob = await Api.Register("Bob");
+            await Api.Friends(me, bob);
+
+            await h.Run("tab 3");
+            await h.WaitFor<GunsViewModel>(vm => vm.GunChats?.Count == 1);
+            await h.Run("CreateNewSyndicateCommand");
+            await h.WaitFor<CreateSyndicateViewModel>(vm => vm.Items?.Count == 1);
+            await h.Run("ItemSelectCommand Items[0]");
+            await h.Run("CreateSyndicateCommand");
+            await h.WaitFor<InvitationMessageViewModel>();
+            await h.Run("Message = Welcome");
+            await h.Run("ConfirmMessageCommand");
+
+            await h.WaitFor<MainScreenViewModel>();
+            var syndicates = (await Api.Call(bob, HttpMethod.Get, "/syndicates"))["contents"].AsArray();
+            Assert.Contains(me.Id, Assert.Single(syndicates)["guns"].AsArray().Select(g => (string)g["_id"]));
+            await h.Run("tab 3");
+            await h.WaitFor<GunsViewModel>(vm => vm.SyndicateChats?.Count == 1);
+        }
+
+        // Job 34: leaving a syndicate from its chat removes the user from the syndicate and its channel, and closes the chat.
+        [Fact]
+        public async Task LeaveSyndicateFromItsChat()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var url = await Api.Syndicate(me, await Api.Register("Bob"));
+            var chat = await OpenFirstSyndicateChat(h);
+
+            h.Answer("y");
+            await ChooseOption(h, chat, StringResources.LeaveSyndicate);
+
+            await h.WaitFor<MainScreenViewModel>();
+            Assert.Empty((await Api.Call(me, HttpMethod.Get, "/syndicates"))["contents"].AsArray());
+            Assert.DoesNotContain(me.Id, (await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}"))["members"].AsArray().Select(m => (string)m["user_id"]));
+        }
+
+        // Job 34, rename: the new name reaches the channel and the open chat's title.
+        [Fact]
+        public async Task RenameSyndicateUpdatesChannelAndTitle()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var url = await Api.Syndicate(me, await Api.Register("Bob"));
+            var chat = await OpenFirstSyndicateChat(h);
+
+            h.Answer("Wood Pigeons");
+            await ChooseOption(h, chat, StringResources.RenameSyndicate);
+
+            Assert.Equal("Wood Pigeons", (string)(await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}"))["name"]);
+            await h.WaitFor<ChatViewModel>(vm => vm.Title == "Wood Pigeons");
+        }
+
+        // Job 35: a two-person chat offers no "add to syndicate" without syndicates; unfriending ends the connection and closes the chat.
+        [Fact]
+        public async Task UnfriendGunFromTwoPersonChat()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            await Api.Friends(me, await Api.Register("Bob"));
+            var chat = await OpenFirstGunChat(h);
+
+            OptionsMenuEventArguments menu = null;
+            chat.OptionsPressed += (s, e) => menu = e;
+            await h.Run("OptionsCommand");
+            Assert.Equal(2, menu.Options.Count);
+
+            h.Answer("y");
+            await ChooseOption(h, chat, StringResources.UnfriendThisGun);
+
+            await h.WaitFor<MainScreenViewModel>();
+            Assert.Empty((await Api.Call(me, HttpMethod.Get, "/guns"))["contents"].AsArray());
+        }
+
+        // Job 36: what the user has in common with a gun (a shared gun), then arrange a shoot with them.
+        [Fact]
+        public async Task InCommonWithGunThenArrangeShoot()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var bob = await Api.Register("Bob");
+            var cat = await Api.Register("Cat");
+            await Api.Friends(me, bob);
+            await Api.Friends(me, cat);
+            await Api.Friends(bob, cat);
+            var chat = await OpenFirstGunChat(h, 2);
+
+            await ChooseOption(h, chat, StringResources.InCommonWithYou);
+            var inCommon = await h.WaitFor<InCommonViewModel>(vm => !vm.Loading && vm.HasGunsInCommon);
+            var other = inCommon.Gun.Id == bob.Id ? cat : bob;
+            Assert.Equal(other.Id, ((GunsInviteGunItemViewModel)Assert.Single(inCommon.GunsInCommon)).Gun.Id);
+
+            await h.Run("CreateShootWithGunCommand");
+            await h.WaitFor<ArrangeShootViewModel>();
+        }
+
+        // Job 37: accept a received invitation and delete a sent one.
+        [Fact]
+        public async Task PendingInvitationsAcceptReceivedAndDeleteSent()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var cat = await Api.Register("Cat");
+            var dan = await Api.Register("Dan");
+            await Api.Call(cat, HttpMethod.Put, "/addGun", new { email = me.Email });
+            await Api.Call(me, HttpMethod.Put, "/addGun", new { email = dan.Email });
+
+            await h.Run("tab 3");
+            await h.WaitFor<GunsViewModel>(vm => !vm.Loading && vm.ShowPendingInvitationsBanner);
+            await h.Run("ViewInvitesCommand");
+            var pending = await h.WaitFor<PendingInvitationsViewModel>();
+            Assert.Equal(cat.Id, Assert.Single(pending.InvitationsReceivedList).Sender.Id);
+            Assert.Equal(dan.Id, Assert.Single(pending.InvitationsSentList).Sender.Id);
+
+            await h.Run("InvitationsReceivedList[0].AcceptInviteCommand");
+            await h.Run("ItemDeletedCommand InvitationsSentList[0]");
+
+            Assert.True(pending.InvitationsReceivedList[0].ShowChatButton);
+            Assert.Empty(pending.InvitationsSentList);
+            var guns = (await Api.Call(me, HttpMethod.Get, "/guns"))["contents"].AsArray();
+            Assert.Equal(1, (int)Assert.Single(guns, g => (string)g["_id"] == cat.Id)["accepted"]);
+            Assert.DoesNotContain(guns, g => (string)g["_id"] == dan.Id);
+        }
+
+        // Job 37, error path: accepting an invitation the sender has withdrawn fails quietly, without offering a chat.
+        [Fact]
+        public async Task AcceptingWithdrawnInvitationFailsQuietly()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var cat = await Api.Register("Cat");
+            await Api.Call(cat, HttpMethod.Put, "/addGun", new { email = me.Email });
+            await h.Run("tab 3");
+            await h.WaitFor<GunsViewModel>(vm => !vm.Loading && vm.ShowPendingInvitationsBanner);
+            await h.Run("ViewInvitesCommand");
+            var pending = await h.WaitFor<PendingInvitationsViewModel>(vm => vm.HasReceivedInvitations);
+            await Api.Call(cat, HttpMethod.Put, "/removeGun", new { gunId = me.Id });
+
+            var printed = await h.Run("InvitationsReceivedList[0].AcceptInviteCommand");
+
+            Assert.DoesNotContain("[error]", printed);
+            Assert.False(pending.InvitationsReceivedList[0].ShowChatButton);
+            Assert.False(pending.InvitationsReceivedList[0].Loading);
+        }
+
+        // Job 38: the home tray counts unread alerts; opening them marks them read, and a gun invite is declined there.
+        [Fact]
+        public async Task AlertsMarkedReadAndGunInviteDeclined()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var cat = await Api.Register("Cat");
+            await Api.Call(cat, HttpMethod.Put, "/addGun", new { email = me.Email });
+
+            await h.Run("HomeDrawerOpenCommand");
+            await h.WaitFor<MainScreenViewModel>(vm => vm.HomeDrawer.AlertCount == 1);
+            await h.Run("ShowAlertsCommand");
+            var alerts = await h.WaitFor<AlertsViewModel>();
+            Assert.IsType<GunInviteItemViewModel>(Assert.Single(alerts.Items));
+            Assert.True((bool)(await Api.Call(me, HttpMethod.Get, "/notifications"))["contents"][0]["read"]);
+
+            await h.Run("Items[0].DeclineCommand");
+
+            Assert.True(((GunInviteItemViewModel)alerts.Items[0]).ShowDeclineBanner);
+            var catGuns = (await Api.Call(cat, HttpMethod.Get, "/guns"))["contents"].AsArray();
+            Assert.Equal(2, (int)Assert.Single(catGuns)["accepted"]);
+        }
+
+        private static async Task<ChatViewModel> OpenFirstGunChat(TestHost h, int gunCount = 1)
+        {
+            await h.Run("tab 3");
+            await h.WaitFor<GunsViewModel>(vm => vm.GunChats?.Count == gunCount);
+            await h.Run("ItemSelectedCommand GunChats[0]");
+            return await h.WaitFor<ChatViewModel>();
+        }
+
+        private static async Task<ChatViewModel> OpenFirstSyndicateChat(TestHost h)
+        {
+            await h.Run("tab 3");
+            await h.WaitFor<GunsViewModel>(vm => vm.SyndicateChats?.Count == 1);
+            await h.Run("ItemSelectedCommand SyndicateChats[0]");
+            return await h.WaitFor<ChatViewModel>();
+        }
+
+        /// <summary>Opens the chat's options menu and picks the entry starting with the given text, as ChatFragment's popup does.</summary>
+        private static async Task ChooseOption(TestHost h, ChatViewModel chat, string option)
+        {
+            OptionsMenuEventArguments menu = null;
+            EventHandler<OptionsMenuEventArguments> onMenu = (s, e) => menu = e;
+            chat.OptionsPressed += onMenu;
+            await h.Run("OptionsCommand");
+            chat.OptionsPressed -= onMenu;
+            var action = menu.Options.Single(o => o.Key.StartsWith(option)).Value;
+            await h.Host.Ui.Invoke(() =>
+            {
+                action();
+                return true;
+            });
+            await h.Run("show");
+        }
+
+        /// <summary>Other guns, acting on the stand-in server directly (backend and chat).</summary>
+        private static class Api
+        {
+            private static readonly HttpClient Http = new HttpClient { BaseAddress = new Uri("http://localhost:5080/") };
+            private static string Chat => $"sendbird/{SharedConfig.Instance.SendBirdAppID}/v3/";
+
+            public sealed record User(string Id, string Token, string Email);
+
+            public static async Task<User> Register(string firstName)
+            {
+                var email = TestHost.NewEmail();
+                await Send(HttpMethod.Post, "api/auth/register", null, new { email, password = TestHost.Password, firstName, lastName = "Gun" });
+                return await Login(email, firstName);
+            }
+
+            /// <summary>Signs in and makes sure the user is known to the chat service.</summary>
+            public static async Task<User> Login(string email, string nickname = "Test")
+            {
+                var token = (string)(await Send(HttpMethod.Post, "api/auth/login", null, new { email, password = TestHost.Password }))["access_token"];
+                var payload = token.Split('.')[1].Replace('-', '+').Replace('_', '/');
+                var claims = JsonNode.Parse(Convert.FromBase64String(payload.PadRight(payload.Length + (4 - payload.Length % 4) % 4, '=')));
+                var user = new User((string)claims["userId"], token, email);
+                await Send(HttpMethod.Post, Chat + "users", null, new { user_id = user.Id, nickname, profile_url = "" });
+                return user;
+            }
+
+            public static Task<JsonNode> Call(User user, HttpMethod method, string path, object body = null)
+            {
+                return Send(method, $"api/users/{user.Id}{path}", user.Token, body);
+            }
+
+            /// <summary>from invites to, and to accepts.</summary>
+            public static async Task Friends(User from, User to)
+            {
+                await Call(from, HttpMethod.Put, "/addGun", new { email = to.Email });
+                await Call(to, HttpMethod.Put, "/acceptGun", new { gun = from.Id });
+            }
+
+            /// <summary>The distinct two-person channel, as the app creates it.</summary>
+            public static async Task<string> Channel(User from, User to)
+            {
+                return (string)(await Send(HttpMethod.Post, Chat + "group_channels", null, new { user_ids = new[] { to.Id }, is_distinct = true }, from))["channel_url"];
+            }
+
+            public static Task Say(User from, string url, string text)
+            {
+                return Send(HttpMethod.Post, $"{Chat}group_channels/{Uri.EscapeDataString(url)}/messages", null, new { message_type = "MESG", message = text }, from);
+            }
+
+            public static Task<JsonNode> ChatGet(User user, string path)
+            {
+                return Send(HttpMethod.Get, Chat + path, null, null, user);
+            }
+
+            /// <summary>A syndicate of owner and member with its chat channel; returns the channel url.</summary>
+            public static async Task<string> Syndicate(User owner, User member)
+            {
+                var url = (string)(await Send(HttpMethod.Post, Chat + "group_channels", null,
+                    new { user_ids = new[] { member.Id }, is_distinct = false, name = "Our Syndicate", custom_type = "Syndicate" }, owner))["channel_url"];
+                await Send(HttpMethod.Post, "api/syndicates", owner.Token, new { name = "Our Syndicate", chatUrl = url, guns = new[] { new { _id = member.Id } } });
+                return url;
+            }
+
+            private static async Task<JsonNode> Send(HttpMethod method, string path, string token, object body, User chatUser = null)
+            {
+                using var request = new HttpRequestMessage(method, path);
+                if (token != null)
+                {
+                    request.Headers.Add("Authorization", "Bearer " + token);
+                }
+                if (chatUser != null)
+                {
+                    request.Headers.Add("User-Id", chatUser.Id);
+                }
+                if (body != null)
+                {
+                    request.Content = new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json");
+                }
+                using var response = await Http.SendAsync(request);
+                var text = await response.Content.ReadAsStringAsync();
+                Assert.True(response.IsSuccessStatusCode, $"{method} {path}: {(int)response.StatusCode} {text}");
+                return string.IsNullOrEmpty(text) ? null : JsonNode.Parse(text);
+            }
+        }
+    }
+}

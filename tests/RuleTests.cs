@@ -1,0 +1,132 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using BriteRen.Common;
+using BriteRen.Common.Models;
+using BriteRen.Common.Resources;
+using BriteRen.Common.Services.Interfaces;
+using BriteRen.Common.ViewModels;
+using Xunit;
+
+namespace BriteRen.Tests
+{
+    // Rules the sign-in and Explore jobs rest on: form validation, postcodes, token expiry, paging.
+    public class RuleTests
+    {
+        // Sign-up form: names, password >= 6 and repeated, optional but valid e-mail and phone, terms.
+        [Fact]
+        public async Task SignupValidation()
+        {
+            using var h = await TestHost.StartAsync();
+            await h.WaitFor<OnBoardViewModel>();
+            await h.Run("RegisterCommand");
+            var vm = await h.WaitFor<SignupViewModel>();
+            foreach (var line in new[] { "FirstName = Ann", "LastName = Lee", "Password = secret1", "RepeatPassword = secret1", "AcceptTermsCommand" })
+            {
+                await h.Run(line);
+            }
+            Assert.True(vm.RegisterButtonEnabled); // e-mail and phone are optional
+
+            var cases = new (string Line, bool Enabled)[]
+            {
+                ("Email = ann@", false), ("Email = Ann@Example.com", true),
+                ("PhoneNumber = 17123456789", false), ("PhoneNumber = 07123456789", true), ("PhoneNumber = 071234567890", false),
+                ("PhoneNumber = 7123456789", true), ("PhoneNumber = 71234a6789", false), ("PhoneNumber = ", true),
+                ("Password = short", false), ("Password = secret1", true), ("RepeatPassword = secret2", false),
+                ("RepeatPassword = secret1", true), ("LastName = ", false), ("LastName = Lee", true), ("AcceptTermsCommand", false),
+            };
+            foreach (var (line, enabled) in cases)
+            {
+                await h.Run(line);
+                Assert.True(enabled == vm.RegisterButtonEnabled, line);
+            }
+            Assert.Equal("ann@example.com", vm.Email);
+
+            await h.Run("RepeatPassword = abc");
+            Assert.Equal(ErrorResources.PasswordNotLongEnough, vm.RepeatPasswordErrorMessage);
+            await h.Run("RepeatPassword = abcdefg");
+            Assert.Equal(ErrorResources.PasswordDoNotMatch, vm.RepeatPasswordErrorMessage);
+        }
+
+        // Enquiry form: the contact preference decides which fields are needed; an invalid e-mail always blocks.
+        [Fact]
+        public async Task EnquiryValidation()
+        {
+            using var h = await TestHost.StartAsync();
+            await h.SignUpAsync();
+            await h.Run("tab 2");
+            var explore = await h.WaitFor<ExploreViewModel>(e => e.ItemsCount > 0);
+            await h.Run($"ItemClickCommand Items[{explore.Items.ToList().FindIndex(i => i.Location != null)}]");
+            await h.WaitFor<LocationDetailsViewModel>();
+            await h.Run("GoToEnquireCommand");
+            var vm = await h.WaitFor<EnquiryViewModel>();
+            Assert.Equal(vm.Location.BagRangeMax, vm.BagSizeMax);
+
+            var cases = new (string Line, bool Enabled)[]
+            {
+                ("PhoneNumber = 7123456789", true), ("Email = not-an-email", false), ("Email = ", false),
+                ("PhoneCommand", false), ("PhoneNumber = 7123456789", true), ("Email = bad@", false), ("Email = a@b.co", true),
+                ("EmailCommand", false), ("Email = a@b.co", true), ("Email = a@b", false),
+                ("NoPreferenceCommand", false), ("Email = a@b.co", false), ("PhoneNumber = 01234", true),
+            };
+            foreach (var (line, enabled) in cases)
+            {
+                await h.Run(line);
+                Assert.True(enabled == vm.SendBtnEnabled, line);
+            }
+        }
+
+        // Postcode look-up: a valid UK format passes the check; a known postcode gives its position, an unknown one the default.
+        [Fact]
+        public async Task PostcodeCheckAndPosition()
+        {
+            using var h = await TestHost.StartAsync();
+            var locations = TestHost.Resolve<ILocationService>();
+
+            Assert.True(await locations.ValidatePostcode("SW1A 1AA"));
+            Assert.True(await locations.ValidatePostcode("ex67pq"));
+            Assert.False(await locations.ValidatePostcode("12345"));
+            var known = await locations.GetLocationFromPostcode("EX6 7PQ");
+            Assert.Equal((50.72, -3.53), (known.Latitude, known.Longitude));
+            var unknown = await locations.GetLocationFromPostcode("ZZ9 9ZZ");
+            Assert.Equal((SharedConfig.Instance.DefaultCoordinates.Latitude, SharedConfig.Instance.DefaultCoordinates.Longitude), (unknown.Latitude, unknown.Longitude));
+        }
+
+        // Token: a valid token is reused; an expired one makes GetTokenAsync sign in again with the stored credentials.
+        [Fact]
+        public async Task ExpiredTokenSignsInAgain()
+        {
+            using var h = await TestHost.StartAsync();
+            var email = await h.SignUpAsync();
+            var auth = TestHost.Resolve<IAuthenticationService>();
+            var token = await auth.GetTokenAsync();
+            Assert.Same(token, await auth.GetTokenAsync());
+
+            typeof(Token).GetProperty(nameof(Token.CreatedAt)).SetValue(token, DateTime.UtcNow.AddSeconds(-token.ExpiresIn - 1));
+            Assert.False(token.IsValid);
+            var renewed = await auth.GetTokenAsync();
+            Assert.NotSame(token, renewed);
+            Assert.True(renewed.IsValid);
+            Assert.Equal(email, auth.UserDetails.UserEmail);
+            Assert.True(Math.Abs((auth.UserDetails.UserCreationDate - DateTime.Now).TotalHours) < 1);
+        }
+
+        // Paging: pages are fetched until a short one, without repeats; load-more after a short page fetches nothing.
+        [Fact]
+        public async Task ExplorePagesUntilShortPage()
+        {
+            using var h = await TestHost.StartAsync();
+            await h.SignUpAsync();
+            var explore = (ExploreViewModel)h.Host.Presenter.Top.Tabs[1];
+            explore.ItemsPerPage = 2;
+            await h.Run("tab 2");
+            await h.WaitFor<ExploreViewModel>(e => e.ItemsCount > 0);
+            var names = explore.Items.Select(i => i.Location.Title).OrderBy(n => n).ToList();
+            Assert.Equal(new[] { "Ashcombe Valley Estate", "Cotswold Ridge Estate", "Fenmarsh Duck Flight", "Hartley Wold Shoot" }, names);
+
+            explore.ItemsPerPage = 200;
+            await h.Run("LoadMoreCommand");
+            Assert.Equal(names, explore.Items.Select(i => i.Location.Title).OrderBy(n => n).ToList());
+        }
+    }
+}
