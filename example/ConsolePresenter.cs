@@ -1,3 +1,4 @@
+// The screen of the console start: stands in for the Android views and their presenter.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,3 +1,5 @@
+// Console stand-ins for the Android-only services that Setup.cs registers (user interaction, platform,
+// encryption, map, contacts, calendar): the console is the device here.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,3 +1,4 @@
+// The start here: does the host part of Android and Setup.cs for the console, and runs typed lines.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
