@@ -11,23 +11,12 @@ namespace Microsoft.AppCenter
         private static readonly object Gate = new object();
         private static readonly List<Type> StartedServices = new List<Type>();
 
-        /// <summary>There is no service to connect to here; the started services are kept for reading.</summary>
+        /// <summary>There is no service to connect to here; the started services are kept.</summary>
         public static void Start(string appSecret, params Type[] services)
         {
             lock (Gate)
             {
                 StartedServices.AddRange(services.Except(StartedServices));
-            }
-        }
-
-        public static IReadOnlyList<Type> Services
-        {
-            get
-            {
-                lock (Gate)
-                {
-                    return StartedServices.ToList();
-                }
             }
         }
     }

@@ -270,7 +270,7 @@ namespace BriteRen.Common.ViewModels.Guns
                 isCurrentUser = imageMessage.Sender.UserId == _authenticationService.UserDetails.UserId;
                 var gun = GetMessageSender(imageMessage.Sender.UserId);
 
-                if (imageMessage.CustomType == SendBirdResources.CustomTypeRecommend)
+                if (imageMessage.Type == SendBirdResources.CustomTypeRecommend)
                 {
                     Items.Add(new ChatRecommendItemViewModel(imageMessage, isCurrentUser, true, GunOptions, _syndicateChat, gun, CoverImageOptions));
                 }
@@ -474,8 +474,7 @@ namespace BriteRen.Common.ViewModels.Guns
         {
             var isCurrentUser = imageMessage.Sender.UserId == _authenticationService.UserDetails.UserId;
             var gun = GetMessageSender(imageMessage.Sender.UserId);
-            // Here the message Type is compared with the recommend custom type, while live
-            // messages compare CustomType.
+            // The recommend tag travels as the file message's Type, as ChatService sends it.
             if (imageMessage.Type == SendBirdResources.CustomTypeRecommend)
             {
                 // History pages arrive newest first and each message is inserted at index 0, so
