@@ -85,6 +85,10 @@ namespace BriteRen.Tests
 
             chat = await h.WaitFor<ChatViewModel>(vm => vm.Items?.OfType<ChatMessageItemViewModel>().Any(m => m.Message == "Live one" && !m.IsCurrentUser) == true);
             Assert.Single(chat.Items.OfType<ChatMessageItemViewModel>());
+
+            // A recommendation arriving live shows as one, as it does from the history.
+            await Api.Recommend(bob, await Api.Channel(bob, me), "Fenmarsh", "loc1/Worth a day");
+            await h.WaitFor<ChatViewModel>(vm => vm.Items.OfType<ChatRecommendItemViewModel>().Any(r => r.LocationName == "Fenmarsh" && r.RecommendMessage == "Worth a day"));
         }
 
         // Job 32: phone contacts (one with an e-mail, one with a number only) are invited with a message.
@@ -372,6 +376,12 @@ namespace BriteRen.Tests
             public static Task Say(User from, string url, string text)
             {
                 return Send(HttpMethod.Post, $"{Chat}group_channels/{Uri.EscapeDataString(url)}/messages", null, new { message_type = "MESG", message = text }, from);
+            }
+
+            public static Task Recommend(User from, string url, string name, string data)
+            {
+                return Send(HttpMethod.Post, $"{Chat}group_channels/{Uri.EscapeDataString(url)}/messages", null,
+                    new { message_type = "FILE", url = "http://localhost:5080/cover.png", name, file_type = SendBirdResources.CustomTypeRecommend, data }, from);
             }
 
             public static Task<JsonNode> ChatGet(User user, string path)
