@@ -19,6 +19,7 @@ namespace SendBird
         private static readonly Dictionary<string, ChannelHandler> _channelHandlers = new Dictionary<string, ChannelHandler>();
         private static string _appId;
         private static CancellationTokenSource _polling;
+        private static SynchronizationContext _mainThread;
 
         /// <summary>
         /// Base address of the chat server; the SENDBIRD_API environment variable overrides it.
@@ -58,6 +59,8 @@ namespace SendBird
             }
 
             _appId = appId;
+            // Callbacks reach the app on the thread that initialised the client, its main thread.
+            _mainThread = SynchronizationContext.Current;
             return true;
         }
 
@@ -91,7 +94,7 @@ namespace SendBird
                 _polling = null;
                 CurrentUser = null;
             }
-            Task.Run(() => handler?.Invoke());
+            Dispatch(() => handler?.Invoke());
         }
 
         public static void UpdateCurrentUserInfo(string nickname, string profileUrl, Action<SendBirdException> handler)
@@ -235,16 +238,35 @@ namespace SendBird
                 current = handlers.Values.ToList();
             }
 
-            foreach (var handler in current)
+            Dispatch(() =>
             {
-                try
+                foreach (var handler in current)
                 {
-                    raise(handler);
+                    try
+                    {
+                        raise(handler);
+                    }
+                    catch (Exception ex)
+                    {
+                        Console.WriteLine(ex);
+                    }
                 }
-                catch (Exception ex)
-                {
-                    Console.WriteLine(ex);
-                }
+            });
+        }
+
+        /// <summary>
+        /// Runs the callback on the app's main thread when it has one, else on this thread.
+        /// </summary>
+        internal static void Dispatch(Action callback)
+        {
+            var mainThread = _mainThread;
+            if (mainThread == null)
+            {
+                callback();
+            }
+            else
+            {
+                mainThread.Post(_ => callback(), null);
             }
         }
 
@@ -293,7 +315,7 @@ namespace SendBird
         }
 
         /// <summary>
-        /// Runs the call on a background thread and hands its result or error to the handler there.
+        /// Runs the call on a background thread and hands its result or error to the handler on the main thread.
         /// </summary>
         internal static void Call<T>(Func<Task<T>> call, Action<T, SendBirdException> handler)
         {
@@ -309,7 +331,7 @@ namespace SendBird
                 {
                     error = ex as SendBirdException ?? new SendBirdException(ex.Message, ex);
                 }
-                handler?.Invoke(result, error);
+                Dispatch(() => handler?.Invoke(result, error));
             });
         }
 

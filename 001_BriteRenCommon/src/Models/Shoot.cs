@@ -22,6 +22,8 @@ namespace BriteRen.Common.Models
         public ICollection<Gun> Guns { get; private set; }
         public ICollection<Note> Notes { get; }
         public TimeStatus TimeStatus { get; }
+        // Written under the name the JSON constructor reads, so a cached shoot keeps its gallery.
+        [JsonProperty("images")]
         public ICollection<Image> EventGalleryCollection { get; }
         public string PrivateEventLocation { get; }
         public List<Quarry> Birds { get; private set; }
