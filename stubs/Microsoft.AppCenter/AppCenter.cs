@@ -8,16 +8,9 @@ namespace Microsoft.AppCenter
 {
     public static class AppCenter
     {
-        private static readonly object Gate = new object();
-        private static readonly List<Type> StartedServices = new List<Type>();
-
-        /// <summary>There is no service to connect to here; the started services are kept.</summary>
+        /// <summary>There is no service to connect to here.</summary>
         public static void Start(string appSecret, params Type[] services)
         {
-            lock (Gate)
-            {
-                StartedServices.AddRange(services.Except(StartedServices));
-            }
         }
     }
 }

@@ -1,5 +1,6 @@
 // Part of the Xam.Plugin.Media stand-in: encodes the generated picture as a PNG file.
 using System;
+using System.Linq;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
@@ -76,11 +77,7 @@ namespace Plugin.Media
             stream.Write(data, 0, data.Length);
 
             var crc = 0xFFFFFFFFu;
-            foreach (var d in typeBytes)
-            {
-                crc = CrcTable[(crc ^ d) & 0xFF] ^ (crc >> 8);
-            }
-            foreach (var d in data)
+            foreach (var d in typeBytes.Concat(data))
             {
                 crc = CrcTable[(crc ^ d) & 0xFF] ^ (crc >> 8);
             }

@@ -5,8 +5,6 @@ namespace SendBird
 {
     public class BaseMessage
     {
-        internal long MessageId { get; set; }
-        internal string ChannelUrl { get; set; }
         internal string SenderId { get; set; }
 
         /// <summary>
@@ -44,8 +42,6 @@ namespace SendBird
                 };
             }
 
-            message.MessageId = (long)json["message_id"];
-            message.ChannelUrl = (string)json["channel_url"];
             message.SenderId = (string)json["user"]?["user_id"];
             message.CreatedAt = (long)json["created_at"];
             return message;

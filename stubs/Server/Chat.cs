@@ -109,8 +109,9 @@ public static class Chat
             var store = Store(appId);
             lock (store)
             {
-                var events = store.Events
-                    .Where(e => e.Id > (after ?? 0) && e.To.Contains(userId))
+                // An event's id is its place in the log plus one, so the ones after `after` are skipped to.
+                var events = store.Events.Skip((int)Math.Min(Math.Max(after ?? 0, 0), store.Events.Count))
+                    .Where(e => e.To.Contains(userId))
                     .Select(e => new
                     {
                         event_id = e.Id,

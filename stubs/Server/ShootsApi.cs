@@ -24,7 +24,7 @@ public static class ShootsApi
                 var shown = mine.Where(s => !s.Guns.Any(g => g.UserId == me.Id && g.Hidden));
                 if (bool.TryParse(ctx.Request.Query["attendedShootsOnly"], out var attended) && attended)
                 {
-                    return Results.Json(mine.Where(s => s.Status != 2 && s.Guns.Any(g => g.UserId == me.Id && (g.Status == 1 || g.Status == 4)))
+                    return Results.Json(mine.Where(s => s.Status != 2 && s.Guns.Any(g => g.UserId == me.Id && Attended(g)))
                         .Select(s => new { date = s.Date }).ToList());
                 }
                 return Results.Json(Page(shown.OrderBy(s => s.Date).Select(s => ShootJson(s, me.Id))));
@@ -189,7 +189,7 @@ public static class ShootsApi
             {
                 var shoot = Find(id, Me(ctx).Id);
                 if (shoot == null) return Results.StatusCode(404);
-                return Results.Json(Images.Where(i => shoot.ImageIds.Contains(i.Id)).Select(ImageJson).ToList());
+                return Results.Json(Images.Where(i => i.EventId == shoot.Id).Select(ImageJson).ToList());
             }
         });
 
@@ -204,7 +204,6 @@ public static class ShootsApi
                 if (string.IsNullOrWhiteSpace(b.Str("imageUrl"))) return Results.StatusCode(400);
                 var image = new Image { Id = NewId(), Url = b.Str("imageUrl"), OwnerId = me.Id, EventId = shoot.Id, Uploader = FullName(me) };
                 Images.Add(image);
-                shoot.ImageIds.Add(image.Id);
                 return Results.Json(new { id = image.Id }, statusCode: 201);
             }
         });
@@ -219,7 +218,6 @@ public static class ShootsApi
                 if (shoot == null || image == null) return Results.StatusCode(404);
                 if (image.OwnerId != me.Id) return Results.StatusCode(403);
                 Images.Remove(image);
-                shoot.ImageIds.Remove(image.Id);
                 return Results.Ok();
             }
         });
