@@ -49,11 +49,6 @@ namespace BriteRen.Common.ViewModels
             }
         }
 
-        public override Task OnGoBackAsync()
-        {
-            return OnCloseAsync();
-        }
-
         public override Task OnCloseAsync()
         {
             _messenger.Publish(new ReloadDataMessage(this));

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using MvvmCross.Core.Navigation;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Plugins.Messenger;
+using BriteRen.Common.Helpers;
 using BriteRen.Common.Messages;
 using BriteRen.Common.Models;
 using BriteRen.Common.Resources;
@@ -61,8 +62,8 @@ namespace BriteRen.Common.ViewModels
             var quarry = (_shoot?.Bag?.ActualBag?.Quarry ?? new List<Quarry>())
                 .Concat(_shoot?.Birds ?? new List<Quarry>())
                 .Concat(_shoot?.Location?.Quarry ?? new List<Quarry>())
-                .GroupBy(item => item.Id)
-                .Select(group => new EditBagItemViewModel(group.First()));
+                .DistinctBy(item => item.Id)
+                .Select(item => new EditBagItemViewModel(item));
             ListOfQuarry = new MvxObservableCollection<EditBagItemViewModel>(quarry);
         }
 
