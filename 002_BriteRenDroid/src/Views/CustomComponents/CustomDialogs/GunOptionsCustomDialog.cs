@@ -17,10 +17,8 @@ namespace BriteRen.Droid.Views.CustomComponents.CustomDialogs
         {
             var isHost = userInfo != null && (userInfo.Organiser || userInfo.Status == ShootInvitationStatus.Host);
 
-            if (isHost || selectedGun.Accepted == GunConnected.Accepted)
-            {
-                AddOption($"{StringResources.ChatWith}{selectedGun.FirstName}", () => openChatCommand.Execute(selectedGun));
-            }
+            // The list offers this dialog only to the host or for a connected gun (ShootListOfGunsViewModel).
+            AddOption($"{StringResources.ChatWith}{selectedGun.FirstName}", () => openChatCommand.Execute(selectedGun));
             if (isHost)
             {
                 AddOption(StringResources.UnfriendThisGun, () => removeGunCommand.Execute(selectedGun));
