@@ -156,7 +156,7 @@ namespace BriteRen.Example
         /// What Setup.cs registers, in its order, with the console's services; then App and its
         /// start.
         /// </summary>
-        private bool Setup(string home)
+        private void Setup(string home)
         {
             MvxHostSetup.Initialize(Presenter);
             Mvx.RegisterSingleton(Device);
@@ -192,7 +192,6 @@ namespace BriteRen.Example
 
             new App();
             Mvx.Resolve<IMvxAppStart>().Start();
-            return true;
         }
 
         /// <summary>
@@ -276,10 +275,6 @@ namespace BriteRen.Example
             return null;
         }
 
-        /// <summary>
-        /// Closes the top view model through the navigation service; a container activity left
-        /// without a fragment closes too, as the container activities do on back.
-        /// </summary>
         /// <summary>
         /// As BaseAppCompatActivity.OnBackPressed: the shown view model's own OnGoBackAsync; an
         /// activity whose last fragment closed closes with it.
@@ -409,12 +404,12 @@ namespace BriteRen.Example
         /// <summary>
         /// Prints the whole screen, or only the changed properties when given.
         /// </summary>
-        private bool Print(HashSet<string> changed)
+        private void Print(HashSet<string> changed)
         {
             var top = Presenter.Top;
             if (top == null)
             {
-                return false;
+                return;
             }
             var tab = Presenter.CurrentTab;
             var text = new StringBuilder();
@@ -433,7 +428,7 @@ namespace BriteRen.Example
                     }
                 }
                 Device.WriteLine(text.ToString().TrimEnd());
-                return true;
+                return;
             }
 
             text.Append($"== {top.ViewModel.GetType().Name}   [{string.Join(" > ", Presenter.Stack.Select(s => s.ViewModel.GetType().Name))}]{loading}");
@@ -450,7 +445,6 @@ namespace BriteRen.Example
                 AppendMembers(text, tab);
             }
             Device.WriteLine(text.ToString().TrimEnd());
-            return true;
         }
 
         private static IEnumerable<PropertyInfo> Properties(object owner)
@@ -584,10 +578,21 @@ namespace BriteRen.Example
             _thread.Start();
         }
 
+        /// <summary>
+        /// Work posted after the thread has ended (an await of a closed app finishing late) is
+        /// dropped, as a finished Android looper drops it.
+        /// </summary>
         public override void Post(SendOrPostCallback d, object state)
         {
             Interlocked.Increment(ref _queued);
-            _queue.Add((d, state));
+            try
+            {
+                _queue.Add((d, state));
+            }
+            catch (InvalidOperationException) when (_queue.IsAddingCompleted)
+            {
+                Interlocked.Decrement(ref _queued);
+            }
         }
 
         public override SynchronizationContext CreateCopy()
@@ -624,6 +629,15 @@ namespace BriteRen.Example
         {
             var idleFor = Environment.TickCount64 - Volatile.Read(ref _lastWork);
             return Volatile.Read(ref _queued) == 0 && idleFor >= (Volatile.Read(ref _pending) > 0 ? pendingQuiet : quiet);
+        }
+
+        public Task Invoke(Action work)
+        {
+            return Invoke(() =>
+            {
+                work();
+                return true;
+            });
         }
 
         public Task<T> Invoke<T>(Func<T> work)
