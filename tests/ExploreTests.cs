@@ -227,19 +227,8 @@ namespace BriteRen.Tests
         {
             using var h = await TestHost.StartAsync();
             await h.SignUpAsync();
-            System.IO.File.WriteAllText(System.IO.Path.Combine(h.Folder, "contacts.json"), @"[{ ""name"": ""Ann Smith"", ""email"": ""ann.smith@example.com"" }]");
             await DetailsAsync(h, "Fenmarsh");
-            await h.Run("RecommendCommand");
-            await h.WaitFor<GunsInviteViewModel>(g => !g.Loading);
-            await h.Run("DoOnInviteGunCommand");
-            var contacts = await h.WaitFor<ContactsViewModel>(c => c.ItemsCount > 0);
-            await h.Run($"ItemClickCommand Items[{contacts.Items.ToList().FindIndex(c => (c as ContactsItemViewModel)?.Contact.Email == "ann.smith@example.com")}]");
-            await h.Run("ConfirmCommand");
-            if (h.Host.Presenter.CurrentViewModel is GunsContainerViewModel)
-            {
-                await h.Run("back"); // the contacts' container activity is left empty, as on the phone
-            }
-            await h.WaitFor<GunsInviteViewModel>(g => g.SelectedUserList.Count == 1);
+            await h.PickContactsAsync("RecommendCommand", "ann.smith@example.com");
             await h.Run("SelectGunsCommand");
             await h.WaitFor<InvitationMessageViewModel>();
             await h.Run("ConfirmMessageCommand");

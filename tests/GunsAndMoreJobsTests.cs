@@ -31,7 +31,7 @@ namespace BriteRen.Tests
             var friend = await Api.Register("Bob");
             await Api.Friends(friend, me);
             await Api.Say(friend, await Api.Channel(friend, me), "Morning!");
-            await Api.Call(await Api.Register("Cat"), HttpMethod.Put, "/addGun", new { email = me.Email });
+            await Api.Invite(await Api.Register("Cat"), me);
 
             await h.Run("tab 3");
             var guns = await h.WaitFor<GunsViewModel>(vm => vm.GunChats?.Count == 1 && vm.ShowPendingInvitationsBanner);
@@ -97,7 +97,6 @@ namespace BriteRen.Tests
         {
             using var h = await TestHost.StartAsync();
             var eve = await Api.Register("Eve");
-            Directory.CreateDirectory(h.Folder);
             File.WriteAllText(Path.Combine(h.Folder, "contacts.json"),
                 $"[{{\"name\":\"Eve Gun\",\"email\":\"{eve.Email}\"}},{{\"name\":\"Dan Phone\",\"phone\":\"07700 900{new Random().Next(100, 999)}\"}}]");
             var me = await Api.Login(await h.SignUpAsync());
@@ -190,10 +189,7 @@ namespace BriteRen.Tests
             await Api.Friends(me, await Api.Register("Bob"));
             var chat = await OpenFirstGunChat(h);
 
-            OptionsMenuEventArguments menu = null;
-            chat.OptionsPressed += (s, e) => menu = e;
-            await h.Run("OptionsCommand");
-            Assert.Equal(2, menu.Options.Count);
+            Assert.Equal(2, (await OpenOptions(h, chat)).Options.Count);
 
             h.Answer("y");
             await ChooseOption(h, chat, StringResources.UnfriendThisGun);
@@ -232,8 +228,8 @@ namespace BriteRen.Tests
             var me = await Api.Login(await h.SignUpAsync());
             var cat = await Api.Register("Cat");
             var dan = await Api.Register("Dan");
-            await Api.Call(cat, HttpMethod.Put, "/addGun", new { email = me.Email });
-            await Api.Call(me, HttpMethod.Put, "/addGun", new { email = dan.Email });
+            await Api.Invite(cat, me);
+            await Api.Invite(me, dan);
 
             await h.Run("tab 3");
             await h.WaitFor<GunsViewModel>(vm => !vm.Loading && vm.ShowPendingInvitationsBanner);
@@ -259,7 +255,7 @@ namespace BriteRen.Tests
             using var h = await TestHost.StartAsync();
             var me = await Api.Login(await h.SignUpAsync());
             var cat = await Api.Register("Cat");
-            await Api.Call(cat, HttpMethod.Put, "/addGun", new { email = me.Email });
+            await Api.Invite(cat, me);
             await h.Run("tab 3");
             await h.WaitFor<GunsViewModel>(vm => !vm.Loading && vm.ShowPendingInvitationsBanner);
             await h.Run("ViewInvitesCommand");
@@ -280,7 +276,7 @@ namespace BriteRen.Tests
             using var h = await TestHost.StartAsync();
             var me = await Api.Login(await h.SignUpAsync());
             var cat = await Api.Register("Cat");
-            await Api.Call(cat, HttpMethod.Put, "/addGun", new { email = me.Email });
+            await Api.Invite(cat, me);
 
             await h.Run("HomeDrawerOpenCommand");
             await h.WaitFor<MainScreenViewModel>(vm => vm.HomeDrawer.AlertCount == 1);
@@ -313,19 +309,21 @@ namespace BriteRen.Tests
         }
 
         /// <summary>Opens the chat's options menu and picks the entry starting with the given text, as ChatFragment's popup does.</summary>
-        private static async Task ChooseOption(TestHost h, ChatViewModel chat, string option)
+        private static async Task<OptionsMenuEventArguments> OpenOptions(TestHost h, ChatViewModel chat)
         {
             OptionsMenuEventArguments menu = null;
             EventHandler<OptionsMenuEventArguments> onMenu = (s, e) => menu = e;
             chat.OptionsPressed += onMenu;
             await h.Run("OptionsCommand");
             chat.OptionsPressed -= onMenu;
+            return menu;
+        }
+
+        private static async Task ChooseOption(TestHost h, ChatViewModel chat, string option)
+        {
+            var menu = await OpenOptions(h, chat);
             var action = menu.Options.Single(o => o.Key.StartsWith(option)).Value;
-            await h.Host.Ui.Invoke(() =>
-            {
-                action();
-                return true;
-            });
+            await h.Host.Ui.Invoke(action);
             await h.Run("show");
         }
 
@@ -361,9 +359,14 @@ namespace BriteRen.Tests
             }
 
             /// <summary>from invites to, and to accepts.</summary>
+            public static Task Invite(User from, User to)
+            {
+                return Call(from, HttpMethod.Put, "/addGun", new { email = to.Email });
+            }
+
             public static async Task Friends(User from, User to)
             {
-                await Call(from, HttpMethod.Put, "/addGun", new { email = to.Email });
+                await Invite(from, to);
                 await Call(to, HttpMethod.Put, "/acceptGun", new { gun = from.Id });
             }
 

@@ -30,7 +30,7 @@ namespace BriteRen.Tests
             using var h = await TestHost.StartAsync();
             var me = await Api.Login(await h.SignUpAsync(firstName: "Ann", lastName: "Lee"));
             await Api.Friends(me, await Api.Register("Bob"));
-            await Api.Call(me, HttpMethod.Put, "/addGun", new { email = (await Api.Register("Cat")).Email });
+            await Api.Invite(me, await Api.Register("Cat"));
 
             var more = await OpenMore(h);
 
@@ -206,21 +206,10 @@ namespace BriteRen.Tests
         {
             using var h = await TestHost.StartAsync();
             await h.SignUpAsync();
-            try
-            {
-                await h.Host.Ui.Invoke(() =>
-                {
-                    Connectivity.SetNetworkAccess(NetworkAccess.None);
-                    return true;
-                });
-                await h.WaitFor<OfflineEmptyGameCardViewModel>();
-                Assert.Contains($"[alert] {MessageResources.OfflineMessageTitle}", h.Output);
-                Assert.False(TestHost.Resolve<IConnectivityService>().HasInternetConnection);
-            }
-            finally
-            {
-                Connectivity.SetNetworkAccess(NetworkAccess.Internet);
-            }
+            await h.SetOnlineAsync(false);
+            await h.WaitFor<OfflineEmptyGameCardViewModel>();
+            Assert.Contains($"[alert] {MessageResources.OfflineMessageTitle}", h.Output);
+            Assert.False(TestHost.Resolve<IConnectivityService>().HasInternetConnection);
         }
 
         // Job 49: a gun-invite push opens the pending invitations, which load by themselves.
@@ -230,13 +219,9 @@ namespace BriteRen.Tests
             using var h = await TestHost.StartAsync();
             var me = await Api.Login(await h.SignUpAsync());
             var cat = await Api.Register("Cat");
-            await Api.Call(cat, HttpMethod.Put, "/addGun", new { email = me.Email });
+            await Api.Invite(cat, me);
 
-            await h.Host.Ui.Invoke(() =>
-            {
-                TestHost.Resolve<IPushNotificationService>().ReceivedPushNotification("briteren://guninvite");
-                return true;
-            });
+            await h.Host.Ui.Invoke(() => TestHost.Resolve<IPushNotificationService>().ReceivedPushNotification("briteren://guninvite"));
 
             var pending = await h.WaitFor<PendingInvitationsViewModel>(vm => vm.HasReceivedInvitations);
             Assert.Equal(cat.Id, pending.InvitationsReceivedList.Single().Sender.Id);
@@ -267,15 +252,16 @@ namespace BriteRen.Tests
             }
         }
 
-        // Job 51: an expired token is renewed silently from the stored credential, which is not kept in plain text.
+        // Job 51: a valid token is reused; an expired one is renewed silently from the stored credential.
         [Fact]
         public async Task ExpiredTokenIsRenewedFromEncryptedCredential()
         {
             using var h = await TestHost.StartAsync();
-            await h.SignUpAsync();
+            var email = await h.SignUpAsync();
             var auth = TestHost.Resolve<IAuthenticationService>();
             var field = typeof(AuthenticationService).GetField("_token", BindingFlags.NonPublic | BindingFlags.Instance);
             var old = (Token)field.GetValue(auth);
+            Assert.Same(old, await auth.GetTokenAsync());
             var expired = new Token(old.AccessToken, old.TokenType, 0);
             field.SetValue(auth, expired);
 
@@ -284,12 +270,8 @@ namespace BriteRen.Tests
             var renewed = await auth.GetTokenAsync();
             Assert.True(renewed.IsValid);
             Assert.NotSame(expired, renewed);
-            var password = Encoding.UTF8.GetBytes(TestHost.Password);
-            foreach (var file in Directory.GetFiles(h.Folder, "*", SearchOption.AllDirectories))
-            {
-                var bytes = File.ReadAllBytes(file);
-                Assert.False(Enumerable.Range(0, bytes.Length - password.Length + 1).Any(i => bytes.AsSpan(i, password.Length).SequenceEqual(password)), file);
-            }
+            Assert.Equal(email, auth.UserDetails.UserEmail);
+            Assert.True(Math.Abs((auth.UserDetails.UserCreationDate - DateTime.Now).TotalHours) < 1);
         }
 
         private static async Task<MoreViewModel> OpenMore(TestHost h)

@@ -92,25 +92,6 @@ namespace BriteRen.Tests
             Assert.Equal((SharedConfig.Instance.DefaultCoordinates.Latitude, SharedConfig.Instance.DefaultCoordinates.Longitude), (unknown.Latitude, unknown.Longitude));
         }
 
-        // Token: a valid token is reused; an expired one makes GetTokenAsync sign in again with the stored credentials.
-        [Fact]
-        public async Task ExpiredTokenSignsInAgain()
-        {
-            using var h = await TestHost.StartAsync();
-            var email = await h.SignUpAsync();
-            var auth = TestHost.Resolve<IAuthenticationService>();
-            var token = await auth.GetTokenAsync();
-            Assert.Same(token, await auth.GetTokenAsync());
-
-            typeof(Token).GetProperty(nameof(Token.CreatedAt)).SetValue(token, DateTime.UtcNow.AddSeconds(-token.ExpiresIn - 1));
-            Assert.False(token.IsValid);
-            var renewed = await auth.GetTokenAsync();
-            Assert.NotSame(token, renewed);
-            Assert.True(renewed.IsValid);
-            Assert.Equal(email, auth.UserDetails.UserEmail);
-            Assert.True(Math.Abs((auth.UserDetails.UserCreationDate - DateTime.Now).TotalHours) < 1);
-        }
-
         // Paging: pages are fetched until a short one, without repeats; load-more after a short page fetches nothing.
         [Fact]
         public async Task ExplorePagesUntilShortPage()

@@ -54,7 +54,7 @@ namespace BriteRen.Tests
             if (!calendar.Items.Any(d => d.IsDaySelectable))
             {
                 await h.Run("BottomCalendarButtonCommand");
-                await h.Host.Ui.Invoke(() => { calendar.LoadCalendarForNewDateTime(); return true; });
+                await h.Host.Ui.Invoke(() => calendar.LoadCalendarForNewDateTime());
             }
             var day = calendar.Items.Last(d => d.IsDaySelectable);
             await h.Run($"ItemSelectCommand Items[{calendar.Items.IndexOf(day)}]");
@@ -109,9 +109,7 @@ namespace BriteRen.Tests
         {
             using var h = await TestHost.StartAsync();
             await h.SignUpAsync();
-            await h.Run("HomeDrawer.RecentShootButtonCommand");
-            await PickPrivateAsync(h, "Home farm", "SW1A 1AA", DateTime.Today.AddDays(5));
-            await SendAsync(h);
+            await ArrangePrivateAsync(h, "SW1A 1AA");
 
             var shoot = await OpenShootAsync(h);
             Assert.Equal(("Home farm", "200", "Pheasant, Duck"), (shoot.LocationName, shoot.BagSize, shoot.BirdNameList));
@@ -178,7 +176,7 @@ namespace BriteRen.Tests
             Assert.True(guns.IsHost && guns.ShowInviteGunsButton);
 
             await h.Run("RemoveGunCommand ListOfGuns[0].Gun");
-            await PickContactsAsync(h, "InviteGunCommand", second);
+            await h.PickContactsAsync("InviteGunCommand", second);
             await h.Run("SelectGunsCommand");
             await h.WaitFor<ShootListOfGunsViewModel>(vm => vm.ListOfGuns.Count == 1);
             await h.Run("GoBackCommand");
@@ -234,9 +232,7 @@ namespace BriteRen.Tests
         {
             using var h = await TestHost.StartAsync();
             await h.SignUpAsync();
-            await h.Run("HomeDrawer.RecentShootButtonCommand");
-            await PickPrivateAsync(h, "Home farm", null, DateTime.Today.AddDays(5));
-            await SendAsync(h);
+            await ArrangePrivateAsync(h, null);
             var shoot = await OpenShootAsync(h);
             Assert.True(shoot.ShowPrivateBirdList);
 
@@ -381,20 +377,18 @@ namespace BriteRen.Tests
             await h.Run("HomeDrawer.RecentShootButtonCommand");
             await PickEstateAsync(h);
             await h.Run($"SelectedDate = {date:yyyy-MM-dd}");
-            if (guests.Length > 0)
+            if (guests.Length == 0)
             {
-                await PickContactsAsync(h, "SelectGunsCommand", guests);
-                await h.Run("SelectGunsCommand");
-                await h.WaitFor<ArrangeShootViewModel>(vm => vm.HasSelectedGuns);
-                await h.Run("EnterNewShootCommand");
-                await h.WaitFor<InvitationMessageViewModel>();
-                await h.Run($"Message = {Message}");
-                await h.Run("ConfirmMessageCommand");
+                await SendAsync(h);
+                return;
             }
-            else
-            {
-                await h.Run("EnterNewShootCommand");
-            }
+            await h.PickContactsAsync("SelectGunsCommand", guests);
+            await h.Run("SelectGunsCommand");
+            await h.WaitFor<ArrangeShootViewModel>(vm => vm.HasSelectedGuns);
+            await h.Run("EnterNewShootCommand");
+            await h.WaitFor<InvitationMessageViewModel>();
+            await h.Run($"Message = {Message}");
+            await h.Run("ConfirmMessageCommand");
             await h.WaitFor<ConfirmationScreenViewModel>();
             await h.Run("CloseCommand");
             await h.WaitFor<MainScreenViewModel>();
@@ -433,32 +427,22 @@ namespace BriteRen.Tests
             await h.WaitFor<ArrangeShootViewModel>(vm => vm.SelectedQuarry == "Pheasant, Duck");
         }
 
+        /// <summary>
+        /// Arranges a private shoot at Home farm in five days from the home tray; ends back on the main screen.
+        /// </summary>
+        private static async Task ArrangePrivateAsync(TestHost h, string postcode)
+        {
+            await h.Run("HomeDrawer.RecentShootButtonCommand");
+            await PickPrivateAsync(h, "Home farm", postcode, DateTime.Today.AddDays(5));
+            await SendAsync(h);
+        }
+
         private static async Task SendAsync(TestHost h)
         {
             await h.Run("EnterNewShootCommand");
             await h.WaitFor<ConfirmationScreenViewModel>();
             await h.Run("CloseCommand");
             await h.WaitFor<MainScreenViewModel>();
-        }
-
-        /// <summary>
-        /// Opens the gun picker with the command and picks the guests from the address book
-        /// (contacts.json in the app folder).
-        /// </summary>
-        private static async Task PickContactsAsync(TestHost h, string openPicker, params string[] guests)
-        {
-            File.WriteAllText(Path.Combine(h.Folder, "contacts.json"),
-                JsonConvert.SerializeObject(guests.Select((email, i) => new { name = $"Guest {(char)('A' + i)}", email })));
-            await h.Run(openPicker);
-            await h.WaitFor<GunsInviteViewModel>(vm => !vm.Loading);
-            await h.Run("DoOnInviteGunCommand");
-            var contacts = await h.WaitFor<ContactsViewModel>(vm => !vm.Loading && vm.Items?.Count > 0);
-            foreach (var guest in guests)
-            {
-                await h.Run($"ItemSelectCommand Items[{IndexOf(contacts.Items, i => (i as ContactsItemViewModel)?.Contact.Email == guest)}]");
-            }
-            await h.Run("ConfirmCommand");
-            await h.WaitFor<GunsInviteViewModel>(vm => vm.SelectedUserList.Count == guests.Length);
         }
 
         private static async Task<UpcomingShootViewModel> OpenShootAsync(TestHost h)

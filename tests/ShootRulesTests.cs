@@ -56,35 +56,28 @@ namespace BriteRen.Tests
             await h.SignUpAsync();
             await ArrangeAsync(h, DateTime.Today.AddDays(2));
             var id = Shoots(await h.WaitFor<ShootsViewModel>(vm => Shoots(vm).Any()))[0].Shoot.Id;
-            try
-            {
-                await SetOnlineAsync(h, false);
-                var shoot = await h.WaitFor<UpcomingShootViewModel>(vm => !vm.IsConnectedToInternet);
-                Assert.Equal(id, shoot.ShootItem.Shoot.Id);
-                await h.Run("OpenGalleryCommand");
-                await UploadPhotoAsync(h);
-                await h.Run("GoBackCommand");
-                await h.WaitFor<UpcomingShootViewModel>();
-                await WriteNoteAsync(h, "Written in the field");
-                Assert.Empty((await ShootOnServer(id)).Notes);
-                Assert.Empty(await TestHost.Resolve<IShootService>().GetEventImagesAsync(id));
+            await h.SetOnlineAsync(false);
+            var shoot = await h.WaitFor<UpcomingShootViewModel>(vm => !vm.IsConnectedToInternet);
+            Assert.Equal(id, shoot.ShootItem.Shoot.Id);
+            await h.Run("OpenGalleryCommand");
+            await UploadPhotoAsync(h);
+            await h.Run("GoBackCommand");
+            await h.WaitFor<UpcomingShootViewModel>();
+            await WriteNoteAsync(h, "Written in the field");
+            Assert.Empty((await ShootOnServer(id)).Notes);
+            Assert.Empty(await TestHost.Resolve<IShootService>().GetEventImagesAsync(id));
 
-                await SetOnlineAsync(h, true);
-                Assert.Equal("Written in the field", (await ShootOnServer(id)).Notes.Single().Message);
-                Assert.Single(await TestHost.Resolve<IShootService>().GetEventImagesAsync(id));
+            await h.SetOnlineAsync(true);
+            Assert.Equal("Written in the field", (await ShootOnServer(id)).Notes.Single().Message);
+            Assert.Single(await TestHost.Resolve<IShootService>().GetEventImagesAsync(id));
 
-                await h.Run("EditNoteCommand");
-                await h.Run("NoteMessage = Written at home");
-                await h.Run("UpdateNoteCommand");
-                await SetOnlineAsync(h, false);
-                await SetOnlineAsync(h, true);
-                Assert.Equal("Written at home", (await ShootOnServer(id)).Notes.Single().Message);
-                Assert.Single(await TestHost.Resolve<IShootService>().GetEventImagesAsync(id));
-            }
-            finally
-            {
-                await SetOnlineAsync(h, true);
-            }
+            await h.Run("EditNoteCommand");
+            await h.Run("NoteMessage = Written at home");
+            await h.Run("UpdateNoteCommand");
+            await h.SetOnlineAsync(false);
+            await h.SetOnlineAsync(true);
+            Assert.Equal("Written at home", (await ShootOnServer(id)).Notes.Single().Message);
+            Assert.Single(await TestHost.Resolve<IShootService>().GetEventImagesAsync(id));
         }
 
         // UpcomingShootViewModel opened by id alone (a shoot push): the shoot loads, and so does the position its directions need.
@@ -93,37 +86,13 @@ namespace BriteRen.Tests
         {
             using var h = await TestHost.StartAsync();
             await h.SignUpAsync();
-            await h.Run("HomeDrawer.RecentShootButtonCommand");
-            await PickPrivateAsync(h, "Home farm", "SW1A 1AA", DateTime.Today.AddDays(5));
-            await SendAsync(h);
+            await ArrangePrivateAsync(h, "SW1A 1AA");
             var id = Shoots(await h.WaitFor<ShootsViewModel>(vm => Shoots(vm).Any()))[0].Shoot.Id;
 
-            await h.Host.Ui.Invoke(() =>
-            {
-                TestHost.Resolve<IPushNotificationService>().ReceivedPushNotification($"briteren://shoot/{id}");
-                return true;
-            });
+            await h.Host.Ui.Invoke(() => TestHost.Resolve<IPushNotificationService>().ReceivedPushNotification($"briteren://shoot/{id}"));
             var shoot = await h.WaitFor<UpcomingShootViewModel>(vm => vm.ShootItem != null);
             Assert.Equal(("Home farm", true), (shoot.LocationName, shoot.IsHost));
             Assert.Contains("[map] Home farm at 51.501009, -0.141588", await h.Run("DirectionsCommand"));
-        }
-
-        /// <summary>
-        /// Switches the device's network on or off on the app's thread and waits for the app to settle.
-        /// ConnectivityService instances of hosts that ran before in this process are still hooked
-        /// to the static event; they are unhooked first so only this app reacts.
-        /// </summary>
-        private static async Task SetOnlineAsync(TestHost h, bool online)
-        {
-            var current = TestHost.Resolve<IConnectivityService>();
-            var field = typeof(Connectivity).GetField(nameof(Connectivity.ConnectivityChanged), BindingFlags.Static | BindingFlags.NonPublic);
-            field.SetValue(null, Delegate.Combine(((Delegate)field.GetValue(null))?.GetInvocationList().Where(d => d.Target == current).ToArray()));
-            await h.Host.Ui.Invoke(() =>
-            {
-                Connectivity.SetNetworkAccess(online ? NetworkAccess.Internet : NetworkAccess.None);
-                return true;
-            });
-            await h.Run("show");
         }
     }
 }

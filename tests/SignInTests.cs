@@ -178,7 +178,7 @@ namespace BriteRen.Tests
             var storage = TestHost.Resolve<ISecureStorageService>();
             Assert.Equal(email, await storage.GetDefaultId());
             Assert.Equal(TestHost.Password, await storage.GetAsync<string>(email));
-            foreach (var file in Directory.GetFiles(folder, "*.db*", SearchOption.AllDirectories))
+            foreach (var file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
             {
                 Assert.DoesNotContain(TestHost.Password, Encoding.UTF8.GetString(File.ReadAllBytes(file)));
             }

@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -14,6 +15,9 @@ using System.Threading.Tasks;
 using BriteRen.Example;
 using MvvmCross.Platform;
 using BriteRen.Common.ViewModels;
+using BriteRen.Common.ViewModels.Guns;
+using Newtonsoft.Json;
+using Xamarin.Essentials;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -26,6 +30,7 @@ namespace BriteRen.Tests
         private static readonly string Repo = Path.GetDirectoryName(Path.GetDirectoryName(SourcePath()));
         private static readonly string ServerLog = Path.Combine(Path.GetTempPath(), "briteren-tests-server.log");
         private static bool _serverStarted;
+        private static bool _swept;
         private readonly Recorder _output = new Recorder();
         private readonly Answers _answers = new Answers();
 
@@ -39,7 +44,7 @@ namespace BriteRen.Tests
         {
             await EnsureServerAsync();
             var root = Path.Combine(Path.GetTempPath(), "briteren-tests");
-            foreach (var old in Directory.Exists(root) ? Directory.GetDirectories(root) : new string[0])
+            foreach (var old in !_swept && Directory.Exists(root) ? Directory.GetDirectories(root) : new string[0])
             {
                 try
                 {
@@ -52,6 +57,11 @@ namespace BriteRen.Tests
                 {
                 }
             }
+            _swept = true;
+            // Hosts that ran before in this process are gone, but their services stay hooked to the
+            // device's static connectivity event: unhook them, and start online.
+            typeof(Connectivity).GetField(nameof(Connectivity.ConnectivityChanged), BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            Connectivity.SetNetworkAccess(NetworkAccess.Internet);
             var host = new TestHost { Folder = folder ?? Path.Combine(root, Guid.NewGuid().ToString("N")) };
             Environment.SetEnvironmentVariable("BRITEREN_PREFERENCES_DIR", Path.Combine(host.Folder, "preferences"));
             await host.Host.StartAsync(host.Folder, host._answers, host._output);
@@ -59,6 +69,37 @@ namespace BriteRen.Tests
         }
 
         public static T Resolve<T>() where T : class => Mvx.Resolve<T>();
+
+        /// <summary>
+        /// Opens the gun picker with the command and picks the guests from the address book
+        /// (contacts.json in the app folder).
+        /// </summary>
+        public async Task PickContactsAsync(string openPicker, params string[] guests)
+        {
+            File.WriteAllText(Path.Combine(Folder, "contacts.json"),
+                JsonConvert.SerializeObject(guests.Select((email, i) => new { name = $"Guest {(char)('A' + i)}", email })));
+            await Run(openPicker);
+            await WaitFor<GunsInviteViewModel>(vm => !vm.Loading);
+            await Run("DoOnInviteGunCommand");
+            var contacts = await WaitFor<ContactsViewModel>(vm => !vm.Loading && vm.Items?.Count > 0);
+            foreach (var guest in guests)
+            {
+                await Run($"ItemSelectCommand Items[{contacts.Items.ToList().FindIndex(i => (i as ContactsItemViewModel)?.Contact.Email == guest)}]");
+            }
+            await Run("ConfirmCommand");
+            if (Host.Presenter.CurrentViewModel is GunsContainerViewModel)
+            {
+                await Run("back"); // the contacts' container activity is left empty, as on the phone
+            }
+            await WaitFor<GunsInviteViewModel>(vm => vm.SelectedUserList.Count == guests.Length);
+        }
+
+        /// <summary>Switches the device's network on or off on the app's thread and waits for the app to settle.</summary>
+        public async Task SetOnlineAsync(bool online)
+        {
+            await Host.Ui.Invoke(() => Connectivity.SetNetworkAccess(online ? NetworkAccess.Internet : NetworkAccess.None));
+            await Run("show");
+        }
 
         public static string NewEmail() => $"t{Guid.NewGuid():N}@example.com";
 
