@@ -95,11 +95,12 @@ namespace BriteRen.Common.ViewModels
 
         /// <summary>
         /// Keeps the shoot in progress, or else the next one, for offline use, under the user's id:
-        /// the key OfflineCachingService reads.
+        /// the key OfflineCachingService reads. Cancelled shoots are left out, as the home tray does.
         /// </summary>
         private async Task CacheLatestShootAsync(IEnumerable<Shoot> shoots)
         {
-            var latestShoot = shoots.Where(shoot => shoot.TimeStatus != TimeStatus.Past).OrderBy(shoot => shoot.Date).FirstOrDefault();
+            var latestShoot = shoots.Where(shoot => shoot.TimeStatus != TimeStatus.Past && shoot.Status != ShootStatus.Cancelled)
+                .OrderBy(shoot => shoot.Date).FirstOrDefault();
             var userId = _authenticationService.UserDetails?.UserId;
             if (latestShoot == null || userId == null)
             {
