@@ -218,7 +218,7 @@ namespace BriteRen.Droid.Views
                 return;
             }
 
-            if (SupportFragmentManager.BackStackEntryCount > 1)
+            if (FragmentManager.BackStackEntryCount > 1)
                 base.OnBackPressed();
             else
             {
