@@ -3,6 +3,8 @@ using Android.Content;
 using Android.Database;
 using Android.Provider;
 using Plugin.CurrentActivity;
+using Plugin.Permissions;
+using Plugin.Permissions.Abstractions;
 using BriteRen.Common.Helpers;
 using BriteRen.Common.Models;
 using BriteRen.Common.Services.Interfaces;
@@ -15,11 +17,26 @@ namespace BriteRen.Droid.Services
     /// </summary>
     public class ContactService : IContactService
     {
+        private bool _permissionAsked;
+
         /// <summary>
-        /// Needs permission to read contacts. Phones come first in the list, then emails.
+        /// Without the contacts permission the list is empty and the permission is asked for, once
+        /// for each picker (which reads again when it resumes after the answer). Phones come first
+        /// in the list, then emails.
         /// </summary>
         public ICollection<Contact> GetContactsEmails()
         {
+            // Plugin.Permissions answers the check at once on Android.
+            if (CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Contacts).Result != PermissionStatus.Granted)
+            {
+                if (!_permissionAsked)
+                {
+                    _permissionAsked = true;
+                    CrossPermissions.Current.RequestPermissionsAsync(Permission.Contacts);
+                }
+                return new List<Contact>();
+            }
+
             var contentResolver = CrossCurrentActivity.Current.Activity.ContentResolver;
             var cursor = contentResolver.Query(
                 ContactsContract.CommonDataKinds.Contactables.ContentUri,
