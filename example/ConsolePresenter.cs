@@ -10,9 +10,13 @@ using System.Threading.Tasks;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Core.Views;
 using MvvmCross.Platform;
+using BriteRen.Common.Enum;
+using BriteRen.Common.Models;
 using BriteRen.Common.Presenters;
+using BriteRen.Common.Resources;
 using BriteRen.Common.Services.Interfaces;
 using BriteRen.Common.ViewModels;
+using BriteRen.Common.ViewModels.Common;
 using BriteRen.Common.ViewModels.Guns;
 
 namespace BriteRen.Example
@@ -43,6 +47,11 @@ namespace BriteRen.Example
         public IMvxViewModel[] Tabs { get; internal set; }
 
         public int Tab { get; internal set; }
+
+        /// <summary>
+        /// The main screen's home tray is open over it.
+        /// </summary>
+        public bool TrayOpen { get; internal set; }
     }
 
     /// <summary>
@@ -62,7 +71,7 @@ namespace BriteRen.Example
         };
 
         private static readonly Regex ViewClass = new Regex(@"class\s+\w+\s*:\s*(BaseAppCompatActivity|BaseFragment|BaseDialogFragment)<(\w+)>");
-        private static readonly Regex HostAttribute = new Regex(@"\[\s*Mvx(?:Dialog)?FragmentPresentation(?:Attribute)?\s*\([^\]]*?typeof\((\w+)\)");
+        private static readonly Regex HostAttribute = new Regex(@"\[\s*(?:[\w.]+\.)?Mvx(?:Dialog)?FragmentPresentation(?:Attribute)?\s*\([^\]]*?typeof\((\w+)\)");
         private static readonly Dictionary<string, (ViewKind Kind, string[] Hosts)> Views = ReadDroidViews();
 
         private readonly object _lock = new object();
@@ -130,26 +139,31 @@ namespace BriteRen.Example
 
         /// <summary>
         /// The flow to finish is taken now, as the activity current at the call is the one that
-        /// finishes; it goes on the UI thread like the rest.
+        /// finishes; it goes on the UI thread like the rest. As CustomPresenter, a dialog open on
+        /// the top activity is the current flow.
         /// </summary>
         public void ChangePresentation(MvxPresentationHint hint)
         {
             List<Screen> finished;
             lock (_lock)
             {
+                var activity = _stack.FindLastIndex(s => s.Kind == ViewKind.Activity);
                 var from = hint is FinishMainFlowPresentationHint
                     ? _stack.FindLastIndex(s => s.Tabs != null)
                     : -1;
                 if (from < 0 && (hint is FinishMainFlowPresentationHint || hint is FinishCurrentFlowPresentationHint))
                 {
-                    from = _stack.FindLastIndex(s => s.Kind == ViewKind.Activity);
+                    from = activity;
                 }
                 if (from < 0)
                 {
                     _device.WriteLine($"[presenter] {hint.GetType().Name} changes nothing here");
                     return;
                 }
-                finished = _stack.Skip(from).ToList();
+                var dialog = _stack.FindLastIndex(s => s.Kind == ViewKind.Dialog);
+                finished = hint is FinishCurrentFlowPresentationHint && dialog > activity
+                    ? new List<Screen> { _stack[dialog] }
+                    : _stack.Skip(from).ToList();
             }
             _ui.Post(_ => Apply(() => _stack.RemoveAll(finished.Contains)), null);
         }
@@ -174,6 +188,26 @@ namespace BriteRen.Example
             // Each page scroll also unsubscribes the Explore page's messages (MainScreenActivity).
             (main.Tabs[1] as ExploreViewModel)?.UnsubscribeMessages();
             LoadPage(main, index);
+        }
+
+        /// <summary>
+        /// Opens the home tray of the main screen on top, as MainScreenActivity.OpenDrawer does:
+        /// the tray loads its shoots each time it opens.
+        /// </summary>
+        public Task OpenTray()
+        {
+            var main = Top;
+            if (main?.Tabs == null)
+            {
+                _device.WriteLine("[presenter] the tray is on the main screen only");
+                return null;
+            }
+            if (main.TrayOpen)
+            {
+                return null;
+            }
+            main.TrayOpen = true;
+            return ((MainScreenViewModel)main.ViewModel).LoadShootsForDrawer();
         }
 
         private void Push(IMvxViewModel viewModel)
@@ -248,6 +282,7 @@ namespace BriteRen.Example
             }
             foreach (var viewModel in allAfter.Except(allBefore))
             {
+                AnswerEvents(viewModel);
                 Call(viewModel, nameof(viewModel.ViewCreated), viewModel.ViewCreated);
             }
             foreach (var viewModel in shown)
@@ -286,6 +321,63 @@ namespace BriteRen.Example
             if (viewModel is LocationSelectionViewModel locations)
             {
                 Watch(locations.InitialLoad(), "LocationSelectionViewModel.InitialLoad");
+            }
+        }
+
+        /// <summary>
+        /// What the Droid views do when their view model raises an event that moves a job on
+        /// (ShootEventGalleryFragment and its preview, ChatFragment, UpdateUserDetailsFragment,
+        /// ShootListOfGunsFragment, CalendarActivity).
+        /// </summary>
+        private void AnswerEvents(IMvxViewModel viewModel)
+        {
+            switch (viewModel)
+            {
+                case ShootEventGalleryViewModel gallery:
+                    // The drop-down's closing animation ends by allowing a new image.
+                    gallery.OnDropDownClose += (sender, e) => _ui.Post(_ => gallery.CanAddImage = true, null);
+                    break;
+                case ShootEventGalleryPreviewViewModel preview:
+                    // The popup holds only the option that GetImageOptions picks, at that index.
+                    preview.OnOptionsClicked += (sender, e) => ShowOptions(e.Title, new[] { e.Options.ElementAt((int)preview.GetImageOptions()) });
+                    break;
+                case ChatViewModel chat:
+                    chat.OptionsPressed += (sender, e) => ShowOptions(e.Title, e.Options);
+                    break;
+                case UpdateUserDetailsViewModel details:
+                    details.OptionsPressed += (sender, e) => ShowOptions(e.Title, e.Options);
+                    break;
+                case ShootListOfGunsViewModel guns:
+                    // GunOptionsCustomDialog: chat, remove for the host only, cancel.
+                    guns.ShowGunOptions += (sender, e) =>
+                    {
+                        var invite = (InviteOptions)sender;
+                        var options = new Dictionary<string, Action> { { $"{StringResources.ChatWith}{invite.SelectedGun.FirstName}", () => guns.OpenChatCommand.Execute(invite.SelectedGun) } };
+                        if (invite.UserInfo != null && (invite.UserInfo.Organiser || invite.UserInfo.Status == ShootInvitationStatus.Host))
+                        {
+                            options.Add(StringResources.UnfriendThisGun, () => guns.RemoveGunCommand.Execute(invite.SelectedGun));
+                        }
+                        options.Add(StringResources.Cancel, null);
+                        ShowOptions(null, options);
+                    };
+                    break;
+                case CalendarViewModel calendar:
+                    // The month's slide ends by loading the new month's days.
+                    calendar.ChangeMonth += (sender, e) => _ui.Post(_ => calendar.LoadCalendarForNewDateTime(), null);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// A popup menu: one line with the numbered options, and the choice read from the next line.
+        /// </summary>
+        private void ShowOptions(string title, IEnumerable<KeyValuePair<string, Action>> options)
+        {
+            var list = options.ToList();
+            _device.WriteLine($"[options] {(string.IsNullOrEmpty(title) ? string.Empty : title + ": ")}{string.Join("  ", list.Select((o, i) => $"[{i + 1}] {o.Key}"))}; a number picks, anything else cancels");
+            if (int.TryParse(_device.ReadLine()?.Trim(), out var pick) && pick >= 1 && pick <= list.Count)
+            {
+                list[pick - 1].Value?.Invoke();
             }
         }
 

@@ -26,7 +26,9 @@ using BriteRen.Common.Resources;
 using BriteRen.Common.Services;
 using BriteRen.Common.Services.Interfaces;
 using BriteRen.Common.ViewModels;
+using BriteRen.Common.ViewModels.MainView;
 using BriteRen.Droid.Services;
+using Xamarin.Essentials;
 
 namespace BriteRen.Example
 {
@@ -101,7 +103,7 @@ namespace BriteRen.Example
             }
 
             var changes = Presenter.Changes;
-            var screen = (Presenter.CurrentViewModel, Presenter.CurrentTab);
+            var screen = (Presenter.CurrentViewModel, Presenter.CurrentTab, Tray());
             var changed = new HashSet<string>();
             PropertyChangedEventHandler onChanged = (sender, e) =>
             {
@@ -131,7 +133,7 @@ namespace BriteRen.Example
                 Device.WriteLine("(no screen left: the app has closed)");
                 return false;
             }
-            var full = line == "show" || screen != (Presenter.CurrentViewModel, Presenter.CurrentTab);
+            var full = line == "show" || screen != (Presenter.CurrentViewModel, Presenter.CurrentTab, Tray());
             await Ui.Invoke(() => Print(full ? null : changed));
             return true;
         }
@@ -225,6 +227,22 @@ namespace BriteRen.Example
             {
                 return Back();
             }
+            if (line == "tray")
+            {
+                return Presenter.OpenTray();
+            }
+            // The device's part: its network going off or on, and a push's deep link, as
+            // CustomDeepLinkAction hands it on.
+            if (line == "network off" || line == "network on")
+            {
+                Connectivity.SetNetworkAccess(line == "network on" ? NetworkAccess.Internet : NetworkAccess.None);
+                return null;
+            }
+            if (line.StartsWith("push "))
+            {
+                Mvx.Resolve<IPushNotificationService>().ReceivedPushNotification(line.Substring(5).Trim());
+                return null;
+            }
             if (line.StartsWith("tab "))
             {
                 var tab = line.Substring(4).Trim();
@@ -250,9 +268,13 @@ namespace BriteRen.Example
             var space = line.IndexOf(' ');
             var name = space < 0 ? line : line.Substring(0, space);
             var argument = space < 0 ? null : line.Substring(space + 1).Trim();
-            if (!(Resolve(name, out _, out _) is ICommand command))
+            if (!(Resolve(name, out var commandOwner, out _) is ICommand command))
             {
                 throw new InvalidOperationException($"{name} is not a command");
+            }
+            if (commandOwner is HomeDrawerViewModel)
+            {
+                Presenter.Top.TrayOpen = false; // the tray's buttons close it
             }
             var interfaces = command.GetType().GetInterfaces().Where(i => i.IsGenericType).ToList();
             var parameterType = interfaces.FirstOrDefault(i => i.GetGenericTypeDefinition() == typeof(IMvxCommand<>))?.GetGenericArguments()[0];
@@ -283,6 +305,11 @@ namespace BriteRen.Example
         {
             var stack = Presenter.Stack.ToList();
             var top = stack.Last();
+            if (top.TrayOpen)
+            {
+                top.TrayOpen = false;
+                return;
+            }
             var navigation = Mvx.Resolve<IMvxNavigationService>();
             await (top.ViewModel is IBaseViewModel viewModel ? viewModel.OnGoBackAsync() : navigation.Close(top.ViewModel));
             // The presenter applies a close on this UI thread after the call that asked for it.
@@ -296,11 +323,17 @@ namespace BriteRen.Example
         }
 
         /// <summary>
-        /// The view models on the screen: the shown page of the main screen first, then the top.
+        /// The view models on the screen: the open tray or the shown page of the main screen
+        /// first, then the top.
         /// </summary>
         private List<object> Shown()
         {
-            return new object[] { Presenter.CurrentTab, Presenter.CurrentViewModel }.Where(v => v != null).ToList();
+            return new object[] { Tray() ?? Presenter.CurrentTab, Presenter.CurrentViewModel }.Where(v => v != null).ToList();
+        }
+
+        private HomeDrawerViewModel Tray()
+        {
+            return Presenter.Top?.TrayOpen == true ? ((MainScreenViewModel)Presenter.Top.ViewModel).HomeDrawer : null;
         }
 
         private object Resolve(string path, out object owner, out PropertyInfo property)
@@ -439,7 +472,12 @@ namespace BriteRen.Example
             }
             text.AppendLine();
             AppendMembers(text, top.ViewModel);
-            if (tab != null)
+            if (Tray() != null)
+            {
+                text.AppendLine("-- tray: HomeDrawerViewModel (back closes it)");
+                AppendMembers(text, Tray());
+            }
+            else if (tab != null)
             {
                 text.AppendLine($"-- tab {top.Tab + 1} {titles?[top.Tab]}: {tab.GetType().Name}");
                 AppendMembers(text, tab);

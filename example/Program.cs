@@ -5,7 +5,7 @@ using BriteRen.Example;
 var host = new ExampleHost();
 var home = ExampleHost.DefaultHome();
 Console.WriteLine($"BriteRen example, app folder {home}");
-Console.WriteLine("Type: Name = value | SomeCommand [argument] | Items[2].SomeCommand | tab N | back | show | quit");
+Console.WriteLine("Type: Name = value | SomeCommand [argument] | Items[2].SomeCommand | tab N | tray | network off/on | push URL | back | show | quit");
 await host.StartAsync(home, Console.In, Console.Out, Console.IsInputRedirected);
 while (true)
 {

@@ -54,34 +54,30 @@ namespace BriteRen.Tests
                 Assert.IsType(type, h.Host.Presenter.CurrentTab);
             }
 
-            Assert.Equal(StringResources.EnterShoot, main.HomeDrawer.ShootTitleStatus);
-            await h.Run("HomeDrawer.RecentShootButtonCommand");
+            Assert.Contains($"ShootTitleStatus = \"{StringResources.EnterShoot}\"", await h.Run("tray"));
+            await h.Run("RecentShootButtonCommand");
             await h.WaitFor<ArrangeShootViewModel>();
         }
 
-        // Job 7 rule: the tray shows the next shoot before the latest one and never a cancelled one.
+        // Job 7 rule: the tray, opened after shoots were made, shows the next shoot before the latest one and never a cancelled one.
         [Fact]
         public async Task HomeTrayPicksNextShootOverLatestAndCancelled()
         {
-            string folder;
-            using (var h = await TestHost.StartAsync())
-            {
-                await h.SignUpAsync();
-                folder = h.Folder;
-                Assert.True(await ShootAsync("loc-hartley", DateTime.Today.AddDays(-7)));
-                Assert.True(await ShootAsync("loc-ashcombe", DateTime.Today.AddDays(1)));
-                Assert.True(await ShootAsync("loc-hartley", DateTime.Today.AddDays(3)));
-                var shoots = TestHost.Resolve<IShootService>();
-                var tomorrow = (await shoots.GetShootEventsAsync()).Single(s => s.Date.Date == DateTime.Today.AddDays(1));
-                Assert.True(await shoots.CancelEventAsync(tomorrow.Id));
-            }
+            using var h = await TestHost.StartAsync();
+            await h.SignUpAsync();
+            Assert.True(await ShootAsync("loc-hartley", DateTime.Today.AddDays(-7)));
+            Assert.True(await ShootAsync("loc-ashcombe", DateTime.Today.AddDays(1)));
+            Assert.True(await ShootAsync("loc-hartley", DateTime.Today.AddDays(3)));
+            var shoots = TestHost.Resolve<IShootService>();
+            var tomorrow = (await shoots.GetShootEventsAsync()).Single(s => s.Date.Date == DateTime.Today.AddDays(1));
+            Assert.True(await shoots.CancelEventAsync(tomorrow.Id));
 
-            using var again = await TestHost.StartAsync(folder);
-            var main = await again.WaitFor<MainScreenViewModel>(m => m.HomeDrawer.SortedShoot != null);
+            await h.Run("tray");
+            var main = await h.WaitFor<MainScreenViewModel>(m => m.HomeDrawer.SortedShoot != null);
             Assert.Equal(DateTime.Today.AddDays(3), main.HomeDrawer.SortedShoot.Date.Date);
             Assert.Equal(StringResources.NextShoot, main.HomeDrawer.ShootTitleStatus);
-            await again.Run("HomeDrawer.RecentShootButtonCommand");
-            await again.WaitFor<UpcomingShootViewModel>();
+            await h.Run("RecentShootButtonCommand");
+            await h.WaitFor<UpcomingShootViewModel>();
         }
 
         // Job 8: global search finds guns by name and estates; an estate opens its details.

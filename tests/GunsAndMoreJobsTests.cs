@@ -5,9 +5,9 @@ using System.Net.Http;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using BriteRen.Common;
-using BriteRen.Common.EventArguments;
 using BriteRen.Common.Resources;
 using BriteRen.Common.ViewModels;
 using BriteRen.Common.ViewModels.Alerts;
@@ -154,10 +154,9 @@ namespace BriteRen.Tests
             using var h = await TestHost.StartAsync();
             var me = await Api.Login(await h.SignUpAsync());
             var url = await Api.Syndicate(me, await Api.Register("Bob"));
-            var chat = await OpenFirstSyndicateChat(h);
+            await OpenFirstSyndicateChat(h);
 
-            h.Answer("y");
-            await ChooseOption(h, chat, StringResources.LeaveSyndicate);
+            await ChooseOption(h, StringResources.LeaveSyndicate, "y");
 
             await h.WaitFor<MainScreenViewModel>();
             Assert.Empty((await Api.Call(me, HttpMethod.Get, "/syndicates"))["contents"].AsArray());
@@ -171,10 +170,9 @@ namespace BriteRen.Tests
             using var h = await TestHost.StartAsync();
             var me = await Api.Login(await h.SignUpAsync());
             var url = await Api.Syndicate(me, await Api.Register("Bob"));
-            var chat = await OpenFirstSyndicateChat(h);
+            await OpenFirstSyndicateChat(h);
 
-            h.Answer("Wood Pigeons");
-            await ChooseOption(h, chat, StringResources.RenameSyndicate);
+            await ChooseOption(h, StringResources.RenameSyndicate, "Wood Pigeons");
 
             Assert.Equal("Wood Pigeons", (string)(await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}"))["name"]);
             await h.WaitFor<ChatViewModel>(vm => vm.Title == "Wood Pigeons");
@@ -187,12 +185,11 @@ namespace BriteRen.Tests
             using var h = await TestHost.StartAsync();
             var me = await Api.Login(await h.SignUpAsync());
             await Api.Friends(me, await Api.Register("Bob"));
-            var chat = await OpenFirstGunChat(h);
+            await OpenFirstGunChat(h);
 
-            Assert.Equal(2, (await OpenOptions(h, chat)).Options.Count);
+            Assert.Equal(2, Regex.Matches(await OpenOptions(h), @"\[\d+\] ").Count);
 
-            h.Answer("y");
-            await ChooseOption(h, chat, StringResources.UnfriendThisGun);
+            await ChooseOption(h, StringResources.UnfriendThisGun, "y");
 
             await h.WaitFor<MainScreenViewModel>();
             Assert.Empty((await Api.Call(me, HttpMethod.Get, "/guns"))["contents"].AsArray());
@@ -209,9 +206,9 @@ namespace BriteRen.Tests
             await Api.Friends(me, bob);
             await Api.Friends(me, cat);
             await Api.Friends(bob, cat);
-            var chat = await OpenFirstGunChat(h, 2);
+            await OpenFirstGunChat(h, 2);
 
-            await ChooseOption(h, chat, StringResources.InCommonWithYou);
+            await ChooseOption(h, StringResources.InCommonWithYou);
             var inCommon = await h.WaitFor<InCommonViewModel>(vm => !vm.Loading && vm.HasGunsInCommon);
             var other = inCommon.Gun.Id == bob.Id ? cat : bob;
             Assert.Equal(other.Id, ((GunsInviteGunItemViewModel)Assert.Single(inCommon.GunsInCommon)).Gun.Id);
@@ -220,7 +217,7 @@ namespace BriteRen.Tests
             await h.WaitFor<ArrangeShootViewModel>();
         }
 
-        // Job 37: accept a received invitation and delete a sent one.
+        // Job 37: accept a received invitation and delete a sent one; then chat with the accepted gun, in place of the invitations.
         [Fact]
         public async Task PendingInvitationsAcceptReceivedAndDeleteSent()
         {
@@ -246,6 +243,11 @@ namespace BriteRen.Tests
             var guns = (await Api.Call(me, HttpMethod.Get, "/guns"))["contents"].AsArray();
             Assert.Equal(1, (int)Assert.Single(guns, g => (string)g["_id"] == cat.Id)["accepted"]);
             Assert.DoesNotContain(guns, g => (string)g["_id"] == dan.Id);
+
+            await h.Run("InvitationsReceivedList[0].ChatCommand");
+            await h.WaitFor<ChatViewModel>();
+            Assert.Equal(new[] { typeof(MainScreenViewModel), typeof(GunChatContainerViewModel), typeof(ChatViewModel) },
+                h.Host.Presenter.Stack.Select(s => s.ViewModel.GetType()));
         }
 
         // Job 37, error path: accepting an invitation the sender has withdrawn fails quietly, without offering a chat.
@@ -308,23 +310,15 @@ namespace BriteRen.Tests
             return await h.WaitFor<ChatViewModel>();
         }
 
-        /// <summary>Opens the chat's options menu and picks the entry starting with the given text, as ChatFragment's popup does.</summary>
-        private static async Task<OptionsMenuEventArguments> OpenOptions(TestHost h, ChatViewModel chat)
-        {
-            OptionsMenuEventArguments menu = null;
-            EventHandler<OptionsMenuEventArguments> onMenu = (s, e) => menu = e;
-            chat.OptionsPressed += onMenu;
-            await h.Run("OptionsCommand");
-            chat.OptionsPressed -= onMenu;
-            return menu;
-        }
+        /// <summary>Opens the chat's options menu and returns the line it printed; nothing is picked.</summary>
+        private static async Task<string> OpenOptions(TestHost h) => Regex.Match(await h.Run("OptionsCommand"), @"\[options\].*").Value;
 
-        private static async Task ChooseOption(TestHost h, ChatViewModel chat, string option)
+        /// <summary>Picks the entry starting with the given text from the chat's options menu, then gives the answers that follow.</summary>
+        private static async Task ChooseOption(TestHost h, string option, params string[] then)
         {
-            var menu = await OpenOptions(h, chat);
-            var action = menu.Options.Single(o => o.Key.StartsWith(option)).Value;
-            await h.Host.Ui.Invoke(action);
-            await h.Run("show");
+            var number = Regex.Match(await OpenOptions(h), $@"\[(\d+)\] {Regex.Escape(option)}").Groups[1].Value;
+            h.Answer(then.Prepend(number).ToArray());
+            await h.Run("OptionsCommand");
         }
 
         /// <summary>Other guns, acting on the stand-in server directly (backend and chat).</summary>

@@ -38,7 +38,7 @@ namespace BriteRen.Tests
             Assert.Equal(1, more.GunCount);
         }
 
-        // Job 40: a new name and phone number are saved, and the More tab reloads with them.
+        // Job 40: a new name, phone number and avatar (picked from the photo menu) are saved, and the More tab reloads with them.
         [Fact]
         public async Task UpdateUserDetailsSavesNameAndPhone()
         {
@@ -49,12 +49,15 @@ namespace BriteRen.Tests
             await h.WaitFor<UpdateUserDetailsViewModel>();
             await h.Run("FirstName = Anna");
             await h.Run("PhoneNumber = 07700900123");
+            h.Answer("2");
+            Assert.Contains($"[2] {StringResources.SelectPhotoButton}", await h.Run("OptionsCommand"));
             await h.Run("SaveChangesCommand");
 
             await h.WaitFor<MoreViewModel>(vm => vm.Username == "Anna Lee");
             var user = await Api.Call(me, HttpMethod.Get, "");
             Assert.Equal("Anna", (string)user["firstName"]);
             Assert.EndsWith("7700900123", (string)user["phoneNumber"]);
+            Assert.False(string.IsNullOrEmpty((string)user["avatar"]));
         }
 
         // Job 40, rule: a phone number is 10 digits, or 11 starting with 0; only a valid, changed one can be saved.
@@ -221,7 +224,7 @@ namespace BriteRen.Tests
             var cat = await Api.Register("Cat");
             await Api.Invite(cat, me);
 
-            await h.Host.Ui.Invoke(() => TestHost.Resolve<IPushNotificationService>().ReceivedPushNotification("briteren://guninvite"));
+            await h.Run("push briteren://guninvite");
 
             var pending = await h.WaitFor<PendingInvitationsViewModel>(vm => vm.HasReceivedInvitations);
             Assert.Equal(cat.Id, pending.InvitationsReceivedList.Single().Sender.Id);

@@ -40,7 +40,7 @@ namespace BriteRen.Tests
             Assert.Single(await TestHost.Resolve<IShootService>().GetShootEventsAsync());
         }
 
-        // Job 17: an estate shoot, its date picked on the calendar and a bag size set, is sent and confirmed.
+        // Job 17: an estate shoot, its date picked on next month's calendar and a bag size set, is sent and confirmed.
         [Fact]
         public async Task ArrangeEstateShoot()
         {
@@ -50,12 +50,9 @@ namespace BriteRen.Tests
             await PickEstateAsync(h);
             Assert.Contains("[EnterNewShootCommand cannot execute now]", await h.Run("EnterNewShootCommand"));
             await h.Run("SelectDateCommand");
-            var calendar = await h.WaitFor<CalendarViewModel>(vm => vm.Items?.Count > 0);
-            if (!calendar.Items.Any(d => d.IsDaySelectable))
-            {
-                await h.Run("BottomCalendarButtonCommand");
-                await h.Host.Ui.Invoke(() => calendar.LoadCalendarForNewDateTime());
-            }
+            await h.WaitFor<CalendarViewModel>(vm => vm.Items?.Count > 0);
+            await h.Run("BottomCalendarButtonCommand");
+            var calendar = await h.WaitFor<CalendarViewModel>(vm => vm.Items[15].ItemDate.Month == DateTime.Today.AddMonths(1).Month);
             var day = calendar.Items.Last(d => d.IsDaySelectable);
             await h.Run($"ItemSelectCommand Items[{calendar.Items.IndexOf(day)}]");
             await h.Run("SelectDateCommand");
@@ -175,7 +172,8 @@ namespace BriteRen.Tests
             var guns = await h.WaitFor<ShootListOfGunsViewModel>(vm => vm.ListOfGuns?.Count == 1);
             Assert.True(guns.IsHost && guns.ShowInviteGunsButton);
 
-            await h.Run("RemoveGunCommand ListOfGuns[0].Gun");
+            h.Answer("2");
+            Assert.Contains($"[2] {StringResources.UnfriendThisGun}", await h.Run("ListOfGuns[0].CellOptionsTappedCommand"));
             await h.PickContactsAsync("InviteGunCommand", second);
             await h.Run("SelectGunsCommand");
             await h.WaitFor<ShootListOfGunsViewModel>(vm => vm.ListOfGuns.Count == 1);
@@ -288,7 +286,7 @@ namespace BriteRen.Tests
                 (await ShootOnServer(shoot.ShootItem.Shoot.Id)).Notes.Select(n => n.Message).OrderBy(m => m));
         }
 
-        // Job 28: the host uploads a photo; a guest hides it from his gallery and shows it again; the host deletes it.
+        // Job 28: the host uploads two photos; a guest hides one from his gallery and shows it again; the host deletes one.
         [Fact]
         public async Task GalleryUploadHideUnhideDelete()
         {
@@ -297,6 +295,7 @@ namespace BriteRen.Tests
                 await OpenShootAsync(a);
                 await a.Run("OpenGalleryCommand");
                 await UploadPhotoAsync(a);
+                await UploadPhotoAsync(a);
             });
 
             using (var b = await TestHost.StartAsync())
@@ -304,22 +303,22 @@ namespace BriteRen.Tests
                 await b.SignUpAsync(host.Guest);
                 await OpenShootAsync(b);
                 await b.Run("OpenGalleryCommand");
-                await PreviewOptionAsync(b, ImageOptions.HideImage);
-                var gallery = await b.WaitFor<ShootEventGalleryViewModel>(vm => !vm.IsLoadingData && vm.IsGalleryEmpty);
+                var hidden = (await b.WaitFor<ShootEventGalleryViewModel>(vm => vm.CollectionOfImages?.Count == 2)).CollectionOfImages[0].Id;
+                await PreviewOptionAsync(b, 0, ImageOptions.HideImage);
+                var gallery = await b.WaitFor<ShootEventGalleryViewModel>(vm => !vm.IsLoadingData && vm.CollectionOfImages.Count == 1);
                 await b.Run("ShowHideHiddenImagesCommand");
-                Assert.Single(gallery.CollectionOfImages);
-                await PreviewOptionAsync(b, ImageOptions.UnhideImage);
+                Assert.Equal(2, gallery.CollectionOfImages.Count);
+                await PreviewOptionAsync(b, gallery.CollectionOfImages.ToList().FindIndex(i => i.Id == hidden), ImageOptions.UnhideImage);
                 await b.Run("ShowHideHiddenImagesCommand");
-                await b.WaitFor<ShootEventGalleryViewModel>(vm => !vm.IsLoadingData && vm.CollectionOfImages?.Count == 1);
+                await b.WaitFor<ShootEventGalleryViewModel>(vm => !vm.IsLoadingData && vm.CollectionOfImages?.Count == 2);
             }
 
             using var h = await TestHost.StartAsync(host.Folder);
             var shoot = await OpenShootAsync(h);
             await h.Run("OpenGalleryCommand");
-            h.Answer("y");
-            await PreviewOptionAsync(h, ImageOptions.DeleteImage);
-            await h.WaitFor<ShootEventGalleryViewModel>(vm => vm.IsGalleryEmpty);
-            Assert.Empty(await TestHost.Resolve<IShootService>().GetEventImagesAsync(shoot.ShootItem.Shoot.Id));
+            await PreviewOptionAsync(h, 0, ImageOptions.DeleteImage, "y");
+            await h.WaitFor<ShootEventGalleryViewModel>(vm => vm.CollectionOfImages?.Count == 1);
+            Assert.Single(await TestHost.Resolve<IShootService>().GetEventImagesAsync(shoot.ShootItem.Shoot.Id));
         }
 
         // Job 29: from the home tray a photo goes to a chosen shoot; back from its gallery shows that shoot.
@@ -463,27 +462,28 @@ namespace BriteRen.Tests
         }
 
         /// <summary>
-        /// In a shoot's gallery: a picture from the phone's gallery, uploaded from the drop-down.
+        /// In a shoot's gallery: a new picture from the phone's gallery, uploaded from the drop-down.
         /// </summary>
         private static async Task UploadPhotoAsync(TestHost h)
         {
-            await h.WaitFor<ShootEventGalleryViewModel>(vm => !vm.IsLoadingData && vm.CollectionOfImages != null);
+            var gallery = await h.WaitFor<ShootEventGalleryViewModel>(vm => !vm.IsLoadingData && vm.CollectionOfImages != null);
+            var (count, before) = (gallery.CollectionOfImages.Count, gallery.EventDropdownMenuVM.ImagePath);
             await h.Run("AddImageFromGalleryCommand");
+            Assert.NotEqual(before, gallery.EventDropdownMenuVM.ImagePath);
             await h.Run("EventDropdownMenuVM.UploadCommand");
-            await h.WaitFor<ShootEventGalleryViewModel>(vm => vm.CollectionOfImages.Count == 1);
+            await h.WaitFor<ShootEventGalleryViewModel>(vm => vm.CollectionOfImages.Count == count + 1);
         }
 
         /// <summary>
-        /// Opens the first picture in the gallery and runs the one option its menu offers, as
-        /// ShootEventGalleryPreviewFragment does.
+        /// Opens a picture of the gallery and picks the one option its menu offers, then gives the
+        /// answers that follow.
         /// </summary>
-        private static async Task PreviewOptionAsync(TestHost h, ImageOptions expected)
+        private static async Task PreviewOptionAsync(TestHost h, int index, ImageOptions expected, params string[] then)
         {
-            await h.WaitFor<ShootEventGalleryViewModel>(vm => !vm.IsLoadingData && vm.CollectionOfImages?.Count > 0);
-            await h.Run("OpenPreviewCommand CollectionOfImages[0]");
-            var preview = await h.WaitFor<ShootEventGalleryPreviewViewModel>();
-            Assert.Equal(expected, preview.GetImageOptions());
-            preview.OnOptionsClicked += (sender, e) => e.Options.Values.ToList()[(int)preview.GetImageOptions()]();
+            await h.WaitFor<ShootEventGalleryViewModel>(vm => !vm.IsLoadingData && vm.CollectionOfImages?.Count > index);
+            await h.Run($"OpenPreviewCommand CollectionOfImages[{index}]");
+            Assert.Equal(expected, (await h.WaitFor<ShootEventGalleryPreviewViewModel>()).GetImageOptions());
+            h.Answer(then.Prepend("1").ToArray());
             await h.Run("OpenOptionsCommand");
         }
     }

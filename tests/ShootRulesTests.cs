@@ -89,7 +89,7 @@ namespace BriteRen.Tests
             await ArrangePrivateAsync(h, "SW1A 1AA");
             var id = Shoots(await h.WaitFor<ShootsViewModel>(vm => Shoots(vm).Any()))[0].Shoot.Id;
 
-            await h.Host.Ui.Invoke(() => TestHost.Resolve<IPushNotificationService>().ReceivedPushNotification($"briteren://shoot/{id}"));
+            await h.Run($"push briteren://shoot/{id}");
             var shoot = await h.WaitFor<UpcomingShootViewModel>(vm => vm.ShootItem != null);
             Assert.Equal(("Home farm", true), (shoot.LocationName, shoot.IsHost));
             Assert.Contains("[map] Home farm at 51.501009, -0.141588", await h.Run("DirectionsCommand"));

@@ -94,12 +94,8 @@ namespace BriteRen.Tests
             await WaitFor<GunsInviteViewModel>(vm => vm.SelectedUserList.Count == guests.Length);
         }
 
-        /// <summary>Switches the device's network on or off on the app's thread and waits for the app to settle.</summary>
-        public async Task SetOnlineAsync(bool online)
-        {
-            await Host.Ui.Invoke(() => Connectivity.SetNetworkAccess(online ? NetworkAccess.Internet : NetworkAccess.None));
-            await Run("show");
-        }
+        /// <summary>Switches the device's network on or off, as the console's line does.</summary>
+        public Task SetOnlineAsync(bool online) => Run(online ? "network on" : "network off");
 
         public static string NewEmail() => $"t{Guid.NewGuid():N}@example.com";
 
