@@ -9,6 +9,8 @@ using BriteRen.Common.Services.Interfaces;
 using Xamarin.Essentials;
 using System.Collections.Generic;
 using BriteRen.Common.Enum;
+// Xamarin.Essentials has a DeviceType of its own.
+using DeviceType = BriteRen.Common.Enum.DeviceType;
 
 namespace BriteRen.Common.ViewModels
 {

@@ -116,6 +116,7 @@ namespace BriteRen.Common.ViewModels.Guns
         {
             base.UpdateSelected();
             RaisePropertyChanged(() => SelectedContacts);
+            RaisePropertyChanged(() => ConfirmCommand);
         }
 
         private async Task ConfirmAsync()
