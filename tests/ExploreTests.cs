@@ -200,8 +200,19 @@ namespace BriteRen.Tests
             Assert.Contains(details.GunsWhoShotHere, g => ((GunsInviteGunItemViewModel)g).Gun.Id == shooter);
             await h.Run("OpenGunsWhoShotHereCommand");
             var list = await h.WaitFor<InCommonListViewModel>();
-            await h.Run($"ItemClickCommand Items[{list.Items.ToList().FindIndex(g => ((GunsInviteGunItemViewModel)g).Gun.Id == shooter)}]");
+            var open = $"ItemClickCommand Items[{list.Items.ToList().FindIndex(g => ((GunsInviteGunItemViewModel)g).Gun.Id == shooter)}]";
+            await h.Run(open);
             await h.WaitFor<ChatViewModel>();
+
+            // A second visit opens the same chat, with what was said in it.
+            await h.Run("Message = Out on Saturday?");
+            await h.Run("SendMessageCommand");
+            await h.Run("back");
+            await DetailsAsync(h, "Ashcombe");
+            await h.Run("OpenGunsWhoShotHereCommand");
+            await h.WaitFor<InCommonListViewModel>();
+            await h.Run(open);
+            await h.WaitFor<ChatViewModel>(vm => vm.Items?.OfType<ChatMessageItemViewModel>().Any(m => m.Message == "Out on Saturday?") == true);
         }
 
         // Job 14: the estate where I last shot opens that shoot.

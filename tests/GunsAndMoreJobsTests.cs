@@ -12,6 +12,7 @@ using BriteRen.Common.Resources;
 using BriteRen.Common.ViewModels;
 using BriteRen.Common.ViewModels.Alerts;
 using BriteRen.Common.ViewModels.Guns;
+using BriteRen.Common.ViewModels.Shoots;
 using Xunit;
 
 namespace BriteRen.Tests
@@ -59,6 +60,11 @@ namespace BriteRen.Tests
                 await ha.Run("Message = Hello Bea");
                 await ha.Run("SendMessageCommand");
                 await ha.WaitFor<ChatViewModel>(vm => vm.Items.OfType<ChatMessageItemViewModel>().Any(m => m.Message == "Hello Bea" && m.IsCurrentUser));
+                // A picture is confirmed in a dialog over the chat, and shows in it once sent.
+                await ha.Run("SelectPhotoCommand");
+                await ha.WaitFor<ConfirmImageMessageViewModel>();
+                await ha.Run("SendImageCommand");
+                await ha.WaitFor<ChatViewModel>(vm => vm.Items.OfType<ChatImageItemViewModel>().Any(m => m.IsCurrentUser));
             }
 
             using var h = await TestHost.StartAsync(folder);
@@ -176,6 +182,8 @@ namespace BriteRen.Tests
 
             Assert.Equal("Wood Pigeons", (string)(await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}"))["name"]);
             await h.WaitFor<ChatViewModel>(vm => vm.Title == "Wood Pigeons");
+            await h.Run("back");
+            await h.WaitFor<GunsViewModel>(vm => vm.SyndicateChats?.SingleOrDefault()?.Caption == "Wood Pigeons");
         }
 
         // Job 35: a two-person chat offers no "add to syndicate" without syndicates; unfriending ends the connection and closes the chat.
@@ -195,6 +203,30 @@ namespace BriteRen.Tests
             Assert.Empty((await Api.Call(me, HttpMethod.Get, "/guns"))["contents"].AsArray());
         }
 
+        // Job 35, add to a syndicate: the chat's gun joins the syndicate picked, and its chat.
+        [Fact]
+        public async Task AddGunToSyndicateFromTwoPersonChat()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var bob = await Api.Register("Bob");
+            await Api.Friends(me, bob);
+            var url = await Api.Syndicate(me, await Api.Register("Cat"));
+            await OpenFirstGunChat(h);
+
+            await ChooseOption(h, string.Format(StringResources.AddToSyndicate, "Bob"));
+            await h.WaitFor<GunsInviteViewModel>(vm => !vm.Loading && vm.SyndicateList?.Count == 1);
+            await h.Run("DoOnSyndicateSelectedCommand SyndicateList[0]");
+            await h.WaitFor<SimpleGunPickerViewModel>(vm => vm.Items?.Count > 0);
+            await h.Run("ConfirmSelectionCommand");
+            await h.Run("back"); // the picker's container activity is left empty, as on the phone
+
+            await h.WaitFor<ChatViewModel>();
+            var syndicate = Assert.Single((await Api.Call(me, HttpMethod.Get, "/syndicates"))["contents"].AsArray());
+            Assert.Contains(bob.Id, syndicate["guns"].AsArray().Select(g => (string)g["_id"]));
+            Assert.Contains(bob.Id, (await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}"))["members"].AsArray().Select(m => (string)m["user_id"]));
+        }
+
         // Job 36: what the user has in common with a gun (a shared gun), then arrange a shoot with them.
         [Fact]
         public async Task InCommonWithGunThenArrangeShoot()
@@ -207,12 +239,19 @@ namespace BriteRen.Tests
             await Api.Friends(me, cat);
             await Api.Friends(bob, cat);
             await OpenFirstGunChat(h, 2);
+            await h.Run("Message = Out on Saturday?");
+            await h.Run("SendMessageCommand");
 
             await ChooseOption(h, StringResources.InCommonWithYou);
             var inCommon = await h.WaitFor<InCommonViewModel>(vm => !vm.Loading && vm.HasGunsInCommon);
             var other = inCommon.Gun.Id == bob.Id ? cat : bob;
             Assert.Equal(other.Id, ((GunsInviteGunItemViewModel)Assert.Single(inCommon.GunsInCommon)).Gun.Id);
 
+            // Chat with the gun opens the chat already held with them.
+            await h.Run("ChatWithCommand");
+            await h.WaitFor<ChatViewModel>(vm => vm.Items?.OfType<ChatMessageItemViewModel>().Any(m => m.Message == "Out on Saturday?") == true);
+            await ChooseOption(h, StringResources.InCommonWithYou);
+            await h.WaitFor<InCommonViewModel>(vm => !vm.Loading);
             await h.Run("CreateShootWithGunCommand");
             await h.WaitFor<ArrangeShootViewModel>();
         }

@@ -289,7 +289,7 @@ namespace BriteRen.Common.ViewModels
         {
             if (e != null)
             {
-                _groupChannels = e.GroupChannels;
+                _groupChannels = e.GroupChannels.ToList();
                 await LoadChat();
             }
             else

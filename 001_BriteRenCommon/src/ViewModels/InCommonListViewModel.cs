@@ -112,7 +112,7 @@ namespace BriteRen.Common.ViewModels
             IsBusy = true;
             // The callback may run off the UI thread, so navigation is marshalled to the main
             // thread; IsBusy is set before that marshalling.
-            GroupChannel.CreateChannelWithUserIds(memberList, false, (channel, e) =>
+            GroupChannel.CreateChannelWithUserIds(memberList, true, (channel, e) =>
             {
                 IsBusy = false;
                 if (e == null)

@@ -360,7 +360,7 @@ namespace BriteRen.Common.ViewModels
 
             // The SendBird callback may run off the UI thread, so navigation is marshalled to the
             // main thread. On error, only IsBusy is reset and nothing else happens.
-            GroupChannel.CreateChannelWithUserIds(members, false, (channel, e) =>
+            GroupChannel.CreateChannelWithUserIds(members, true, (channel, e) =>
             {
                 IsBusy = false;
 

@@ -32,6 +32,8 @@ namespace BriteRen.Common.ViewModels
             _options = options;
             _guns = guns;
             Syndicate = syndicate;
+            // The channel's name, which a rename changes, is the syndicate's name, as in GunsInviteViewModel.
+            syndicate.SetSyndicateName(channel.Name);
             Caption = syndicate.SyndicateName;
         }
     }

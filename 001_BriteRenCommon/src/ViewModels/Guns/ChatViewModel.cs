@@ -694,16 +694,17 @@ namespace BriteRen.Common.ViewModels.Guns
             }
             else
             {
-                // Two-person chat: the current user joins the chosen syndicate, then joins its
-                // channel once the channel list is received.
-                await AddGunToSyndicate(_authenticationService.UserDetails.UserId, message.SelectedSyndicate, () =>
+                // Two-person chat: the chat's gun joins the syndicate chosen in the picker (sent as
+                // the custom syndicate), then joins its channel once the channel list, asked for
+                // here, is received.
+                await AddGunToSyndicate(_gun.Id, message.CustomSyndicate, () =>
                                 {
                                     // A new handler is attached on each call and is never removed
                                     // here.
                                     _chatService.OnListOfChannelsReceived += (object sender, ChatEventArguments args) =>
                                     {
-                                        var channel = args.GroupChannels.FirstOrDefault(c => c.Url == message.SelectedSyndicate.ChatUrl);
-                                        channel.InviteWithUserId(_authenticationService.UserDetails.UserId, (e) =>
+                                        var channel = args.GroupChannels.FirstOrDefault(c => c.Url == message.CustomSyndicate.ChatUrl);
+                                        channel.InviteWithUserId(_gun.Id, (e) =>
                                         {
                                             if (e != null)
                                             {
@@ -715,6 +716,7 @@ namespace BriteRen.Common.ViewModels.Guns
                                             }
                                         });
                                     };
+                                    _chatService.GetListOfChannels();
                                 });
             }
 
