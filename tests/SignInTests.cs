@@ -153,6 +153,7 @@ namespace BriteRen.Tests
                 await h.Run("RepeatPassword = newpass1");
                 await h.Run("CreateNewPasswordCommand");
                 await h.WaitFor<MainScreenViewModel>();
+                Assert.Equal("newpass1", await TestHost.Resolve<ISecureStorageService>().GetAsync<string>(email));
             }
 
             using var next = await TestHost.StartAsync();

@@ -99,7 +99,6 @@ public static class UsersApi
                 {
                     return Results.StatusCode(400);
                 }
-                // The app still holds the temporary password; it keeps working until the next normal sign-in.
                 SetPassword(user, newPassword);
                 user.MustChangePassword = false;
                 return Results.Ok();

@@ -187,6 +187,7 @@ namespace BriteRen.Common.Services
                     SharedConfig.Instance.BaseUrl,
                     string.Format(ServicesResources.NewPassword, email),
                     resetPasswordDetails);
+                await _secureStorageService.SaveAsync(email, newPassword);
             }
             catch (RestClientException restEx)
             {
