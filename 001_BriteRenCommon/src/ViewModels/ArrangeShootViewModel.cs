@@ -333,9 +333,10 @@ namespace BriteRen.Common.ViewModels
 
             if (isValidPostcode)
             {
-                // Guns are taken from the built item view models, so at most the eight shown are
-                // sent. Guns counted only in _amountGunsSelected are not included.
-                var selectedGuns = SelectedGunsItemViewModels?.Select(item => item.Gun.GunId) ?? new List<string>();
+                // Every picked gun is sent, not only the eight shown: the syndicate's guns and the
+                // picked guns, each once.
+                var selectedGuns = (_selectedSyndicate?.Guns ?? new List<Gun>()).Concat(_selectedGuns ?? new List<Gun>())
+                    .Select(gun => gun.GunId).Distinct();
 
                 var requestedEvent = CreateEvent(selectedGuns);
                 AnalyticsService.TrackEvent("ArrangeShoot", new Dictionary<string, string> { { "Click", $"Creates new shoot event, isPrivate = {IsPrivateShoot}" } });
