@@ -308,6 +308,7 @@ namespace BriteRen.Tests
                 var gallery = await b.WaitFor<ShootEventGalleryViewModel>(vm => !vm.IsLoadingData && vm.IsGalleryEmpty);
                 await b.Run("ShowHideHiddenImagesCommand");
                 Assert.Single(gallery.CollectionOfImages);
+                Assert.NotEqual(gallery.CollectionOfImages[0].Url, gallery.LargeImageCollection.Single().Url);
                 await PreviewOptionAsync(b, ImageOptions.UnhideImage);
                 await b.Run("ShowHideHiddenImagesCommand");
                 await b.WaitFor<ShootEventGalleryViewModel>(vm => !vm.IsLoadingData && vm.CollectionOfImages?.Count == 1);

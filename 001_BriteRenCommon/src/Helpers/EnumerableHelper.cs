@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
 
 namespace BriteRen.Common.Helpers
 {
@@ -29,11 +30,11 @@ namespace BriteRen.Common.Helpers
         }
 
         /// <summary>
-        /// A shallow copy: a new list holding the same items.
+        /// A new list holding copies of the items, made through JSON.
         /// </summary>
         public static List<T> Clone<T>(this List<T> source)
         {
-            return new List<T>(source);
+            return JsonConvert.DeserializeObject<List<T>>(JsonConvert.SerializeObject(source));
         }
 
         /// <summary>

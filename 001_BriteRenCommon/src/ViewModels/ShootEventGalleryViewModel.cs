@@ -691,9 +691,8 @@ namespace BriteRen.Common.ViewModels
 
             await CacheImages();
 
-            // The large list is a separate copy, so SortImages can rewrite thumbnail URLs in
-            // _listOfImages. Whether Clone copies the Image objects themselves depends on that
-            // helper.
+            // The large list is a separate copy of the Image objects, so SortImages can rewrite
+            // thumbnail URLs in _listOfImages.
             _unSortedLargeImages = _listOfImages.Clone();
 
             // The user's own gun is added after the other guns, with its avatar URL rewritten to
