@@ -87,8 +87,8 @@ namespace BriteRen.Tests
             Assert.Single(chat.Items.OfType<ChatMessageItemViewModel>());
 
             // A recommendation arriving live shows as one, as it does from the history.
-            await Api.Recommend(bob, await Api.Channel(bob, me), "Fenmarsh", "loc1/Worth a day");
-            await h.WaitFor<ChatViewModel>(vm => vm.Items.OfType<ChatRecommendItemViewModel>().Any(r => r.LocationName == "Fenmarsh" && r.RecommendMessage == "Worth a day"));
+            await Api.Recommend(bob, await Api.Channel(bob, me), "Fenmarsh", "loc1/Free on 10/12?");
+            await h.WaitFor<ChatViewModel>(vm => vm.Items.OfType<ChatRecommendItemViewModel>().Any(r => r.LocationName == "Fenmarsh" && r.LocationId == "loc1" && r.RecommendMessage == "Free on 10/12?"));
         }
 
         // Job 32: phone contacts (one with an e-mail, one with a number only) are invited with a message.

@@ -62,10 +62,9 @@ namespace BriteRen.Common.ViewModels.Guns
 
         private void GetIdAndMessageFromData(string data)
         {
-            // Only exactly two parts are accepted, e.g. "abc123/Great view" gives id "abc123" and
-            // note "Great view"; a note containing '/' yields more parts and both values stay
-            // null.
-            var dataSplit = data.Split('/');
+            // Split at the first '/' only, e.g. "abc123/Free on 10/12" gives id "abc123" and note
+            // "Free on 10/12"; data without a '/' leaves both values null.
+            var dataSplit = data.Split(new[] { '/' }, 2);
             if (dataSplit.Length == 2)
             {
                 LocationId = dataSplit[0];
