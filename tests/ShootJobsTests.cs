@@ -319,7 +319,7 @@ namespace BriteRen.Tests
             await h.Run("OpenGalleryCommand");
             h.Answer("y");
             await PreviewOptionAsync(h, ImageOptions.DeleteImage);
-            await h.WaitFor<ShootEventGalleryViewModel>(vm => vm.IsGalleryEmpty);
+            Assert.Empty((await h.WaitFor<ShootEventGalleryViewModel>(vm => vm.IsGalleryEmpty)).LargeImageCollection);
             Assert.Empty(await TestHost.Resolve<IShootService>().GetEventImagesAsync(shoot.ShootItem.Shoot.Id));
         }
 

@@ -320,12 +320,12 @@ namespace BriteRen.Common.ViewModels
                     });
 
             // The preview returns the image the user removed, which is then dropped from both
-            // lists. Any other return triggers a full reload, picking up changes such as hide or
-            // unhide.
+            // lists by its Id, as each list holds its own copy. Any other return triggers a full
+            // reload, picking up changes such as hide or unhide.
             if (removedImage != null)
             {
-                CollectionOfImages.Remove(removedImage);
-                LargeImageCollection.Remove(removedImage);
+                CollectionOfImages.Remove(CollectionOfImages.FirstOrDefault(image => image.Id == removedImage.Id));
+                LargeImageCollection.RemoveAll(image => image.Id == removedImage.Id);
                 RaisePropertyChanged(() => IsGalleryEmpty);
             }
             else
