@@ -101,7 +101,7 @@ public static class ShootsApi
                 var me = Me(ctx);
                 var shoot = Find(id, me.Id);
                 if (shoot == null) return Results.StatusCode(404);
-                if (shoot.OrganiserId != me.Id) return Results.StatusCode(403);
+                if (shoot.OrganiserId != me.Id && !(action.Equals("add", StringComparison.OrdinalIgnoreCase) && shoot.Guns.Any(g => g.UserId == me.Id && g.Status == 1))) return Results.StatusCode(403);
                 if (action.Equals("add", StringComparison.OrdinalIgnoreCase))
                 {
                     foreach (var key in keys) Invite(shoot, me, ResolveOrInvite(key), null);
