@@ -1,4 +1,5 @@
 using System.IO;
+using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 using BriteRen.Common.Resources;
@@ -49,6 +50,8 @@ namespace BriteRen.Tests
             await h.Run("RegisterCommand");
             await h.WaitFor<SignupViewModel>();
             Assert.Contains("[browser]", await h.Run("ViewTermsAndConditionsCommand"));
+            using var client = new HttpClient();
+            Assert.True((await client.GetAsync(ServicesResources.TermsAndConditionsUrl)).IsSuccessStatusCode);
         }
 
         // Job 3: registering signs the new user in; the token's payload gives the user details.

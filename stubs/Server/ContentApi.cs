@@ -115,6 +115,8 @@ public static class ContentApi
             return string.IsNullOrWhiteSpace(body.Str("message")) ? Results.StatusCode(400) : Stored(Feedback, body);
         });
 
+        app.MapGet("/terms", () => Results.Text("BriteRen terms and conditions\n\nBy registering you agree to use the app to organise shoots lawfully and safely."));
+
         app.MapGet("/postcodes/{postcode}", (string postcode) =>
         {
             var known = FindPostcode(postcode);
