@@ -27,12 +27,7 @@ app.Use(async (ctx, next) =>
             ctx.Response.StatusCode = 401;
             return;
         }
-        var userId = claims.Str("userId");
-        lock (Store.Gate)
-        {
-            if (Store.UserById(userId) == null) Store.Rebuild(claims);
-        }
-        ctx.Items["uid"] = userId;
+        ctx.Items["uid"] = claims.Str("userId");
     }
     await next();
 });

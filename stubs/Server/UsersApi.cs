@@ -24,7 +24,7 @@ public static class UsersApi
                 {
                     return Refused("Invalid credentials");
                 }
-                if (PasswordMatches(user, password))
+                if (user.Password == password)
                 {
                     user.TempPassword = null;
                     user.MustChangePassword = false;
@@ -50,8 +50,8 @@ public static class UsersApi
             lock (Gate)
             {
                 // A gun invited before signing up (by e-mail or phone) keeps the id it was given.
-                var user = UserByEmail(email) ?? Users.FirstOrDefault(u => u.PasswordHash == null && u.Email == null && Digits(u.PhoneNumber).Length > 0 && Digits(u.PhoneNumber) == Digits(b.Str("phoneNumber")));
-                if (user?.PasswordHash != null)
+                var user = UserByEmail(email) ?? Users.FirstOrDefault(u => u.Password == null && u.Email == null && Digits(u.PhoneNumber).Length > 0 && Digits(u.PhoneNumber) == Digits(b.Str("phoneNumber")));
+                if (user?.Password != null)
                 {
                     return Refused("Account already exists");
                 }
@@ -66,7 +66,7 @@ public static class UsersApi
                 user.PhoneNumber = b.Str("phoneNumber") ?? user.PhoneNumber;
                 user.Registered = true;
                 user.CreatedAt = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-                SetPassword(user, password);
+                user.Password = password;
                 return Results.Json(Tokens.Issue(user, false));
             }
         });
@@ -99,7 +99,7 @@ public static class UsersApi
                 {
                     return Results.StatusCode(400);
                 }
-                SetPassword(user, newPassword);
+                user.Password = newPassword;
                 user.MustChangePassword = false;
                 return Results.Ok();
             }
