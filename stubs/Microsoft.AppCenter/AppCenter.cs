@@ -1,4 +1,4 @@
-// Stand-in for Microsoft.AppCenter, .Analytics and .Crashes: keeps what it is given in memory for a host or test to read.
+// Stand-in for Microsoft.AppCenter, .Analytics and .Crashes: keeps the analytics events it is given in memory for a host or test to read.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -69,27 +69,9 @@ namespace Microsoft.AppCenter.Crashes
 {
     public class Crashes
     {
-        private static readonly object Gate = new object();
-        private static readonly List<KeyValuePair<Exception, IDictionary<string, string>>> Errors = new List<KeyValuePair<Exception, IDictionary<string, string>>>();
-
-        /// <summary>Errors tracked: exception and properties (null when none were given).</summary>
-        public static IReadOnlyList<KeyValuePair<Exception, IDictionary<string, string>>> TrackedErrors
-        {
-            get
-            {
-                lock (Gate)
-                {
-                    return Errors.ToList();
-                }
-            }
-        }
-
+        /// <summary>There is no service to send to here.</summary>
         public static void TrackError(Exception exception, IDictionary<string, string> properties = null)
         {
-            lock (Gate)
-            {
-                Errors.Add(new KeyValuePair<Exception, IDictionary<string, string>>(exception, properties == null ? null : new Dictionary<string, string>(properties)));
-            }
         }
     }
 }
