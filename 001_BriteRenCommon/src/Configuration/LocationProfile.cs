@@ -16,19 +16,11 @@ namespace BriteRen.Common.Configuration
                 .ForMember(m => m.DistanceToLocationText, opt => opt.Ignore())
                 .ForMember(m => m.DistanceToLocation, opt => opt.Ignore());
             CreateMap<LastVisitedEventDto, LastVisitedEvent>();
-            // Coordinates arrive as text; a pair that does not parse gives no coordinates, so
+            // Coordinates arrive as invariant-culture text; a location without them gets none, so
             // callers fall back to the postcode.
             CreateMap<CoordinatesDto, Coordinates>()
-                .ConvertUsing(dto => ToCoordinates(dto));
-        }
-
-        private static Coordinates ToCoordinates(CoordinatesDto dto)
-        {
-            if (dto != null
-                && double.TryParse(dto.Latitude, NumberStyles.Float, CultureInfo.InvariantCulture, out var latitude)
-                && double.TryParse(dto.Longitude, NumberStyles.Float, CultureInfo.InvariantCulture, out var longitude))
-                return new Coordinates(latitude, longitude);
-            return null;
+                .ConvertUsing(dto => dto == null ? null : new Coordinates(double.Parse(dto.Latitude, CultureInfo.InvariantCulture),
+                    double.Parse(dto.Longitude, CultureInfo.InvariantCulture)));
         }
     }
 }
