@@ -48,7 +48,7 @@ namespace BriteRen.Common.Services
                 }
 
                 var response = await _restClient.GetAsync(SharedConfig.Instance.BaseUrl,
-                                                          $"{ServicesResources.UsersBase}/{userId}/syndicates",
+                                                          $"{ServicesResources.UsersBase}/{userId}{ServicesResources.SyndicatesBase}",
                                                           parameters => parameters.WithBearerAuthentication(token.AccessToken));
 
                 var settings = new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore };
@@ -100,7 +100,7 @@ namespace BriteRen.Common.Services
                 };
 
                 var response = await _restClient.PostAsync(SharedConfig.Instance.BaseUrl,
-                                                           "syndicates",
+                                                           ServicesResources.SyndicatesBase,
                                                            newSyndicateRequest,
                                                            parameters => parameters.WithBearerAuthentication(token.AccessToken));
 
@@ -118,7 +118,7 @@ namespace BriteRen.Common.Services
 
         public Task<bool> AddToSyndicate(string gun, string syndicateId)
         {
-            return UpdateSyndicateGunAsync(gun, syndicateId, "addGun");
+            return UpdateSyndicateGunAsync(gun, syndicateId, ServicesResources.UsersAddGun);
         }
 
         /// <summary>
@@ -126,7 +126,7 @@ namespace BriteRen.Common.Services
         /// </summary>
         public Task<bool> RemoveFromSyndicate(string gun, string syndicateId)
         {
-            return UpdateSyndicateGunAsync(gun, syndicateId, "removeGun");
+            return UpdateSyndicateGunAsync(gun, syndicateId, ServicesResources.UsersRemoveGun);
         }
 
         private async Task<bool> UpdateSyndicateGunAsync(string gun, string syndicateId, string action)
@@ -142,7 +142,7 @@ namespace BriteRen.Common.Services
 
                 // The member name gun becomes the JSON field name.
                 var response = await _restClient.PutAsync(SharedConfig.Instance.BaseUrl,
-                                                          $"syndicates/{syndicateId}/{action}",
+                                                          $"{ServicesResources.SyndicatesBase}/{syndicateId}{action}",
                                                           new { gun },
                                                           parameters => parameters.WithBearerAuthentication(token.AccessToken));
 
