@@ -308,6 +308,7 @@ namespace BriteRen.Tests
                 var gallery = await b.WaitFor<ShootEventGalleryViewModel>(vm => !vm.IsLoadingData && vm.CollectionOfImages.Count == 1);
                 await b.Run("ShowHideHiddenImagesCommand");
                 Assert.Equal(2, gallery.CollectionOfImages.Count);
+                Assert.Empty(gallery.LargeImageCollection.Select(i => i.Url).Intersect(gallery.CollectionOfImages.Select(i => i.Url)));
                 await PreviewOptionAsync(b, gallery.CollectionOfImages.ToList().FindIndex(i => i.Id == hidden), ImageOptions.UnhideImage);
                 await b.Run("ShowHideHiddenImagesCommand");
                 await b.WaitFor<ShootEventGalleryViewModel>(vm => !vm.IsLoadingData && vm.CollectionOfImages?.Count == 2);
@@ -317,7 +318,7 @@ namespace BriteRen.Tests
             var shoot = await OpenShootAsync(h);
             await h.Run("OpenGalleryCommand");
             await PreviewOptionAsync(h, 0, ImageOptions.DeleteImage, "y");
-            await h.WaitFor<ShootEventGalleryViewModel>(vm => vm.CollectionOfImages?.Count == 1);
+            Assert.Single((await h.WaitFor<ShootEventGalleryViewModel>(vm => vm.CollectionOfImages?.Count == 1)).LargeImageCollection);
             Assert.Single(await TestHost.Resolve<IShootService>().GetEventImagesAsync(shoot.ShootItem.Shoot.Id));
         }
 

@@ -320,12 +320,12 @@ namespace BriteRen.Common.ViewModels
                     });
 
             // The preview returns the image the user removed, which is then dropped from both
-            // lists. Any other return triggers a full reload, picking up changes such as hide or
-            // unhide.
+            // lists by its Id, as each list holds its own copy. Any other return triggers a full
+            // reload, picking up changes such as hide or unhide.
             if (removedImage != null)
             {
-                CollectionOfImages.Remove(removedImage);
-                LargeImageCollection.Remove(removedImage);
+                CollectionOfImages.Remove(CollectionOfImages.FirstOrDefault(image => image.Id == removedImage.Id));
+                LargeImageCollection.RemoveAll(image => image.Id == removedImage.Id);
                 RaisePropertyChanged(() => IsGalleryEmpty);
             }
             else
@@ -691,9 +691,8 @@ namespace BriteRen.Common.ViewModels
 
             await CacheImages();
 
-            // The large list is a separate copy, so SortImages can rewrite thumbnail URLs in
-            // _listOfImages. Whether Clone copies the Image objects themselves depends on that
-            // helper.
+            // The large list is a separate copy of the Image objects, so SortImages can rewrite
+            // thumbnail URLs in _listOfImages.
             _unSortedLargeImages = _listOfImages.Clone();
 
             // The user's own gun is added after the other guns, with its avatar URL rewritten to
