@@ -36,11 +36,8 @@ namespace BriteRen.Droid.CustomComponents.TextFactory
         [AttributeValue("italic-roboto")]
         ItalicRoboto,
 
-        /// <summary>
-        /// The explicit value makes this member equal in value to ItalicRoboto.
-        /// </summary>
         [Caption("fonts/Roboto-Regular.ttf")]
         [AttributeValue("regular-roboto")]
-        RegularRoboto = ItalicRoboto
+        RegularRoboto
 	}
 }

@@ -22,7 +22,7 @@ namespace BriteRen.Droid.CustomComponents.TextFactory
         private const string AndroidNamespace = "http://schemas.android.com/apk/res/android";
 
         /// <summary>
-        /// Read per enum field, not per value, because two OsTypeface members share a value.
+        /// One entry per OsTypeface field: its AttributeValue name maps to its Caption font path.
         /// </summary>
         private static readonly Dictionary<string, string> FontPaths = typeof(OsTypeface)
             .GetFields(BindingFlags.Public | BindingFlags.Static)
