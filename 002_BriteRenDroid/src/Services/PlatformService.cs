@@ -58,12 +58,13 @@ namespace BriteRen.Droid.Services
 
         public override void OpenPhoneStore()
         {
-            // The store page is keyed by this app's package name.
-            Android.Net.Uri uri = Android.Net.Uri.Parse("market://details?id=" + _activity.ApplicationContext.PackageName);
+            // The store page is keyed by this app's package name. NewTask lets the application
+            // context start it when there is no current MvxAppCompatActivity.
+            Android.Net.Uri uri = Android.Net.Uri.Parse("market://details?id=" + Application.Context.PackageName);
             Intent goToMarket = new Intent(Intent.ActionView, uri);
             goToMarket.AddFlags(ActivityFlags.NewTask);
             goToMarket.SetData(uri);
-            _activity.StartActivity(goToMarket);
+            Application.Context.StartActivity(goToMarket);
         }
     }
 }
