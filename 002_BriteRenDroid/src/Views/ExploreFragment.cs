@@ -170,16 +170,22 @@ namespace BriteRen.Droid.Views
         }
 
         /// <summary>
-        /// Guards against running InitialLoad twice at once. If InitialLoad throws, the flag stays
-        /// true and later calls do nothing.
+        /// Guards against running InitialLoad twice at once. The flag is cleared even if
+        /// InitialLoad throws, so a later call loads again.
         /// </summary>
         public async Task LoadData()
         {
             if (_loadingData == false)
             {
                 _loadingData = true;
-                await ViewModel.InitialLoad();
-                _loadingData = false;
+                try
+                {
+                    await ViewModel.InitialLoad();
+                }
+                finally
+                {
+                    _loadingData = false;
+                }
             }
         }
 
