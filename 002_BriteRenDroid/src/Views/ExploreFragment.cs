@@ -307,13 +307,13 @@ namespace BriteRen.Droid.Views
                     {
                         mapMarker.SetIcon(BitmapDescriptorFactory.FromResource(Resource.Drawable.Featured));
                         _featuredMarkers.Add(mapMarker);
+                    }
 
-                        // The view model's selection is matched only among featured items, so a
-                        // selected normal item falls back to the first marker.
-                        if (ViewModel.SelectedLocation.Location.Id == item.Location.Id)
-                        {
-                            markerToClick = mapMarker;
-                        }
+                    // The view model's selection is matched among featured and normal items alike;
+                    // with no match the first marker is selected.
+                    if (ViewModel.SelectedLocation?.Location?.Id == item.Location.Id)
+                    {
+                        markerToClick = mapMarker;
                     }
 
                     _locationMarkers.Add(mapMarker);
