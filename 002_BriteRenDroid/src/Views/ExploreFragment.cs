@@ -29,8 +29,8 @@ namespace BriteRen.Droid.Views
     public class ExploreFragment : BaseFragment<ExploreViewModel>, IOnMapReadyCallback, GoogleMap.IOnMarkerClickListener, IOnPageSelectedHandler
     {
         /// <summary>
-        /// Makes sure GetMapAsync is requested only once, the first time the map becomes visible,
-        /// even if the binding toggles MapVisible many times.
+        /// Makes sure GetMapAsync is requested only once for each map view, the first time the map
+        /// becomes visible, even if the binding toggles MapVisible many times.
         /// </summary>
         private bool _firstLoad = true;
         /// <summary>
@@ -127,6 +127,12 @@ namespace BriteRen.Droid.Views
             // MapView needs its lifecycle calls forwarded by hand. OnCreate must run before any
             // other MapView call.
             _mapView.OnCreate(savedInstanceState);
+            // A view created again (back from the back stack or another tab) has a new map view,
+            // which asks for its own map; the old map and its markers went with the old view.
+            _firstLoad = true;
+            _map = null;
+            _locationMarkers = null;
+            _selectedMarker = _userLocationMarker = null;
 
             // If Play Services is not available, the error is only logged and the screen still
             // opens without map setup.
@@ -157,10 +163,19 @@ namespace BriteRen.Droid.Views
             base.OnResume();
         }
 
-        public override void OnDestroy()
+        public override void OnPause()
+        {
+            _mapView.OnPause();
+            base.OnPause();
+        }
+
+        /// <summary>
+        /// The map view goes with the fragment's view; a view created again makes a new one.
+        /// </summary>
+        public override void OnDestroyView()
         {
             _mapView.OnDestroy();
-            base.OnDestroy();
+            base.OnDestroyView();
         }
 
         public override void OnLowMemory()
