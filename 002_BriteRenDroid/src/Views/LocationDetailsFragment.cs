@@ -119,6 +119,10 @@ namespace BriteRen.Droid.Views
             // never draws.
             _mapView.OnCreate(savedInstanceState);
             _mapView.Visibility = ViewStates.Gone;
+            // A view created again has a new map view, which gets its own map and marker.
+            _map = null;
+            _locationMarkerAdded = false;
+            _mapView.GetMapAsync(this);
             _coverImage = view.FindViewById<MvxCachedImageView>(Resource.Id.location_cover);
 
             if (ViewModel.IsAdvert)
@@ -179,8 +183,8 @@ namespace BriteRen.Droid.Views
         }
 
         /// <summary>
-        /// The marker is added once only; later calls just recentre the camera on the first
-        /// position shown.
+        /// The marker is added once for each map; later calls just recentre the camera on the
+        /// first position shown.
         /// </summary>
         private void PlaceLocationMarker()
         {
