@@ -153,10 +153,19 @@ namespace BriteRen.Droid.Views
             base.OnResume();
         }
 
-        public override void OnDestroy()
+        public override void OnPause()
+        {
+            _mapView.OnPause();
+            base.OnPause();
+        }
+
+        /// <summary>
+        /// The map view goes with the fragment's view; a view created again makes a new one.
+        /// </summary>
+        public override void OnDestroyView()
         {
             _mapView.OnDestroy();
-            base.OnDestroy();
+            base.OnDestroyView();
         }
 
         public override void OnLowMemory()
