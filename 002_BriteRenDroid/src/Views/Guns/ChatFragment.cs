@@ -51,6 +51,7 @@ namespace BriteRen.Droid.Views.Guns
             chatMessageRecyclerView.Inverted = true;
 
             var buttonPicture = _view.FindViewById<FrameLayout>(Resource.Id.buttonPicture);
+            buttonPicture.Click += OnPictureButtonPressed;
 
             // Guards the dp to pixel conversion and the subscriptions below, so neither is
             // repeated if the view is created again for this same instance.
@@ -71,16 +72,12 @@ namespace BriteRen.Droid.Views.Guns
 
                 ViewModel.OptionsPressed += ShowChatOptions;
 
-                // The lambda holds the recycler view from the first OnCreateView call; ItemsCount
-                // of zero asks for position -1.
+                // The recycler view is looked up in the latest view; ItemsCount of zero asks for
+                // position -1.
                 ViewModel.ScrollToBottom += (sender, e) =>
                 {
-                    chatMessageRecyclerView.ScrollToPosition(ViewModel.ItemsCount - 1);
+                    _view.FindViewById<EndlessRecyclerView>(Resource.Id.chatMessageRecyclerView).ScrollToPosition(ViewModel.ItemsCount - 1);
                 };
-
-                // Only the first view's button gets this handler, because the subscription sits
-                // inside the once-only block.
-                buttonPicture.Click += OnPictureButtonPressed;
             }
 
             return _view;
