@@ -218,7 +218,7 @@ namespace BriteRen.Droid.Views
                 return;
             }
 
-            if (FragmentManager.BackStackEntryCount > 1)
+            if (SupportFragmentManager.BackStackEntryCount > 1)
                 base.OnBackPressed();
             else
             {
