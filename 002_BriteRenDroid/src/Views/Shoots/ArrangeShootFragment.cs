@@ -73,12 +73,13 @@ namespace BriteRen.Droid.Views.Shoots
             // rebuilt.
             _slider.SetSelectedMaxValue(ViewModel.BagSize, true);
 
-            // Text saved in OnDestroyView is put back when returning from the back stack, but only
-            // if there is some text, so empty saved values never clear the bound fields.
+            // Text saved in OnDestroyView is put back once when returning from the back stack, but
+            // only if there is some text, so empty saved values never clear the bound fields.
             if (!string.IsNullOrWhiteSpace(_originalValueLocation) || !string.IsNullOrWhiteSpace(_originalValuePostCode))
             {
                 _locationTextView.EditText.Text = _originalValueLocation;
                 _postCodeTextView.EditText.Text = _originalValuePostCode;
+                _originalValueLocation = _originalValuePostCode = null;
             }
         }
 
