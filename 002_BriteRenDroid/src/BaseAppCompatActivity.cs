@@ -173,15 +173,9 @@ namespace BriteRen.Droid
             Android.App.Dialog dialog = this.Dialog;
             if (dialog != null)
             {
-                // Reacts only to key-up, so one back press runs the handler once instead of on
-                // both down and up.
-                dialog.KeyPress += async (sender, args) =>
-                {
-                    if (args.KeyCode == Android.Views.Keycode.Back && args.Event.Action == KeyEventActions.Up)
-                    {
-                        await OnDialogBackPressed();
-                    }
-                };
+                // Removing first keeps a single handler when the dialog is started again.
+                dialog.KeyPress -= OnDialogKeyPress;
+                dialog.KeyPress += OnDialogKeyPress;
 
                 // Fills the screen and clears the frame background, in every case, regardless of
                 // Fullscreen.
@@ -211,6 +205,18 @@ namespace BriteRen.Droid
             CurrentDialog = null;
 
             base.DismissAllowingStateLoss();
+        }
+
+        /// <summary>
+        /// Reacts only to key-up, so one back press runs the handler once instead of on both down
+        /// and up.
+        /// </summary>
+        private async void OnDialogKeyPress(object sender, Android.Content.DialogKeyEventArgs args)
+        {
+            if (args.KeyCode == Android.Views.Keycode.Back && args.Event.Action == KeyEventActions.Up)
+            {
+                await OnDialogBackPressed();
+            }
         }
 
         protected virtual async Task OnDialogBackPressed()
