@@ -207,6 +207,17 @@ namespace BriteRen.Droid
             base.DismissAllowingStateLoss();
         }
 
+        public override void OnDestroy()
+        {
+            // A dialog closed some other way, such as by cancelling, stops being current here.
+            if (CurrentDialog == this)
+            {
+                CurrentDialog = null;
+            }
+
+            base.OnDestroy();
+        }
+
         /// <summary>
         /// Reacts only to key-up, so one back press runs the handler once instead of on both down
         /// and up.
