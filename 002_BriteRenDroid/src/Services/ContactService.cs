@@ -67,6 +67,7 @@ namespace BriteRen.Droid.Services
                 }
                 while (cursor.MoveToNext());
             }
+            cursor.Close();
 
             foreach (KeyValuePair<string, List<string>> keyValue in contactNumberList)
             {
