@@ -46,13 +46,18 @@ namespace BriteRen.Droid.Views.Shoots
             _offlineBannerView = view.FindViewById<TextView>(Resource.Id.offlineBanner);
             _dropdownView = view.FindViewById<View>(Resource.Id.dropdownView);
 
+            // Removing before adding keeps one handler each when the view is recreated for the
+            // same view model.
+            ViewModel.OnDropDownOpen -= OnDropDownOpen;
             ViewModel.OnDropDownOpen += OnDropDownOpen;
+            ViewModel.OnDropDownClose -= OnDropDownClose;
             ViewModel.OnDropDownClose += OnDropDownClose;
             SnapHelper helper = new LinearSnapHelper();
             helper.AttachToRecyclerView(_largeGalleryRecyclerView);
             // The snap helper leaves one image centred, so the first visible position is taken as
             // the image being shown.
             _largeGalleryRecyclerView.ScrollChange += OnScroll;
+            ViewModel.OnOptionsClicked -= ViewModel_OnOptionsClicked;
             ViewModel.OnOptionsClicked += ViewModel_OnOptionsClicked;
             // Opens on the image chosen before navigating here; _currentImage is kept equal to it
             // so the first scroll event does not re-select the same image.
