@@ -46,16 +46,17 @@ namespace BriteRen.Droid.Views.Shoots
             _expandableHeightList = _view.FindViewById<MvxExpandableHeightListView>(Resource.Id.gunParticipantListView);
             // Expanded lets the list grow to fit all guns instead of scrolling inside its parent.
             _expandableHeightList.Expanded = true;
-            // The sender carries an InviteOptions holding the selected gun and user info; any
-            // other sender arrives here as null.
-            ViewModel.ShowGunOptions += (sender, action) =>
-            {
-                OnGunOptionsClick(sender as InviteOptions);
-            };
 
+            // Subscribed once per fragment, so a recreated view adds no second handler.
             if (_setUpImageSize)
             {
                 _setUpImageSize = false;
+                // The sender carries an InviteOptions holding the selected gun and user info; any
+                // other sender arrives here as null.
+                ViewModel.ShowGunOptions += (sender, action) =>
+                {
+                    OnGunOptionsClick(sender as InviteOptions);
+                };
             }
             // Removing before adding keeps a single handler when the view is rebuilt on return
             // from the back stack.
