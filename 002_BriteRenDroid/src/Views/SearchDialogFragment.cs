@@ -39,6 +39,8 @@ namespace BriteRen.Droid.Views
 
             editText.Touch += (sender, e) =>
             {
+                // Left unhandled so the edit text still takes focus and places its cursor.
+                e.Handled = false;
                 _editing = true;
                 editText.ShowKeyboard();
             };
