@@ -17,6 +17,7 @@ namespace BriteRen.Droid.Views.Guns
     public class PendingInvitationFragment : BaseFragment<PendingInvitationsViewModel>
     {
         private MvxExpandableHeightRecyclerView _invitesSentTable;
+        private ItemTouchHelper _touchHelper;
         protected override int LayoutId => Resource.Layout.pending_invitations_view;
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -32,7 +33,7 @@ namespace BriteRen.Droid.Views.Guns
         private void DoOnViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Swipe handling is wired only once sent invitations exist; every later true change
-            // attaches another touch helper and replaces the adapter.
+            // replaces the touch helper and the adapter.
             if (e.PropertyName == nameof(ViewModel.HasSentInvitations) && ViewModel.HasSentInvitations)
             {
                 SetupSwipeToDelete();
@@ -44,8 +45,10 @@ namespace BriteRen.Droid.Views.Guns
             // Only left swipes are handled; the swiped item is deleted through the view model's
             // ItemDeletedCommand passed to the adapter.
             var swipeToDeleteCallback = new SwipeToDeleteCallback(Context, _invitesSentTable, false, 0, ItemTouchHelper.Left);
-            var touchHelper = new ItemTouchHelper(swipeToDeleteCallback);
-            touchHelper.AttachToRecyclerView(_invitesSentTable);
+            // The previous helper is detached first, so one swipe is handled once.
+            _touchHelper?.AttachToRecyclerView(null);
+            _touchHelper = new ItemTouchHelper(swipeToDeleteCallback);
+            _touchHelper.AttachToRecyclerView(_invitesSentTable);
             _invitesSentTable.Adapter = new SwipeToDeleteAdapter<PendingInvitationItemViewModel>(ViewModel.InvitationsSentList, BindingContext, ViewModel.ItemDeletedCommand);
         }
     }
