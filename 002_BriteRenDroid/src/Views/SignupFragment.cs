@@ -163,8 +163,7 @@ namespace BriteRen.Droid.Views
         }
 
         /// <summary>
-        /// Clears focus on the first five fields only. The phone and voucher fields keep their
-        /// focus.
+        /// Clears focus on every field, so none keeps input while the keyboard is hidden.
         /// </summary>
         private void HideKeyboard()
         {
@@ -175,6 +174,8 @@ namespace BriteRen.Droid.Views
             _email.ClearFocusEditText();
             _password.ClearFocusEditText();
             _repeatPassword.ClearFocusEditText();
+            _phoneNumberField.ClearFocusEditText();
+            _voucherField.ClearFocusEditText();
         }
     }
 }
