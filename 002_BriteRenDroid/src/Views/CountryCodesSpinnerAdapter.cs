@@ -60,11 +60,11 @@ namespace BriteRen.Droid.Views
         private View GetCustomView(int position, View convertView, ViewGroup parent, bool dropdown)
         {
             var data = _collectionViewModel.ElementAt(position);
-            // Inflate a layout for each item
+            // Inflates a layout for each new row
             LayoutInflater inflater = LayoutInflater.From(_context);
-            // convertView is never reused, so every call inflates a new row; each is kept in the
+            // A recycled convertView is reused, so only new rows are inflated; each is kept in the
             // list so it can be disposed later.
-            View spinnerRow = inflater.Inflate(Resource.Layout.spinner_countrycode, parent, false);
+            View spinnerRow = convertView ?? inflater.Inflate(Resource.Layout.spinner_countrycode, parent, false);
 
             // Display text item
             TextView text = spinnerRow.FindViewById<TextView>(Resource.Id.textview_countrycode);
