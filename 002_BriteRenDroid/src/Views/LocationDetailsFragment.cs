@@ -122,6 +122,7 @@ namespace BriteRen.Droid.Views
             // A view created again has a new map view, which gets its own map and marker.
             _map = null;
             _locationMarkerAdded = false;
+            _lastDisplayedCoordinates = null;
             _mapView.GetMapAsync(this);
             _coverImage = view.FindViewById<MvxCachedImageView>(Resource.Id.location_cover);
 
