@@ -69,8 +69,8 @@ namespace BriteRen.Common.Services
                 var settings = new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore };
                 var jsonContent = await response.Content.ReadAsStringAsync();
 
-                // This is the only method here that also checks the status code. An error body is
-                // never parsed as a collection; an empty list is returned for it.
+                // The status code is checked as well. An error body is never parsed as a
+                // collection; an empty list is returned for it.
                 if (string.IsNullOrWhiteSpace(jsonContent) || !response.IsSuccessStatusCode)
                 {
                     return guns;
@@ -99,8 +99,7 @@ namespace BriteRen.Common.Services
 
         /// <summary>
         /// Returns the id from the response Message, or an empty string when there is no token, no
-        /// user id or no body. The status code is not checked, so an error body that parses into a
-        /// Message is returned as if it were an id.
+        /// user id, no body or an error status, so an error body's Message is never taken for an id.
         /// </summary>
         public async Task<string> AddGunAsync(string contactEmail, string contactPhoneNumber, string customMessage)
         {
@@ -131,7 +130,7 @@ namespace BriteRen.Common.Services
                 var settings = new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore };
                 var jsonContent = await response.Content.ReadAsStringAsync();
 
-                if (string.IsNullOrWhiteSpace(jsonContent))
+                if (string.IsNullOrWhiteSpace(jsonContent) || !response.IsSuccessStatusCode)
                 {
                     return gunId;
                 }
