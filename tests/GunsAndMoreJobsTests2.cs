@@ -282,5 +282,23 @@ namespace BriteRen.Tests
             await h.Run("tab 4");
             return await h.WaitFor<MoreViewModel>(vm => vm.UserGun != null && !vm.Loading);
         }
+
+        // Job 40, error path: an avatar whose upload fails is reported, and the stored avatar is kept.
+        [Fact]
+        public async Task FailedAvatarUploadKeepsStoredAvatar()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            await Api.Call(me, HttpMethod.Put, "", new { avatar = "http://localhost:5080/kept.png" });
+            await OpenMore(h);
+            await h.Run("OpenUpdateAccountDetailsCommand");
+            var details = await h.WaitFor<UpdateUserDetailsViewModel>();
+            h.Answer("2");
+            await h.Run("OptionsCommand");
+            File.WriteAllBytes(details.Avatar, new byte[0]); // the image host refuses an empty picture
+
+            Assert.Contains($"[alert] {ErrorResources.ImageUploadErrorTitle}", await h.Run("SaveChangesCommand"));
+            Assert.Equal("http://localhost:5080/kept.png", (string)(await Api.Call(me, HttpMethod.Get, ""))["avatar"]);
+        }
     }
 }

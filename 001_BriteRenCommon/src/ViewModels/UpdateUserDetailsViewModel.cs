@@ -238,9 +238,9 @@ namespace BriteRen.Common.ViewModels
             {
                 IsBusy = true;
 
-                // Each update overwrites this flag, so success reflects only the last update that
-                // ran.
-                var gunConnectionUpdated = false;
+                // Each update that runs must succeed, so one failure is not hidden by a later
+                // success.
+                var gunConnectionUpdated = true;
 
                 if (_avatarUpdated)
                 {
@@ -249,24 +249,25 @@ namespace BriteRen.Common.ViewModels
                     var cloudinaryImage = await _capturePictureService.UploadImageAsync(
                         CloudinaryUploadPresets.Avatar, Avatar);
 
-                    // After the alert, execution continues and the avatar is set to a null URL.
+                    // A failed upload stops the save after the alert, so the stored avatar is kept.
                     if (cloudinaryImage == null)
                     {
                         UserInteractionService.ShowAlert(
                             ErrorResources.ImageUploadErrorTitle,
                             ErrorResources.ImageUploadErrorMessage);
+                        return;
                     }
 
                     UserGun.SetAvatar(cloudinaryImage?.Url);
 
-                    gunConnectionUpdated = await _gunService.UpdateUserAvatarAsync(UserGun.Avatar);
+                    gunConnectionUpdated &= await _gunService.UpdateUserAvatarAsync(UserGun.Avatar);
                 }
 
                 if (UserNameUpdated)
                 {
                     AnalyticsService.TrackEvent("UpdateUserDetails",
                         new Dictionary<string, string> { { "UserUpdate", "User name" } });
-                    gunConnectionUpdated = await _gunService.UpdateUserDetailsAsync(FirstName, LastName);
+                    gunConnectionUpdated &= await _gunService.UpdateUserDetailsAsync(FirstName, LastName);
                 }
 
                 if (PhoneNumberUpdated)
@@ -275,7 +276,7 @@ namespace BriteRen.Common.ViewModels
                         new Dictionary<string, string> { { "UserUpdate", "Phone number" } });
                     // Changing PhoneNumber here re-raises the validation properties.
                     PhoneNumber = PhoneNumber.StandardizePhoneNumber();
-                    gunConnectionUpdated = await _gunService.UpdatePhoneNumberAsync(PhoneNumber);
+                    gunConnectionUpdated &= await _gunService.UpdatePhoneNumberAsync(PhoneNumber);
                 }
 
                 if (gunConnectionUpdated)
