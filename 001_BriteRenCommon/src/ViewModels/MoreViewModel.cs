@@ -119,11 +119,12 @@ namespace BriteRen.Common.ViewModels
 
         /// <summary>
         /// Each command getter builds a new command, so CanExecute reads the current Loading value
-        /// and the menu stays inert during the first load.
+        /// and the menu stays inert during the first load. The profile and licence entries also
+        /// wait for UserGun, which a failed load leaves unset.
         /// </summary>
-        public IMvxCommand OpenUpdateAccountDetailsCommand => new MvxCommand(OpenUpdateAccountDetails, () => !Loading);
+        public IMvxCommand OpenUpdateAccountDetailsCommand => new MvxCommand(OpenUpdateAccountDetails, () => !Loading && UserGun != null);
 
-        public IMvxCommand ViewShotgunLicenceCommand => new MvxCommand(ViewShotgunLicence, () => !Loading);
+        public IMvxCommand ViewShotgunLicenceCommand => new MvxCommand(ViewShotgunLicence, () => !Loading && UserGun != null);
 
         public IMvxCommand ViewShootingGuidelinesCommand => new MvxCommand(ViewShootingGuidelines, () => !Loading);
 
@@ -264,8 +265,8 @@ namespace BriteRen.Common.ViewModels
 
         private void ViewShotgunLicence()
         {
-            // UserGun must already be loaded here; its licence is passed straight to the next
-            // screen.
+            // UserGun is loaded here, as the command requires; its licence is passed straight to
+            // the next screen.
             CreateReloadValueSubscription();
 
             AnalyticsService.TrackEvent("More",
