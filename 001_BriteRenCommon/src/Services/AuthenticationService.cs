@@ -7,6 +7,7 @@ using BriteRen.Common.Resources;
 using BriteRen.Common.Services.Interfaces;
 using BriteRen.Common.Transformers.Base;
 using System;
+using System.Net;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -144,11 +145,11 @@ namespace BriteRen.Common.Services
             {
                 throw new RegisterUserException(regexs.Message, regexs.HttpStatusCode);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 // Any failure other than a REST error, such as malformed JSON or a failing storage
-                // save, is reported as a successful registration.
-                return true;
+                // save, is reported as a failed registration.
+                throw new RegisterUserException(ex.Message, default(HttpStatusCode));
             }
         }
 
