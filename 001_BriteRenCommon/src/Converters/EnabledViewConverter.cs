@@ -8,9 +8,9 @@ namespace BriteRen.Common.Converters
     {
         protected override object Convert(bool value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Parsed before the check, with the current thread culture; a null parameter gives
-            // zero opacity.
-            float opacity = System.Convert.ToSingle(parameter);
+            // Parsed before the check, with the invariant culture in which a layout writes it; a
+            // null parameter gives zero opacity.
+            float opacity = System.Convert.ToSingle(parameter, CultureInfo.InvariantCulture);
 
             if (value)
             {
