@@ -32,7 +32,7 @@ namespace BriteRen.Common.ViewModels
             }
 
             // Turns a literal backslash-n in the resource text into a real line break.
-            return value.Replace("\\n", "\n");
+            return value?.Replace("\\n", "\n");
         }
     }
 }
