@@ -108,6 +108,8 @@ namespace BriteRen.Common.ViewModels
       {
         SetProperty(ref _gunsWhoShotHere, value);
         RaisePropertyChanged(() => HasGunsWhoShotHere);
+        RaisePropertyChanged(() => ShowGunBadge);
+        RaisePropertyChanged(() => GunBadgeText);
       }
     }
 
