@@ -537,6 +537,8 @@ namespace BriteRen.Common.ViewModels
                 while (hasMore)
                 {
                     var results = await _locationService.GetLocationsAsync(ItemsPerPage, _offset, _filterByQuarry, _distance, UserPosition, SearchQuery);
+                    // A cancelled load stops here, before it moves the offset that a newer load uses.
+                    cancellationToken.ThrowIfCancellationRequested();
                     locations.AddRange(results);
                     _offset += results.Count;
 
