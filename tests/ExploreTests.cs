@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using BriteRen.Common.Models;
 using BriteRen.Common.Resources;
@@ -240,6 +242,50 @@ namespace BriteRen.Tests
             await h.WaitFor<InvitationMessageViewModel>();
             await h.Run("ConfirmMessageCommand");
             await h.WaitFor<ConfirmationScreenViewModel>();
+        }
+
+        // Job 11 rule: with more than eight guns who shot at an estate, the badge tells how many more there are once they load.
+        [Fact]
+        public async Task GunBadgeShowsGunsBeyondEight()
+        {
+            using var h = await TestHost.StartAsync();
+            await h.SignUpAsync();
+            var details = await DetailsAsync(h, "Cotswold");
+            var raised = new ConcurrentQueue<string>();
+            details.PropertyChanged += (sender, e) => raised.Enqueue(e.PropertyName);
+            for (var i = 0; i < 9; i++)
+            {
+                Assert.True(await TestHost.Resolve<IAuthenticationService>().RegisterAsync(new NewUser("Gun", $"No{i}", TestHost.NewEmail(), TestHost.Password, null, null)));
+                Assert.True(await ShootAsync("loc-cotswold", DateTime.Now.AddMinutes(-1)));
+            }
+
+            await h.Run("GoToGalleryCommand LocationImages[0]");
+            await h.Run("back");
+
+            await h.WaitFor<LocationDetailsViewModel>(d => d.GunsWhoShotHere?.Count == 8);
+            Assert.True(details.ShowGunBadge);
+            Assert.Contains(nameof(details.ShowGunBadge), raised);
+            Assert.Contains(nameof(details.GunBadgeText), raised);
+        }
+
+        // Job 9 rule: text typed while a paged load still runs drops that load, so the list for the new text is whole.
+        [Fact]
+        public async Task TypingDuringPagedLoadKeepsNewListWhole()
+        {
+            using var h = await TestHost.StartAsync();
+            await h.SignUpAsync();
+            var explore = await ExploreAsync(h);
+            explore.ItemsPerPage = 1;
+            var offset = typeof(ExploreViewModel).GetField("_offset", BindingFlags.NonPublic | BindingFlags.Instance);
+            await h.Host.Ui.Invoke(() => explore.SearchQuery = "e");
+            while ((int)offset.GetValue(explore) < 1)
+            {
+                await Task.Delay(1);
+            }
+
+            await h.Run("SearchQuery = Estate");
+
+            Assert.Equal(new[] { "Ashcombe Valley Estate", "Cotswold Ridge Estate" }, Names(explore));
         }
     }
 }

@@ -1,7 +1,9 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using BriteRen.Common;
+using BriteRen.Common.Converters;
 using BriteRen.Common.Models;
 using BriteRen.Common.Resources;
 using BriteRen.Common.Services.Interfaces;
@@ -103,6 +105,32 @@ namespace BriteRen.Tests
             explore.ItemsPerPage = 200;
             await h.Run("LoadMoreCommand");
             Assert.Equal(names, explore.Items.Select(i => i.Location.Title).OrderBy(n => n).ToList());
+        }
+
+        // Disabled views: the opacity written in a layout reads the same on a device whose language writes decimals with a comma.
+        [Fact]
+        public void EnabledViewOpacityIsReadAlikeInEveryLanguage()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(0.5f, new EnabledViewConverter().Convert(false, typeof(float), "0.5", CultureInfo.CurrentCulture));
+                Assert.Equal(1f, new EnabledViewConverter().Convert(true, typeof(float), "0.5", CultureInfo.CurrentCulture));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        // Resource text: a missing key gives nothing rather than an error.
+        [Fact]
+        public async Task ResourceTextOfNoKeyIsNull()
+        {
+            using var h = await TestHost.StartAsync();
+            var intro = await h.WaitFor<OnBoardViewModel>();
+            Assert.Null(intro[null]);
         }
     }
 }
