@@ -236,12 +236,12 @@ namespace BriteRen.Common.ViewModels
         {
             var result = StringResources.National;
 
-            // A distance of 0 shows as 1 mile, so 0.4 reads "1" and 37.9 reads "37" after the int
-            // cast.
+            // A distance below 1 shows as 1 mile, so 0.4 reads "1" and 37.9 reads "37" after the
+            // int cast.
             if (Distance < _maxDistance)
             {
-                var resultValue = (int) (Distance <= 0
-                    ? 1 // in case if user set distance to 0 miles
+                var resultValue = (int) (Distance < 1
+                    ? 1 // in case if user set distance below 1 mile
                     : Distance);
 
                 result = $"{resultValue} {StringResources.Mile.Pluralize(resultValue)} {StringResources.Away}";

@@ -116,7 +116,7 @@ namespace BriteRen.Common.ViewModels
             {
                 var searchResult = await GetSearchResults(_loadSearchResultsCancellationTokenSource.Token);
 
-                // Reset on success so a later failure or empty result still clears Loading in the
+                // Reset on success, and on failure below, so a later result clears Loading in the
                 // finally block.
                 _canceledOperation = false;
 
@@ -130,6 +130,7 @@ namespace BriteRen.Common.ViewModels
             }
             catch (Exception e)
             {
+                _canceledOperation = false;
                 var message = new Dictionary<string, string> { { "Search", "Search Exception" } };
                 AnalyticsService.TrackError(e, message);
                 UserInteractionService.ShowAlert(ErrorResources.ServerErrorTitle, ErrorResources.ServerErrorMessage);
