@@ -94,5 +94,23 @@ namespace BriteRen.Tests
             Assert.Equal(("Home farm", true), (shoot.LocationName, shoot.IsHost));
             Assert.Contains("[map] Home farm at 51.501009, -0.141588", await h.Run("DirectionsCommand"));
         }
+
+        // ShootService.GetUserStatusForEvent: a shoot that does not list the signed-in user reads as Declined, and not attended.
+        [Fact]
+        public async Task ShootWithoutTheUserReadsAsDeclined()
+        {
+            BriteRen.Common.Models.Shoot shoot;
+            using (var a = await TestHost.StartAsync())
+            {
+                await a.SignUpAsync();
+                await ArrangeAsync(a, DateTime.Today.AddDays(-1));
+                shoot = (await TestHost.Resolve<IShootService>().GetShootEventsAsync()).Single();
+            }
+
+            using var b = await TestHost.StartAsync();
+            await b.SignUpAsync();
+            var service = TestHost.Resolve<IShootService>();
+            Assert.Equal((ShootInvitationStatus.Declined, false), (service.GetUserStatusForEvent(shoot), service.HasAttendedShoot(shoot)));
+        }
     }
 }

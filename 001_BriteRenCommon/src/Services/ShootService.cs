@@ -410,9 +410,8 @@ namespace BriteRen.Common.Services
 
 		public ShootInvitationStatus GetUserStatusForEvent(Shoot shoot)
 		{
-			// The current user is matched to a gun by Id == UserId. If the user is not among the
-			// guns, gun is null and the Organiser read below throws, unless the event is cancelled
-			// first.
+			// The current user is matched to a gun by Id == UserId. A user who is not among the
+			// guns reads as Declined: not going, and not host.
 			var gun = shoot.Guns.FirstOrDefault(item => item.Id == _authenticationService.UserDetails.UserId);
 
 			// Cancellation is checked before the gun's own status, so a cancelled event reports
@@ -424,12 +423,12 @@ namespace BriteRen.Common.Services
 
 			// Organiser outranks the gun's stored status, so the host reports Host whatever status
 			// the gun holds.
-			if (gun.Organiser) 
+			if (gun?.Organiser == true) 
 			{
 				return ShootInvitationStatus.Host;
 			}
 
-			return gun.Status;
+			return gun?.Status ?? ShootInvitationStatus.Declined;
 		}
 
 		public async System.Threading.Tasks.Task<ICollection<DateTime>> GetShootDatesAsync()
