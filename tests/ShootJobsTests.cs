@@ -159,11 +159,11 @@ namespace BriteRen.Tests
             await b.WaitFor<ShootsViewModel>(vm => Shoots(vm).FirstOrDefault()?.ShowCancelledOverView == true);
         }
 
-        // Job 22: the host removes one gun and invites another; leaving the list sends both changes.
+        // Job 22: the host removes one gun and invites another (a third, picked and removed again, is never sent); leaving the list sends both changes.
         [Fact]
         public async Task HostManagesGuns()
         {
-            var (first, second) = (TestHost.NewEmail(), TestHost.NewEmail());
+            var (first, second, third) = (TestHost.NewEmail(), TestHost.NewEmail(), TestHost.NewEmail());
             using var h = await TestHost.StartAsync();
             await h.SignUpAsync();
             await ArrangeAsync(h, DateTime.Today.AddDays(10), first);
@@ -174,8 +174,11 @@ namespace BriteRen.Tests
 
             h.Answer("2");
             Assert.Contains($"[2] {StringResources.UnfriendThisGun}", await h.Run("ListOfGuns[0].CellOptionsTappedCommand"));
-            await h.PickContactsAsync("InviteGunCommand", second);
+            await h.PickContactsAsync("InviteGunCommand", second, third);
             await h.Run("SelectGunsCommand");
+            guns = await h.WaitFor<ShootListOfGunsViewModel>(vm => vm.ListOfGuns.Count == 2);
+            h.Answer("2");
+            await h.Run($"ListOfGuns[{IndexOf(guns.ListOfGuns, g => g.Gun.Email == third)}].CellOptionsTappedCommand");
             await h.WaitFor<ShootListOfGunsViewModel>(vm => vm.ListOfGuns.Count == 1);
             await h.Run("GoBackCommand");
             await h.WaitFor<UpcomingShootViewModel>(vm => vm.InvitedGuns.Any(g => g.Gun.Email == second));

@@ -88,10 +88,10 @@ namespace BriteRen.Common.ViewModels
             : string.Empty;
 
         /// <summary>
-        /// Organiser overrides the stored status, so an organiser always reads as Host. Throws if
-        /// read before UserInfo is set.
+        /// Organiser overrides the stored status, so an organiser always reads as Host. Without
+        /// UserInfo (the user is not among the guns) it reads as Declined.
         /// </summary>
-        public ShootInvitationStatus UserStatus => UserInfo.Organiser ? ShootInvitationStatus.Host : UserInfo.Status;
+        public ShootInvitationStatus UserStatus => UserInfo?.Organiser == true ? ShootInvitationStatus.Host : UserInfo?.Status ?? ShootInvitationStatus.Declined;
 
         public bool IsHost => UserStatus == ShootInvitationStatus.Host;
         /// <summary>
@@ -185,7 +185,7 @@ namespace BriteRen.Common.ViewModels
         {
             // The current user is never reported as removed, even if their own row was removed
             // through RemoveGunCommand.
-            _gunsToRemove?.RemoveAll(gun => gun.Id == _userInfo.Id);
+            _gunsToRemove?.RemoveAll(gun => _userInfo != null && gun.Id == _userInfo.Id);
 
             var result = new Result
             {
@@ -308,7 +308,10 @@ namespace BriteRen.Common.ViewModels
             // Gun is compared by reference here, so the same instance that backs the row must be
             // passed in.
             _selectedGuns.Remove(gun);
-            _gunsToRemove.Add(gun);
+            // A gun picked on this screen was never sent, so it is only taken back out of the
+            // additions.
+            if (!_newGunsToAdd.Remove(gun))
+                _gunsToRemove.Add(gun);
 
             RaisePropertyChanged(() => ListOfGuns);
         }
