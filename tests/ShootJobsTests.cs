@@ -112,6 +112,8 @@ namespace BriteRen.Tests
             Assert.Equal(("Home farm", "200", "Pheasant, Duck"), (shoot.LocationName, shoot.BagSize, shoot.BirdNameList));
             Assert.True(shoot.IsHost && shoot.IsPrivateShoot && !shoot.IsGameCardView);
             Assert.Contains("[map] Home farm at 51.501009, -0.141588", await h.Run("DirectionsCommand"));
+            await h.Run("CloseCommand");
+            Assert.IsNotType<UpcomingShootViewModel>(h.Host.Presenter.CurrentViewModel);
         }
 
         // Job 20: a guest declines (the screen closes), undoes it, then accepts.

@@ -223,8 +223,8 @@ namespace BriteRen.Common.ViewModels
 
         /// <summary>
         /// The shoot id is stored only when not loading offline, so ViewAppearing never fetches
-        /// from the server for offline shoots. LoadCoordinates is fire-and-forget, and ShootItem
-        /// must be non-null when it runs.
+        /// from the server for offline shoots. LoadCoordinates is fire-and-forget here, and runs
+        /// only for a given item; a shoot given by id alone loads its position once fetched.
         /// </summary>
         public override void Prepare(Parameters parameter)
         {
@@ -237,7 +237,8 @@ namespace BriteRen.Common.ViewModels
 
             _id = parameter.ShootId;
 
-            LoadCoordinates();
+            if (ShootItem != null)
+                LoadCoordinates();
         }
 
         /// <summary>
@@ -298,8 +299,7 @@ namespace BriteRen.Common.ViewModels
         }
 
         /// <summary>
-        /// The list screen is only told to reload while online. Returning null rather than a Task
-        /// means any caller that awaits it gets a null task.
+        /// The list screen is only told to reload while online; then the screen closes.
         /// </summary>
         public override Task OnCloseAsync()
         {
@@ -308,7 +308,7 @@ namespace BriteRen.Common.ViewModels
                 _messenger.Publish(new ReloadDataMessage(this));
             }
 
-            return null;
+            return base.OnCloseAsync();
         }
 
         public override async Task OnGoBackAsync()
@@ -331,11 +331,11 @@ namespace BriteRen.Common.ViewModels
             {
                 IsBusy = true;
                 var shoot = await _shootService.GetShootFromIdAsync(id);
-                // Close does not stop this method. Execution carries on and builds an item from a
-                // null shoot, so the catch runs as well.
+                // With no shoot the screen closes, and nothing is built.
                 if (shoot == null)
                 {
                     await NavigationService.Close(this);
+                    return;
                 }
                 ShootItem = new ShootEventItemViewModel(shoot, new CloudinaryOptions(), SyndicateOptions, _shootService.GetUserStatusForEvent(shoot), false, true);
                 // Prepare had no shoot to place, so the position that directions need is loaded here.
@@ -624,14 +624,20 @@ namespace BriteRen.Common.ViewModels
 
             try
             {
-                // Additions are sent before removals. An exception from the add stops the remove.
+                // Additions are sent before removals. An exception from the add stops the remove;
+                // a refusal of either is reported once both have been sent.
+                var isSuccess = true;
                 if (gunsToAdd?.Count > 0)
                 {
-                    await UpdateEventGunsAsync(true, gunsToAdd);
+                    isSuccess = await UpdateEventGunsAsync(true, gunsToAdd);
                 }
                 if (gunsToRemove?.Count > 0)
                 {
-                    await UpdateEventGunsAsync(false, gunsToRemove);
+                    isSuccess &= await UpdateEventGunsAsync(false, gunsToRemove);
+                }
+                if (!isSuccess)
+                {
+                    UserInteractionService.ShowAlert(ErrorResources.ServerErrorTitle, ErrorResources.ServerErrorMessage);
                 }
             }
             catch (Exception e)
@@ -682,9 +688,8 @@ namespace BriteRen.Common.ViewModels
             }
 
             // Short-circuit: when every id was the current user's own, or the list was empty, the
-            // service is not called and false is returned. The return value is ignored by
-            // UpdateInvitedGuns.
-            return !EnumerableHelper.IsNullOrEmpty(gunIds) && await _shootService.UpdateEventGunsAsync(_shootItem.Shoot.Id,
+            // service is not called and true is returned, as nothing was refused.
+            return EnumerableHelper.IsNullOrEmpty(gunIds) || await _shootService.UpdateEventGunsAsync(_shootItem.Shoot.Id,
                     addNewGuns, gunIds);
         }
 
