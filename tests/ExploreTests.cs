@@ -241,5 +241,19 @@ namespace BriteRen.Tests
             await h.Run("ConfirmMessageCommand");
             await h.WaitFor<ConfirmationScreenViewModel>();
         }
+
+        // Job 7 rule: the tray's counts, bound as soon as the tray is built, read 0 while its shoots still load.
+        [Fact]
+        public async Task HomeTrayCountsBeforeItsShootsLoad()
+        {
+            using var h = await TestHost.StartAsync();
+            await h.SignUpAsync();
+            var tray = new BriteRen.Common.ViewModels.MainView.HomeDrawerViewModel(TestHost.Resolve<MvvmCross.Core.Navigation.IMvxNavigationService>(),
+                TestHost.Resolve<BriteRen.Common.Services.IUserInteractionService>(), TestHost.Resolve<IPushNotificationService>(),
+                TestHost.Resolve<BriteRen.Common.Services.IPlatformService>(), TestHost.Resolve<IAnalyticsService>(), TestHost.Resolve<IShootService>(),
+                TestHost.Resolve<MvvmCross.Plugins.Messenger.IMvxMessenger>(), TestHost.Resolve<INotificationService>());
+            Assert.Equal((string.Format(StringResources.TotalCompleted, 0), string.Format(StringResources.TotalUpcomingOrProgress, 0)),
+                (tray.CompletedShoots, tray.UpcomingShoots));
+        }
     }
 }

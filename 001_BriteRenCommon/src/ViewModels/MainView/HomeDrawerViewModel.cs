@@ -111,11 +111,11 @@ namespace BriteRen.Common.ViewModels.MainView
         public string LocationStatus => SortedShoot?.Location?.Title ?? StringResources.MakeYourOwn;
         public string RecentShootButtonStatus => SortedShoot is null ? StringResources.Go : StringResources.View;
         /// <summary>
-        /// ListOfShoots is null until loading finishes or a message arrives, and Count throws on
-        /// null, so bindings must not read this earlier.
+        /// ListOfShoots is null until loading finishes or a message arrives, or after a failed
+        /// load; the counts then read 0.
         /// </summary>
-        public string CompletedShoots => string.Format(StringResources.TotalCompleted, ListOfShoots.Count(completed => completed.TimeStatus == TimeStatus.Past).ToString());
-        public string UpcomingShoots => string.Format(StringResources.TotalUpcomingOrProgress, ListOfShoots.Count(futureShoots => futureShoots.TimeStatus == TimeStatus.Present || futureShoots.TimeStatus == TimeStatus.Future).ToString());
+        public string CompletedShoots => string.Format(StringResources.TotalCompleted, ListOfShoots?.Count(completed => completed.TimeStatus == TimeStatus.Past).ToString() ?? "0");
+        public string UpcomingShoots => string.Format(StringResources.TotalUpcomingOrProgress, ListOfShoots?.Count(futureShoots => futureShoots.TimeStatus == TimeStatus.Present || futureShoots.TimeStatus == TimeStatus.Future).ToString() ?? "0");
         public string HomeTrayAlertCount => string.Format(StringResources.HomeTreiAlertCount, AlertCount);
 
         public IMvxAsyncCommand ShowAlertsCommand => new MvxAsyncCommand(NotificationsButtonTapped);
