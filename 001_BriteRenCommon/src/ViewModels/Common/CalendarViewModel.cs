@@ -75,9 +75,9 @@ namespace BriteRen.Common.ViewModels.Common
 
         /// <summary>
         /// Going back stops once the shown month equals the minimum month; CurrentDate is always
-        /// the first of a month.
+        /// the first of a month, so it is compared with the first of the minimum's month.
         /// </summary>
-        public bool TopCalendarButtonVisible => !DateTimeHelper.DateEquals(_currentDate, _minDateTime);
+        public bool TopCalendarButtonVisible => !DateTimeHelper.DateEquals(_currentDate, _minDateTime.FirstDayOfMonth());
         /// <summary>
         /// Going forward is hidden when the next month starts after MaxDate.
         /// </summary>
