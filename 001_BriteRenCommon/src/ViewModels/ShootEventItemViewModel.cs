@@ -27,11 +27,12 @@ namespace BriteRen.Common.ViewModels
             get => _showFullEventDetails;
             set
             {
-                // LocationName and EventDate both switch format on this flag, so they are
-                // refreshed along with it.
+                // LocationName and EventDate switch format on this flag, and ShowEventBagResults
+                // reads it, so they are refreshed along with it.
                 SetProperty(ref _showFullEventDetails, value);
                 RaisePropertyChanged(() => LocationName);
                 RaisePropertyChanged(() => EventDate);
+                RaisePropertyChanged(() => ShowEventBagResults);
             }
         }
 
