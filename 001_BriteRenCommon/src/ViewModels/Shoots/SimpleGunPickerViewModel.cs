@@ -108,9 +108,9 @@ namespace BriteRen.Common.ViewModels.Shoots
 
 		public override void ViewAppearing()
 		{
-			// Throws if Prepare got a null parameter or a syndicate without guns, because
-			// _listOfGuns is then null.
-			var gunsList = _listOfGuns
+			// A null parameter or a syndicate without guns leaves _listOfGuns null, and the list
+			// empty.
+			var gunsList = (_listOfGuns ?? new List<Gun>())
 				.OrderBy(gun => gun.GunName)
 				.Select(gun => new GunsInviteGunItemViewModel(gun))
 				.ToList();
