@@ -294,8 +294,18 @@ namespace BriteRen.Tests
             {
                 await OpenShootAsync(a);
                 await a.Run("OpenGalleryCommand");
+                var gallery = await a.WaitFor<ShootEventGalleryViewModel>(vm => !vm.IsLoadingData && vm.CollectionOfImages != null);
+                await a.Run("AddImageFromGalleryCommand");
+                File.WriteAllBytes(gallery.EventDropdownMenuVM.ImagePath, new byte[0]); // an empty picture, which the image host refuses
+                Assert.DoesNotContain("[error]", await a.Run("EventDropdownMenuVM.UploadCommand"));
                 await UploadPhotoAsync(a);
                 await UploadPhotoAsync(a);
+                Assert.Empty(gallery.LargeImageCollection.Select(i => i.Url).Intersect(gallery.CollectionOfImages.Select(i => i.Url)));
+                await a.SetOnlineAsync(false);
+                await a.WaitFor<UpcomingShootViewModel>(vm => !vm.IsConnectedToInternet);
+                await a.Run("OpenGalleryCommand");
+                var offline = await a.WaitFor<ShootEventGalleryViewModel>(vm => !vm.IsLoadingData && vm.CollectionOfImages?.Count == 2);
+                Assert.Empty(offline.LargeImageCollection.Select(i => i.Url).Intersect(offline.CollectionOfImages.Select(i => i.Url)));
             });
 
             using (var b = await TestHost.StartAsync())

@@ -512,16 +512,18 @@ namespace BriteRen.Common.ViewModels
             // CloseDropdown cancels through this same field.
             _uploadImageCancellationTokenSource?.Cancel();
             _uploadImageCancellationTokenSource = new CancellationTokenSource();
-            // UploadImageToCloudinary returns null after a cancel or a handled error. shootImage
-            // is then passed on as null, and the code after it relies on ConnectImageToEvent to
-            // cope with that.
+            // UploadImageToCloudinary returns null after a cancel or a handled error; the image
+            // is then not sent to the event service.
             Image shootImage = await UploadImageToCloudinary();
-            string eventId = await ConnectImageToEvent(shootImage);
+            string eventId = shootImage == null ? null : await ConnectImageToEvent(shootImage);
 
-            // When the event service returns no id, the method returns early: the image is not
-            // stored and the uploading flags stay true.
+            // With no image or no id from the event service, the image is not stored; the
+            // dropdown closes and the uploading flags are cleared.
             if (eventId == null)
             {
+                OnDropDownClose?.Invoke(this, EventArgs.Empty);
+                EventDropdownMenuVM.IsUploading = false;
+                IsUploading = false;
                 return;
             }
 
@@ -532,6 +534,8 @@ namespace BriteRen.Common.ViewModels
             // image twice.
             await AddImageInDB(shootImage, eventId);
 
+            // The large list gets its own copy, which keeps the full-size URL.
+            Image largeImage = new List<Image> { shootImage }.Clone()[0];
             shootImage.Url =
                 CloudinaryHelper.ToCloudinaryUrlWithDefaultImage(shootImage.Url, "res:empty.png", GalleryImageOptions);
             OnDropDownClose?.Invoke(this, EventArgs.Empty);
@@ -540,7 +544,7 @@ namespace BriteRen.Common.ViewModels
             IsUploading = false;
 
             CollectionOfImages.Insert(0, shootImage);
-            LargeImageCollection.Insert(0, shootImage);
+            LargeImageCollection.Insert(0, largeImage);
             RaisePropertyChanged(() => IsGalleryEmpty);
 
             EventDropdownMenuVM.IsUploading = false;
@@ -599,7 +603,21 @@ namespace BriteRen.Common.ViewModels
         {
             AnalyticsService.TrackEvent("ShootEventGallery",
                 new Dictionary<string, string> {{"Data", "Uploads new image to shoot event"}});
-            string cloudId = await _shootService.UploadImageToEventAsync(image, EventId);
+            string cloudId = null;
+            try
+            {
+                cloudId = await _shootService.UploadImageToEventAsync(image, EventId);
+            }
+            catch (ShootServiceException ex)
+            {
+                Dictionary<string, string> properties = new Dictionary<string, string>
+                {
+                    {"ShootEventGallery", "UploadClicked ShootServiceException"}
+                };
+                AnalyticsService.TrackError(ex, properties);
+                UserInteractionService.ShowAlert(MessageResources.FailedToUploadImage,
+                    MessageResources.FailedToUploadImageMessage);
+            }
 
             return string.IsNullOrWhiteSpace(cloudId) ? null : cloudId;
         }
@@ -656,13 +674,14 @@ namespace BriteRen.Common.ViewModels
             cachedImages.RemoveAll(image => _listOfImages.Select(i => i.CloudinaryId).Contains(image.CloudinaryId));
             _listOfImages = cachedImages;
 
-            _unSortedLargeImages = new List<Image>(_listOfImages);
+            _unSortedLargeImages = _listOfImages.Clone();
         }
 
 
         /// <summary>
         /// A failure in any of the three calls is logged and the method returns early.
-        /// _listOfImages then keeps its previous value, and stays null if nothing was loaded yet.
+        /// _listOfImages is then set back to a copy of the previous full-size list (empty if
+        /// nothing was loaded yet), so SortImages rewrites each URL once.
         /// </summary>
         private async Task LoadRemoteDataAsync()
         {
@@ -683,6 +702,8 @@ namespace BriteRen.Common.ViewModels
                 };
                 AnalyticsService.TrackError(ex, properties);
                 Console.WriteLine(ex.Message);
+                _unSortedLargeImages = _unSortedLargeImages ?? new List<Image>();
+                _listOfImages = _unSortedLargeImages.Clone();
                 return;
             }
 
