@@ -330,6 +330,12 @@ namespace BriteRen.Tests
             await PreviewOptionAsync(h, 0, ImageOptions.DeleteImage, "y");
             Assert.Single((await h.WaitFor<ShootEventGalleryViewModel>(vm => vm.CollectionOfImages?.Count == 1)).LargeImageCollection);
             Assert.Single(await TestHost.Resolve<IShootService>().GetEventImagesAsync(shoot.ShootItem.Shoot.Id));
+            // The last photo is deleted meanwhile from another phone, so the delete here fails.
+            var left = (await h.WaitFor<ShootEventGalleryViewModel>()).CollectionOfImages[0];
+            Assert.True(await TestHost.Resolve<IShootService>().DeleteImageFromGalleryAsync(left, shoot.ShootItem.Shoot.Id));
+            await PreviewOptionAsync(h, 0, ImageOptions.DeleteImage, "y");
+            Assert.Contains($"[alert] {MessageResources.FailedToDeleteImage}", h.Output);
+            await h.WaitFor<ShootEventGalleryPreviewViewModel>();
         }
 
         // Job 29: from the home tray a photo goes to a chosen shoot; back from its gallery shows that shoot.

@@ -293,7 +293,7 @@ namespace BriteRen.Common.ViewModels
                 DeleteSelectedImage,
                 StringResources.NoPhotoDelete, () => { });
         }
-        private void DeleteSelectedImage()
+        private async void DeleteSelectedImage()
         {
             try
             {
@@ -306,12 +306,15 @@ namespace BriteRen.Common.ViewModels
                         { "Click", $"Delete selected images" }
                      });
 
-                    // This delete and the server delete below are started without awaiting, so the
-                    // list removal and navigation run before either completes, and a
-                    // RestClientException from them is not caught by the handlers below.
+                    // This delete is started without awaiting. The server delete below is awaited,
+                    // so its failure reaches the handlers below before the list removal and
+                    // navigation; a photo not yet uploaded has no server copy to delete.
                     _imageDatabaseRepository.DeleteAsync(new ImageData { Id = SelectedImage.Image.Id, ImageJson = JsonConvert.SerializeObject(SelectedImage.Image) }, new System.Threading.CancellationToken());
 
-                    _shootService.DeleteImageFromGalleryAsync(SelectedImage.Image, _eventId);
+                    if (!SelectedImage.Image.LocalImage)
+                    {
+                        await _shootService.DeleteImageFromGalleryAsync(SelectedImage.Image, _eventId);
+                    }
                     // SelectedIndex is only set in Prepare and is not updated when the user pages,
                     // so the removed position is the one the screen opened on unless other code
                     // keeps it current.
@@ -329,9 +332,9 @@ namespace BriteRen.Common.ViewModels
                 // REST failures are turned into an alert here.
                 throw ex;
             }
-            catch (RestClientException ex)
+            catch (ShootServiceException ex)
             {
-                AnalyticsService.TrackError(ex, new Dictionary<string, string> { { "ShootEventGalleryPreview", $"{nameof(DeleteSelectedImage)} {nameof(RestClientException)}" } });
+                AnalyticsService.TrackError(ex, new Dictionary<string, string> { { "ShootEventGalleryPreview", $"{nameof(DeleteSelectedImage)} {nameof(ShootServiceException)}" } });
                 UserInteractionService.ShowAlert(MessageResources.FailedToDeleteImage, MessageResources.FailedToDeleteImageMessage);
             }
         }
