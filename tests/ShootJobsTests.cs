@@ -282,6 +282,10 @@ namespace BriteRen.Tests
             await a.WaitFor<UpcomingShootViewModel>();
             await a.Run("OpenNotesCommand");
             Assert.True((await a.WaitFor<EventNoteViewModel>()).HasUserNote);
+            await a.Run($"push briteren://shoot/{shoot.ShootItem.Shoot.Id}");
+            await a.WaitFor<UpcomingShootViewModel>();
+            await a.Run("back");
+            Assert.True((await a.WaitFor<EventNoteViewModel>()).HasUserNote);
             Assert.Equal(new[] { "Lunch at one", "Pegs 3 and 4" },
                 (await ShootOnServer(shoot.ShootItem.Shoot.Id)).Notes.Select(n => n.Message).OrderBy(m => m));
         }

@@ -201,15 +201,15 @@ namespace BriteRen.Common.ViewModels
             var collection = new MvxObservableCollection<NoteItemViewModel>();
 
             // Matches the member by the note's gun id against the signed-in user id; a note with a
-            // null Gun would throw here.
-            UserNote = _notes.FirstOrDefault(item => item.Gun.Id == _authenticationService.UserDetails.UserId);
+            // null Gun would throw here. A later ViewAppearing finds no own note in the collection
+            // and keeps the note already held.
+            UserNote = _notes.FirstOrDefault(item => item.Gun.Id == _authenticationService.UserDetails.UserId) ?? UserNote;
 
-            if (UserNote != null)
+            if (UserNote != null && _notes.Contains(UserNote))
             {
                 NoteMessage = $"\"{UserNote.Message}\"";
                 // Removed so the member's own note is not also listed among the other members'
-                // notes. Because the same collection is kept, a second ViewAppearing finds no own
-                // note and leaves UserNote null.
+                // notes.
                 _notes.Remove(UserNote);
             }
 
