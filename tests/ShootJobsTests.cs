@@ -287,6 +287,10 @@ namespace BriteRen.Tests
             await a.WaitFor<UpcomingShootViewModel>();
             await a.Run("OpenNotesCommand");
             Assert.True((await a.WaitFor<EventNoteViewModel>()).HasUserNote);
+            await a.Run($"push briteren://shoot/{shoot.ShootItem.Shoot.Id}");
+            await a.WaitFor<UpcomingShootViewModel>();
+            await a.Run("back");
+            Assert.True((await a.WaitFor<EventNoteViewModel>()).HasUserNote);
             Assert.Equal(new[] { "Lunch at one", "Pegs 3 and 4" },
                 (await ShootOnServer(shoot.ShootItem.Shoot.Id)).Notes.Select(n => n.Message).OrderBy(m => m));
         }
@@ -299,8 +303,18 @@ namespace BriteRen.Tests
             {
                 await OpenShootAsync(a);
                 await a.Run("OpenGalleryCommand");
+                var gallery = await a.WaitFor<ShootEventGalleryViewModel>(vm => !vm.IsLoadingData && vm.CollectionOfImages != null);
+                await a.Run("AddImageFromGalleryCommand");
+                File.WriteAllBytes(gallery.EventDropdownMenuVM.ImagePath, new byte[0]); // an empty picture, which the image host refuses
+                Assert.DoesNotContain("[error]", await a.Run("EventDropdownMenuVM.UploadCommand"));
                 await UploadPhotoAsync(a);
                 await UploadPhotoAsync(a);
+                Assert.Empty(gallery.LargeImageCollection.Select(i => i.Url).Intersect(gallery.CollectionOfImages.Select(i => i.Url)));
+                await a.SetOnlineAsync(false);
+                await a.WaitFor<UpcomingShootViewModel>(vm => !vm.IsConnectedToInternet);
+                await a.Run("OpenGalleryCommand");
+                var offline = await a.WaitFor<ShootEventGalleryViewModel>(vm => !vm.IsLoadingData && vm.CollectionOfImages?.Count == 2);
+                Assert.Empty(offline.LargeImageCollection.Select(i => i.Url).Intersect(offline.CollectionOfImages.Select(i => i.Url)));
             });
 
             using (var b = await TestHost.StartAsync())
@@ -325,6 +339,12 @@ namespace BriteRen.Tests
             await PreviewOptionAsync(h, 0, ImageOptions.DeleteImage, "y");
             Assert.Single((await h.WaitFor<ShootEventGalleryViewModel>(vm => vm.CollectionOfImages?.Count == 1)).LargeImageCollection);
             Assert.Single(await TestHost.Resolve<IShootService>().GetEventImagesAsync(shoot.ShootItem.Shoot.Id));
+            // The last photo is deleted meanwhile from another phone, so the delete here fails.
+            var left = (await h.WaitFor<ShootEventGalleryViewModel>()).CollectionOfImages[0];
+            Assert.True(await TestHost.Resolve<IShootService>().DeleteImageFromGalleryAsync(left, shoot.ShootItem.Shoot.Id));
+            await PreviewOptionAsync(h, 0, ImageOptions.DeleteImage, "y");
+            Assert.Contains($"[alert] {MessageResources.FailedToDeleteImage}", h.Output);
+            await h.WaitFor<ShootEventGalleryPreviewViewModel>();
         }
 
         // Job 29: from the home tray a photo goes to a chosen shoot; back from its gallery shows that shoot.
