@@ -167,6 +167,8 @@ namespace BriteRen.Tests
             await h.WaitFor<MainScreenViewModel>();
             Assert.Empty((await Api.Call(me, HttpMethod.Get, "/syndicates"))["contents"].AsArray());
             Assert.DoesNotContain(me.Id, (await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}"))["members"].AsArray().Select(m => (string)m["user_id"]));
+            await h.Run("tab 3");
+            await h.WaitFor<GunsViewModel>(vm => !vm.Loading && vm.SyndicateChats?.Count == 0);
         }
 
         // Job 34, rename: the new name reaches the channel and the open chat's title.
@@ -454,6 +456,54 @@ namespace BriteRen.Tests
                 Assert.True(response.IsSuccessStatusCode, $"{method} {path}: {(int)response.StatusCode} {text}");
                 return string.IsNullOrEmpty(text) ? null : JsonNode.Parse(text);
             }
+        }
+
+        // Job 30, error path: a network error while the guns tab loads its invitations, or its syndicates, leaves the tab loaded and the app running.
+        [Fact]
+        public async Task GunsTabLoadsThroughNetworkErrors()
+        {
+            foreach (var route in new[] { "/notifications", "/syndicates" })
+            {
+                using var h = await TestHost.StartAsync();
+                var me = await Api.Login(await h.SignUpAsync());
+                await Api.Friends(me, await Api.Register("Bob"));
+                Unreachable.Set(route);
+
+                await h.Run("tab 3");
+                await h.WaitFor<GunsViewModel>(vm => !vm.Loading && (route == "/syndicates" || vm.GunChats?.Count == 1));
+                Assert.DoesNotContain("[error]", h.Output);
+            }
+        }
+
+        /// <summary>The app's REST client, with requests to a route failing as with no network, for the services the app makes from now on.</summary>
+        private sealed class Unreachable : RestClient.Standard.IRestClient
+        {
+            private readonly RestClient.Standard.IRestClient _rest = TestHost.Resolve<RestClient.Standard.IRestClient>();
+
+            public string Route { get; set; }
+
+            public static Unreachable Set(string route)
+            {
+                var client = new Unreachable { Route = route };
+                MvvmCross.Platform.Mvx.RegisterSingleton<RestClient.Standard.IRestClient>(client);
+                return client;
+            }
+
+            private Task<T> Send<T>(string resource, Func<Task<T>> send) => Route != null && resource?.EndsWith(Route) == true
+                ? Task.FromException<T>(new RestClient.Standard.RestClientException("No network", default, null))
+                : send();
+
+            public Task<HttpResponseMessage> GetAsync(string baseUrl, string resource, Func<RestClient.Standard.Http.RequestParameters, RestClient.Standard.Http.RequestParameters> configure) => Send(resource, () => _rest.GetAsync(baseUrl, resource, configure));
+
+            public Task<T> GetAsync<T>(string baseUrl, string resource) => Send(resource, () => _rest.GetAsync<T>(baseUrl, resource));
+
+            public Task<HttpResponseMessage> PostAsync(string baseUrl, string resource, object body, Func<RestClient.Standard.Http.RequestParameters, RestClient.Standard.Http.RequestParameters> configure = null) => Send(resource, () => _rest.PostAsync(baseUrl, resource, body, configure));
+
+            public Task<HttpResponseMessage> PutAsync(string baseUrl, string resource, object body, Func<RestClient.Standard.Http.RequestParameters, RestClient.Standard.Http.RequestParameters> configure) => Send(resource, () => _rest.PutAsync(baseUrl, resource, body, configure));
+
+            public Task<HttpResponseMessage> DeleteAsync(string baseUrl, string resource, Func<RestClient.Standard.Http.RequestParameters, RestClient.Standard.Http.RequestParameters> configure) => Send(resource, () => _rest.DeleteAsync(baseUrl, resource, configure));
+
+            public Task<string> DownloadFileAsync(string baseUrl, string resource, Func<RestClient.Standard.Http.DownloadParameters, RestClient.Standard.Http.DownloadParameters> configure) => Send(resource, () => _rest.DownloadFileAsync(baseUrl, resource, configure));
         }
     }
 }

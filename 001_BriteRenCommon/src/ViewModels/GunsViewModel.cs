@@ -266,13 +266,24 @@ namespace BriteRen.Common.ViewModels
                 _syndicates = await _syndicateService.GetSyndicatesAsync();
                 _guns = await _gunService.GetGunsForUserAsync();
 
-                // Syndicate chats are rebuilt only when syndicates exist; with none, the previous
-                // SyndicateChats value is kept.
+                // With no syndicates left, the earlier syndicate chats are cleared.
                 if (_syndicates.Count > 0)
                 {
                     BuildSyndicateItemViewModels(_syndicates);
                 }
+                else
+                {
+                    SyndicateChats = new List<SyndicateChatItemViewModel>();
+                }
                 BuildGunItemViewModels();
+            }
+            catch (Exception e)
+            {
+                var data = new Dictionary<string, string>
+                {
+                    { "Guns", "LoadChat Exception" }
+                };
+                AnalyticsService.TrackError(e, data);
             }
             finally
             {
@@ -282,8 +293,8 @@ namespace BriteRen.Common.ViewModels
         }
 
         /// <summary>
-        /// async void event handler: exceptions from LoadChat are not observed by the caller. A
-        /// null argument asks for the channel list again.
+        /// async void event handler, so LoadChat tracks its own failures. A null argument asks for
+        /// the channel list again.
         /// </summary>
         private async void OnListOfChannelsReceived(object sender, ChatEventArguments e)
         {
@@ -472,8 +483,9 @@ namespace BriteRen.Common.ViewModels
         }
 
         /// <summary>
-        /// The token exception is rethrown to LoadGunData. REST failures are only tracked and leave
-        /// InvitationsList unchanged.
+        /// The token exception is rethrown to LoadGunData. REST failures, which the notification
+        /// service turns into ShootServiceException, are only tracked and leave InvitationsList
+        /// unchanged.
         /// </summary>
         private async Task LoadInvitations()
         {
@@ -491,11 +503,11 @@ namespace BriteRen.Common.ViewModels
                 AnalyticsService.TrackError(e, data);
                 throw e;
             }
-            catch (RestClient.Standard.RestClientException e)
+            catch (ShootServiceException e)
             {
                 var data = new Dictionary<string, string>
                 {
-                    { "Guns", "LoadInvitations RestClientException" }
+                    { "Guns", "LoadInvitations ShootServiceException" }
                 };
                 AnalyticsService.TrackError(e, data);
             }
