@@ -217,7 +217,8 @@ namespace BriteRen.Tests
             await OpenFirstGunChat(h);
 
             await ChooseOption(h, string.Format(StringResources.AddToSyndicate, "Bob"));
-            await h.WaitFor<GunsInviteViewModel>(vm => !vm.Loading && vm.SyndicateList?.Count == 1);
+            var invite = await h.WaitFor<GunsInviteViewModel>(vm => !vm.Loading && vm.SyndicateList?.Count == 1);
+            var listed = invite.SyndicateList;
             await h.Run("DoOnSyndicateSelectedCommand SyndicateList[0]");
             await h.WaitFor<SimpleGunPickerViewModel>(vm => vm.Items?.Count > 0);
             await h.Run("ConfirmSelectionCommand");
@@ -227,6 +228,10 @@ namespace BriteRen.Tests
             var syndicate = Assert.Single((await Api.Call(me, HttpMethod.Get, "/syndicates"))["contents"].AsArray());
             Assert.Contains(bob.Id, syndicate["guns"].AsArray().Select(g => (string)g["_id"]));
             Assert.Contains(bob.Id, (await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}"))["members"].AsArray().Select(m => (string)m["user_id"]));
+            // The closed invite screen no longer rebuilds when the guns tab asks for the channels.
+            await h.Run("back");
+            await h.WaitFor<GunsViewModel>(vm => !vm.Loading && vm.SyndicateChats?.Count == 1);
+            Assert.Same(listed, invite.SyndicateList);
         }
 
         // Job 36: what the user has in common with a gun (a shared gun), then arrange a shoot with them.

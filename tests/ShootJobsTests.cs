@@ -487,5 +487,23 @@ namespace BriteRen.Tests
             h.Answer(then.Prepend("1").ToArray());
             await h.Run("OpenOptionsCommand");
         }
+
+        // Job 18, picking again: a user with no guns yet finds the address-book guns picked before still listed and picked when the picker opens again.
+        [Fact]
+        public async Task PickedContactsStayPickedWhenPickerOpensAgain()
+        {
+            using var h = await TestHost.StartAsync();
+            await h.SignUpAsync();
+            await h.Run("HomeDrawer.RecentShootButtonCommand");
+            await PickEstateAsync(h);
+            await h.PickContactsAsync("SelectGunsCommand", "ann.smith@example.com");
+            await h.Run("SelectGunsCommand");
+            await h.WaitFor<ArrangeShootViewModel>(vm => vm.HasSelectedGuns);
+
+            await h.Run("SelectGunsCommand");
+            var picker = await h.WaitFor<GunsInviteViewModel>(vm => !vm.Loading);
+            Assert.Equal("ann.smith@example.com", Assert.Single(picker.SelectedUserList).Gun.Email);
+            Assert.Contains(picker.GunsList, g => g.Selected && g.Gun.Email == "ann.smith@example.com");
+        }
     }
 }

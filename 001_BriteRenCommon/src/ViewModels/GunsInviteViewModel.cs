@@ -353,6 +353,7 @@ namespace BriteRen.Common.ViewModels
                 _messenger.Unsubscribe<CloseViewModelMessage>(_closeViewModelSubscriptionToken);
                 _closeViewModelSubscriptionToken = null;
             }
+            _chatService.OnListOfChannelsReceived -= OnListOfChannelsReceived;
             base.ViewDestroy(viewFinishing);
         }
 
@@ -422,11 +423,8 @@ namespace BriteRen.Common.ViewModels
                         }
                     }
                 }
-
-                guns = new List<Gun>();
             }
-
-            if (guns.Count > 0)
+            else
             {
                 foreach (var gun in guns)
                 {
@@ -563,14 +561,15 @@ namespace BriteRen.Common.ViewModels
             var gunEmails = SelectedUserList.Select(item => item.Gun.Email).ToList();
 
             var channelsToRecommend = new List<GroupChannel>();
+            var groupChannels = _groupChannels.ToList();
             foreach (var syndicateItemViewModel in SelectedSyndicateList)
             {
-                var channel = _groupChannels.FirstOrDefault(groupChannel => groupChannel.Url == syndicateItemViewModel.Syndicate.ChatUrl);
+                var channel = groupChannels.FirstOrDefault(groupChannel => groupChannel.Url == syndicateItemViewModel.Syndicate.ChatUrl);
                 if (channel != null)
                 {
                     channelsToRecommend.Add(channel);
                     //remove channel after adding to have less search hits for gun chat.
-                    _groupChannels.Remove(channel);
+                    groupChannels.Remove(channel);
                 }
 
                 // Emails of syndicate members with an Id are added unless already present, so each
@@ -582,7 +581,7 @@ namespace BriteRen.Common.ViewModels
             foreach (var gunItemViewModel in SelectedUserList)
             {
                 // Only the first channel that has the gun as a member is used.
-                var channel = _groupChannels.FirstOrDefault(groupChannel => groupChannel.Members.Any(member => member.UserId == gunItemViewModel.Gun.Id));
+                var channel = groupChannels.FirstOrDefault(groupChannel => groupChannel.Members.Any(member => member.UserId == gunItemViewModel.Gun.Id));
                 if (channel != null)
                     channelsToRecommend.Add(channel);
             }
