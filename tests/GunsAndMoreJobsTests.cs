@@ -480,6 +480,86 @@ namespace BriteRen.Tests
             }
         }
 
+        // Job 15 to a syndicate: back from the message and on again still recommends to its chat; a network error on sending shows an alert and lets the user send again.
+        [Fact]
+        public async Task RecommendToSyndicateAfterGoingBackAndFailing()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var url = await Api.Syndicate(me, await Api.Register("Bob"));
+            await h.Run("tab 2");
+            await h.WaitFor<ExploreViewModel>(e => e.ItemsCount > 0);
+            await h.Run("SearchQuery = Fenmarsh");
+            var explore = await h.WaitFor<ExploreViewModel>(e => e.Items.Any(i => i.Location?.Title.Contains("Fenmarsh") == true));
+            await h.Run($"ItemClickCommand Items[{explore.Items.ToList().FindIndex(i => i.Location?.Title.Contains("Fenmarsh") == true)}]");
+            await h.WaitFor<LocationDetailsViewModel>();
+            await h.Run("RecommendCommand");
+            await h.WaitFor<GunsInviteViewModel>(vm => !vm.Loading && vm.SyndicateList?.Count == 1);
+            await h.Run("DoOnSyndicateSelectedCommand SyndicateList[0]");
+            await h.Run("SelectGunsCommand");
+            await h.WaitFor<InvitationMessageViewModel>();
+            await h.Run("back");
+            await h.WaitFor<GunsInviteViewModel>();
+            var unreachable = Unreachable.Set("/recommend");
+            await h.Run("SelectGunsCommand");
+            await h.WaitFor<InvitationMessageViewModel>();
+
+            Assert.Contains("[alert]", await h.Run("ConfirmMessageCommand"));
+            unreachable.Route = null;
+            await h.Run("ConfirmMessageCommand");
+
+            await h.WaitFor<ConfirmationScreenViewModel>();
+            Assert.NotEmpty((await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}/messages"))["messages"].AsArray());
+        }
+
+        // Job 32, error path: a contact the server refuses (the user's own address) stops the invites with an alert; confirm can be pressed again.
+        [Fact]
+        public async Task RefusedInviteCanBeConfirmedAgain()
+        {
+            using var h = await TestHost.StartAsync();
+            var email = TestHost.NewEmail();
+            File.WriteAllText(Path.Combine(h.Folder, "contacts.json"), $"[{{\"name\":\"Me\",\"email\":\"{email}\"}}]");
+            await h.SignUpAsync(email);
+            await h.Run("tab 3");
+            await h.WaitFor<GunsViewModel>(vm => !vm.Loading);
+            await h.Run("InviteNewGunCommand");
+            await h.WaitFor<ContactsViewModel>(vm => vm.Items?.OfType<ContactsItemViewModel>().Count() == 1);
+            await h.Run("ItemSelectCommand Items[1]");
+            await h.Run("ConfirmCommand");
+            await h.WaitFor<InvitationMessageViewModel>();
+
+            Assert.Contains("[alert]", await h.Run("ConfirmMessageCommand"));
+            Assert.Contains("[alert]", await h.Run("ConfirmMessageCommand"));
+        }
+
+        // Job 33, error path: a picked contact the server refuses to invite stops the syndicate with an alert; none is made, and confirm can be pressed again.
+        [Fact]
+        public async Task SyndicateWithRefusedContactIsNotCreated()
+        {
+            using var h = await TestHost.StartAsync();
+            var email = TestHost.NewEmail();
+            File.WriteAllText(Path.Combine(h.Folder, "contacts.json"), $"[{{\"name\":\"Me\",\"email\":\"{email}\"}}]");
+            var me = await Api.Login(await h.SignUpAsync(email));
+            await Api.Friends(me, await Api.Register("Bob"));
+            await h.Run("tab 3");
+            await h.WaitFor<GunsViewModel>(vm => vm.GunChats?.Count == 1);
+            await h.Run("CreateNewSyndicateCommand");
+            await h.WaitFor<CreateSyndicateViewModel>(vm => vm.Items?.Count == 1);
+            await h.Run("ItemSelectCommand Items[0]");
+            await h.Run("InviteNewGunCommand");
+            await h.WaitFor<ContactsViewModel>(vm => vm.Items?.OfType<ContactsItemViewModel>().Count() == 1);
+            await h.Run("ItemSelectCommand Items[1]");
+            await h.Run("ConfirmCommand");
+            await h.WaitFor<CreateSyndicateViewModel>(vm => vm.SelectedItemsCount == 2);
+            await h.Run("CreateSyndicateCommand");
+            var message = await h.WaitFor<InvitationMessageViewModel>();
+
+            Assert.Contains("[alert]", await h.Run("ConfirmMessageCommand"));
+            Assert.True(message.CanClickOnConfirmButton);
+            Assert.Same(message, h.Host.Presenter.CurrentViewModel);
+            Assert.Empty((await Api.Call(me, HttpMethod.Get, "/syndicates"))["contents"].AsArray());
+        }
+
         /// <summary>The app's REST client, with requests to a route failing as with no network, for the services the app makes from now on.</summary>
         private sealed class Unreachable : RestClient.Standard.IRestClient
         {

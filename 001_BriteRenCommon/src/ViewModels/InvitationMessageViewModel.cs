@@ -156,8 +156,7 @@ namespace BriteRen.Common.ViewModels
 
         /// <summary>
         /// The button is disabled before dispatch so a second tap cannot send twice. Each handler
-        /// decides whether it is re-enabled, and the gun and syndicate flows leave it disabled on
-        /// their own failure paths.
+        /// re-enables it when its send fails, so the user can try again.
         /// </summary>
         private void HandleConfirmationButtonClicked()
         {
@@ -167,7 +166,7 @@ namespace BriteRen.Common.ViewModels
 
         /// <summary>
         /// This is async void, so the try/catch is the only place an exception from the
-        /// recommendation or navigation can be observed.
+        /// recommendation or navigation can be observed; it is shown as an alert.
         /// </summary>
         private async void HandleConfirmRecommendMessage()
         {
@@ -176,7 +175,7 @@ namespace BriteRen.Common.ViewModels
                 IsBusy = true;
                 var success = await _locationService.RecommendLocationAsync(_recommendLocation.Id, _gunsEmails, Message);
                 // Chat messages go out only after the server accepts the recommendation. A failure
-                // from the service re-enables the button, but an exception does not.
+                // or an exception re-enables the button.
                 if (success)
                 {
                     foreach (var channel in _channelsToRecommend)
@@ -199,6 +198,8 @@ namespace BriteRen.Common.ViewModels
             {
                 var properties = new Dictionary<string, string> { { "InvitationMessage", "HandleConfirmRecommendMessage Exception" } };
                 AnalyticsService.TrackError(ex, properties);
+                UserInteractionService.ShowAlert(ErrorResources.ServerErrorTitle, ErrorResources.ServerErrorMessage);
+                CanClickOnConfirmButton = true;
             }
             finally
             {
@@ -222,9 +223,9 @@ namespace BriteRen.Common.ViewModels
                     gun.SetContactedAdded(!string.IsNullOrWhiteSpace(addSuccessful));
                     if (!gun.ContactAdded)
                     {
-                        // The button stays disabled on this early return because
-                        // CanClickOnConfirmButton is not reset.
+                        // The button is enabled again, so confirm can retry the rest.
                         IsBusy = false;
+                        CanClickOnConfirmButton = true;
                         return;
                     }
                 }
@@ -298,15 +299,14 @@ namespace BriteRen.Common.ViewModels
             finally
             {
                 IsBusy = false;
-                // The backing field is written directly, so no change notification is raised and
-                // bound controls and the command's CanExecute are not refreshed.
-                _canClickOnConfirmButton = true;
+                CanClickOnConfirmButton = true;
             }
         }
 
         /// <summary>
         /// Guns with no id, or whose id still equals their email, are not yet registered. Each of
-        /// these is invited first and then created as a chat user under the returned id.
+        /// these is invited first and then created as a chat user under the returned id; a failed
+        /// invite stops here and enables the button again, so confirm retries the guns left.
         /// </summary>
         private async void HandleCreateSyndicateMessage()
         {
@@ -316,8 +316,12 @@ namespace BriteRen.Common.ViewModels
                 if (string.IsNullOrWhiteSpace(gun.Id) || gun.Id == gun.Email)
                 {
                     var gunNewId = await HandleInviteGun(new Models.Contact(string.Empty, gun.PhoneNumber, gun.Email));
-                    // A failed invite sets the id to an empty string, and the chat user is still
-                    // created with it.
+                    if (string.IsNullOrWhiteSpace(gunNewId))
+                    {
+                        IsBusy = false;
+                        CanClickOnConfirmButton = true;
+                        return;
+                    }
                     gun.Id = gunNewId;
                     await _chatService.CreateUser(gun.Id, gun.Email);
                 }
@@ -356,7 +360,7 @@ namespace BriteRen.Common.ViewModels
             finally
             {
                 IsBusy = false;
-                _canClickOnConfirmButton = true;
+                CanClickOnConfirmButton = true;
             }
         }
     }
