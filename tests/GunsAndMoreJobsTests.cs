@@ -560,6 +560,27 @@ namespace BriteRen.Tests
             Assert.Empty((await Api.Call(me, HttpMethod.Get, "/syndicates"))["contents"].AsArray());
         }
 
+        // Adding guns to a syndicate's chat (the screen's add mode): the picked gun joins the chat, and the screen closes.
+        [Fact]
+        public async Task AddGunsToSyndicateChatClosesWhenDone()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var cat = await Api.Register("Cat");
+            await Api.Friends(me, cat);
+            var url = await Api.Syndicate(me, await Api.Register("Bob"));
+            await h.Run("tab 3");
+            var chat = (await h.WaitFor<GunsViewModel>(vm => vm.SyndicateChats?.Count == 1)).SyndicateChats[0];
+            await h.Host.Ui.Invoke(() => TestHost.Resolve<MvvmCross.Core.Navigation.IMvxNavigationService>().Navigate<CreateSyndicateViewModel, CreateSyndicateViewModel.Parameters>(
+                new CreateSyndicateViewModel.Parameters { GroupChannel = chat.Channel, GunsInSyndicate = chat.Syndicate.Guns }));
+            await h.WaitFor<CreateSyndicateViewModel>(vm => vm.Items?.Count == 1);
+            await h.Run("ItemSelectCommand Items[0]");
+            await h.Run("CreateSyndicateCommand");
+
+            await h.WaitFor<ShootsContainerViewModel>(); // the screen's container activity is left empty, as on the phone
+            Assert.Contains(cat.Id, (await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}"))["members"].AsArray().Select(m => (string)m["user_id"]));
+        }
+
         /// <summary>The app's REST client, with requests to a route failing as with no network, for the services the app makes from now on.</summary>
         private sealed class Unreachable : RestClient.Standard.IRestClient
         {

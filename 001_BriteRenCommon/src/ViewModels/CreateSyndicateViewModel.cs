@@ -216,14 +216,20 @@ namespace BriteRen.Common.ViewModels
 
                 IsBusy = true;
 
-                // The callback only reports failures; nothing here clears IsBusy or navigates
-                // afterwards.
+                // The callback ends the busy state; the screen closes once the guns are invited and
+                // stays open with an alert when the invite fails.
                 _groupChannel.InviteWithUserIds(userEmails, (e) =>
                 {
+                    IsBusy = false;
                     if (e != null)
                     {
                         var properties = new Dictionary<string, string> { { "CreateSyndicate", "CreateSyndicate SendBirdException" } };
                         AnalyticsService.TrackError(e, properties);
+                        UserInteractionService.ShowAlert(ErrorResources.ServerErrorTitle, ErrorResources.ServerErrorMessage);
+                    }
+                    else
+                    {
+                        NavigationService.Close(this);
                     }
                 });
             }
