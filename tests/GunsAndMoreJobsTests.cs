@@ -167,6 +167,8 @@ namespace BriteRen.Tests
             await h.WaitFor<MainScreenViewModel>();
             Assert.Empty((await Api.Call(me, HttpMethod.Get, "/syndicates"))["contents"].AsArray());
             Assert.DoesNotContain(me.Id, (await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}"))["members"].AsArray().Select(m => (string)m["user_id"]));
+            await h.Run("tab 3");
+            await h.WaitFor<GunsViewModel>(vm => !vm.Loading && vm.SyndicateChats?.Count == 0);
         }
 
         // Job 34, rename: the new name reaches the channel and the open chat's title.
@@ -215,7 +217,8 @@ namespace BriteRen.Tests
             await OpenFirstGunChat(h);
 
             await ChooseOption(h, string.Format(StringResources.AddToSyndicate, "Bob"));
-            await h.WaitFor<GunsInviteViewModel>(vm => !vm.Loading && vm.SyndicateList?.Count == 1);
+            var invite = await h.WaitFor<GunsInviteViewModel>(vm => !vm.Loading && vm.SyndicateList?.Count == 1);
+            var listed = invite.SyndicateList;
             await h.Run("DoOnSyndicateSelectedCommand SyndicateList[0]");
             await h.WaitFor<SimpleGunPickerViewModel>(vm => vm.Items?.Count > 0);
             await h.Run("ConfirmSelectionCommand");
@@ -225,6 +228,10 @@ namespace BriteRen.Tests
             var syndicate = Assert.Single((await Api.Call(me, HttpMethod.Get, "/syndicates"))["contents"].AsArray());
             Assert.Contains(bob.Id, syndicate["guns"].AsArray().Select(g => (string)g["_id"]));
             Assert.Contains(bob.Id, (await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}"))["members"].AsArray().Select(m => (string)m["user_id"]));
+            // The closed invite screen no longer rebuilds when the guns tab asks for the channels.
+            await h.Run("back");
+            await h.WaitFor<GunsViewModel>(vm => !vm.Loading && vm.SyndicateChats?.Count == 1);
+            Assert.Same(listed, invite.SyndicateList);
         }
 
         // Job 36: what the user has in common with a gun (a shared gun), then arrange a shoot with them.
@@ -454,6 +461,155 @@ namespace BriteRen.Tests
                 Assert.True(response.IsSuccessStatusCode, $"{method} {path}: {(int)response.StatusCode} {text}");
                 return string.IsNullOrEmpty(text) ? null : JsonNode.Parse(text);
             }
+        }
+
+        // Job 30, error path: a network error while the guns tab loads its invitations, or its syndicates, leaves the tab loaded and the app running.
+        [Fact]
+        public async Task GunsTabLoadsThroughNetworkErrors()
+        {
+            foreach (var route in new[] { "/notifications", "/syndicates" })
+            {
+                using var h = await TestHost.StartAsync();
+                var me = await Api.Login(await h.SignUpAsync());
+                await Api.Friends(me, await Api.Register("Bob"));
+                Unreachable.Set(route);
+
+                await h.Run("tab 3");
+                await h.WaitFor<GunsViewModel>(vm => !vm.Loading && (route == "/syndicates" || vm.GunChats?.Count == 1));
+                Assert.DoesNotContain("[error]", h.Output);
+            }
+        }
+
+        // Job 15 to a syndicate: back from the message and on again still recommends to its chat; a network error on sending shows an alert and lets the user send again.
+        [Fact]
+        public async Task RecommendToSyndicateAfterGoingBackAndFailing()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var url = await Api.Syndicate(me, await Api.Register("Bob"));
+            await h.Run("tab 2");
+            await h.WaitFor<ExploreViewModel>(e => e.ItemsCount > 0);
+            await h.Run("SearchQuery = Fenmarsh");
+            var explore = await h.WaitFor<ExploreViewModel>(e => e.Items.Any(i => i.Location?.Title.Contains("Fenmarsh") == true));
+            await h.Run($"ItemClickCommand Items[{explore.Items.ToList().FindIndex(i => i.Location?.Title.Contains("Fenmarsh") == true)}]");
+            await h.WaitFor<LocationDetailsViewModel>();
+            await h.Run("RecommendCommand");
+            await h.WaitFor<GunsInviteViewModel>(vm => !vm.Loading && vm.SyndicateList?.Count == 1);
+            await h.Run("DoOnSyndicateSelectedCommand SyndicateList[0]");
+            await h.Run("SelectGunsCommand");
+            await h.WaitFor<InvitationMessageViewModel>();
+            await h.Run("back");
+            await h.WaitFor<GunsInviteViewModel>();
+            var unreachable = Unreachable.Set("/recommend");
+            await h.Run("SelectGunsCommand");
+            await h.WaitFor<InvitationMessageViewModel>();
+
+            Assert.Contains("[alert]", await h.Run("ConfirmMessageCommand"));
+            unreachable.Route = null;
+            await h.Run("ConfirmMessageCommand");
+
+            await h.WaitFor<ConfirmationScreenViewModel>();
+            Assert.NotEmpty((await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}/messages"))["messages"].AsArray());
+        }
+
+        // Job 32, error path: a contact the server refuses (the user's own address) stops the invites with an alert; confirm can be pressed again.
+        [Fact]
+        public async Task RefusedInviteCanBeConfirmedAgain()
+        {
+            using var h = await TestHost.StartAsync();
+            var email = TestHost.NewEmail();
+            File.WriteAllText(Path.Combine(h.Folder, "contacts.json"), $"[{{\"name\":\"Me\",\"email\":\"{email}\"}}]");
+            await h.SignUpAsync(email);
+            await h.Run("tab 3");
+            await h.WaitFor<GunsViewModel>(vm => !vm.Loading);
+            await h.Run("InviteNewGunCommand");
+            await h.WaitFor<ContactsViewModel>(vm => vm.Items?.OfType<ContactsItemViewModel>().Count() == 1);
+            await h.Run("ItemSelectCommand Items[1]");
+            await h.Run("ConfirmCommand");
+            await h.WaitFor<InvitationMessageViewModel>();
+
+            Assert.Contains("[alert]", await h.Run("ConfirmMessageCommand"));
+            Assert.Contains("[alert]", await h.Run("ConfirmMessageCommand"));
+        }
+
+        // Job 33, error path: a picked contact the server refuses to invite stops the syndicate with an alert; none is made, and confirm can be pressed again.
+        [Fact]
+        public async Task SyndicateWithRefusedContactIsNotCreated()
+        {
+            using var h = await TestHost.StartAsync();
+            var email = TestHost.NewEmail();
+            File.WriteAllText(Path.Combine(h.Folder, "contacts.json"), $"[{{\"name\":\"Me\",\"email\":\"{email}\"}}]");
+            var me = await Api.Login(await h.SignUpAsync(email));
+            await Api.Friends(me, await Api.Register("Bob"));
+            await h.Run("tab 3");
+            await h.WaitFor<GunsViewModel>(vm => vm.GunChats?.Count == 1);
+            await h.Run("CreateNewSyndicateCommand");
+            await h.WaitFor<CreateSyndicateViewModel>(vm => vm.Items?.Count == 1);
+            await h.Run("ItemSelectCommand Items[0]");
+            await h.Run("InviteNewGunCommand");
+            await h.WaitFor<ContactsViewModel>(vm => vm.Items?.OfType<ContactsItemViewModel>().Count() == 1);
+            await h.Run("ItemSelectCommand Items[1]");
+            await h.Run("ConfirmCommand");
+            await h.WaitFor<CreateSyndicateViewModel>(vm => vm.SelectedItemsCount == 2);
+            await h.Run("CreateSyndicateCommand");
+            var message = await h.WaitFor<InvitationMessageViewModel>();
+
+            Assert.Contains("[alert]", await h.Run("ConfirmMessageCommand"));
+            Assert.True(message.CanClickOnConfirmButton);
+            Assert.Same(message, h.Host.Presenter.CurrentViewModel);
+            Assert.Empty((await Api.Call(me, HttpMethod.Get, "/syndicates"))["contents"].AsArray());
+        }
+
+        // Adding guns to a syndicate's chat (the screen's add mode): the picked gun joins the chat, and the screen closes.
+        [Fact]
+        public async Task AddGunsToSyndicateChatClosesWhenDone()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var cat = await Api.Register("Cat");
+            await Api.Friends(me, cat);
+            var url = await Api.Syndicate(me, await Api.Register("Bob"));
+            await h.Run("tab 3");
+            var chat = (await h.WaitFor<GunsViewModel>(vm => vm.SyndicateChats?.Count == 1)).SyndicateChats[0];
+            await h.Host.Ui.Invoke(() => TestHost.Resolve<MvvmCross.Core.Navigation.IMvxNavigationService>().Navigate<CreateSyndicateViewModel, CreateSyndicateViewModel.Parameters>(
+                new CreateSyndicateViewModel.Parameters { GroupChannel = chat.Channel, GunsInSyndicate = chat.Syndicate.Guns }));
+            await h.WaitFor<CreateSyndicateViewModel>(vm => vm.Items?.Count == 1);
+            await h.Run("ItemSelectCommand Items[0]");
+            await h.Run("CreateSyndicateCommand");
+
+            await h.WaitFor<ShootsContainerViewModel>(); // the screen's container activity is left empty, as on the phone
+            Assert.Contains(cat.Id, (await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}"))["members"].AsArray().Select(m => (string)m["user_id"]));
+        }
+
+        /// <summary>The app's REST client, with requests to a route failing as with no network, for the services the app makes from now on.</summary>
+        private sealed class Unreachable : RestClient.Standard.IRestClient
+        {
+            private readonly RestClient.Standard.IRestClient _rest = TestHost.Resolve<RestClient.Standard.IRestClient>();
+
+            public string Route { get; set; }
+
+            public static Unreachable Set(string route)
+            {
+                var client = new Unreachable { Route = route };
+                MvvmCross.Platform.Mvx.RegisterSingleton<RestClient.Standard.IRestClient>(client);
+                return client;
+            }
+
+            private Task<T> Send<T>(string resource, Func<Task<T>> send) => Route != null && resource?.EndsWith(Route) == true
+                ? Task.FromException<T>(new RestClient.Standard.RestClientException("No network", default, null))
+                : send();
+
+            public Task<HttpResponseMessage> GetAsync(string baseUrl, string resource, Func<RestClient.Standard.Http.RequestParameters, RestClient.Standard.Http.RequestParameters> configure) => Send(resource, () => _rest.GetAsync(baseUrl, resource, configure));
+
+            public Task<T> GetAsync<T>(string baseUrl, string resource) => Send(resource, () => _rest.GetAsync<T>(baseUrl, resource));
+
+            public Task<HttpResponseMessage> PostAsync(string baseUrl, string resource, object body, Func<RestClient.Standard.Http.RequestParameters, RestClient.Standard.Http.RequestParameters> configure = null) => Send(resource, () => _rest.PostAsync(baseUrl, resource, body, configure));
+
+            public Task<HttpResponseMessage> PutAsync(string baseUrl, string resource, object body, Func<RestClient.Standard.Http.RequestParameters, RestClient.Standard.Http.RequestParameters> configure) => Send(resource, () => _rest.PutAsync(baseUrl, resource, body, configure));
+
+            public Task<HttpResponseMessage> DeleteAsync(string baseUrl, string resource, Func<RestClient.Standard.Http.RequestParameters, RestClient.Standard.Http.RequestParameters> configure) => Send(resource, () => _rest.DeleteAsync(baseUrl, resource, configure));
+
+            public Task<string> DownloadFileAsync(string baseUrl, string resource, Func<RestClient.Standard.Http.DownloadParameters, RestClient.Standard.Http.DownloadParameters> configure) => Send(resource, () => _rest.DownloadFileAsync(baseUrl, resource, configure));
         }
     }
 }
