@@ -1,18 +1,25 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Threading.Tasks;
 using BriteRen.Common;
+using BriteRen.Common.Helpers;
 using BriteRen.Common.Resources;
+using BriteRen.Common.Services.Interfaces;
 using BriteRen.Common.ViewModels;
 using BriteRen.Common.ViewModels.Alerts;
 using BriteRen.Common.ViewModels.Guns;
 using BriteRen.Common.ViewModels.Shoots;
+using MvvmCross.Core.Navigation;
+using SendBird;
 using Xunit;
 
 namespace BriteRen.Tests
@@ -39,6 +46,10 @@ namespace BriteRen.Tests
             Assert.True(guns.GunChats[0].HasUnreadMessages);
             Assert.Equal("Bob: Morning!", guns.GunChats[0].Message);
             Assert.Equal(1, ((MainScreenViewModel)h.Host.Presenter.CurrentViewModel).UnreadChatCount);
+
+            // The chat service's page of earlier messages holds the message, once loaded.
+            var page = await TestHost.Resolve<IChatService>().LoadPreviousMessages(guns.GunChats[0].Channel, 10, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+            Assert.Equal("Morning!", Assert.IsType<UserMessage>(Assert.Single(page)).Message);
         }
 
         // Job 31: one gun sends a message through the app; the other receives it through the chat stand-in.

@@ -156,25 +156,20 @@ namespace BriteRen.Common.Services
         }
 
         /// <summary>
-        /// The list is returned immediately and Load completes later through its callback, so
-        /// callers normally get the empty list; the loaded page replaces the local variable after
-        /// return.
+        /// The task completes when Load's callback gives the page; on error it gives an empty list.
         /// </summary>
-        public List<BaseMessage> LoadPreviousMessages(GroupChannel groupChannel, int messagesPerPage, long fromTime)
+        public Task<List<BaseMessage>> LoadPreviousMessages(GroupChannel groupChannel, int messagesPerPage, long fromTime)
         {
-            List<BaseMessage> list = new List<BaseMessage>();
+            var list = new TaskCompletionSource<List<BaseMessage>>();
 
             // fromTime is a timestamp; messagesPerPage is used both before and after it, and true
             // reverses the order.
             groupChannel.CreateMessageListQuery().Load(fromTime, messagesPerPage, messagesPerPage, true, (queryResult, e) =>
             {
-                if (e == null)
-                {
-                    list = queryResult;
-                }
+                list.SetResult(e == null ? queryResult : new List<BaseMessage>());
             });
 
-            return list;
+            return list.Task;
         }
 
         /// <summary>

@@ -78,9 +78,9 @@ namespace BriteRen.Common.Services.Interfaces
         void CreateChatChannel(List<string> userEmails, Action<GroupChannel> completed);
 
         /// <summary>
-        /// Synchronous paging: returns up to messagesPerPage messages, starting from fromTime.
+        /// Gives up to messagesPerPage messages before and after fromTime once they are loaded.
         /// </summary>
-        List<BaseMessage> LoadPreviousMessages(GroupChannel groupChannel, int messagesPerPage, long fromTime);
+        Task<List<BaseMessage>> LoadPreviousMessages(GroupChannel groupChannel, int messagesPerPage, long fromTime);
 
         void ClearChatEvents();
 
