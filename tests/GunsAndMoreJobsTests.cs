@@ -52,6 +52,42 @@ namespace BriteRen.Tests
             Assert.Equal("Morning!", Assert.IsType<UserMessage>(Assert.Single(page)).Message);
         }
 
+        // Job 30, chat server down: a failed connect is tried again when a screen appears, not at once in a loop.
+        [Fact]
+        public async Task ChatConnectNotRetriedInALoopWhileTheChatServerIsDown()
+        {
+            var down = new TcpListener(IPAddress.Loopback, 0);
+            down.Start();
+            var connects = 0;
+            _ = Task.Run(async () =>
+            {
+                while (true)
+                {
+                    using var client = await down.AcceptTcpClientAsync();
+                    var stream = client.GetStream();
+                    if ((await new StreamReader(stream).ReadLineAsync())?.Contains("/connect") == true)
+                    {
+                        Interlocked.Increment(ref connects);
+                    }
+                    await stream.WriteAsync(Encoding.ASCII.GetBytes("HTTP/1.1 503 Service Unavailable\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"));
+                }
+            });
+            var api = SendBirdClient.ApiUrl;
+            SendBirdClient.ApiUrl = $"http://127.0.0.1:{((IPEndPoint)down.LocalEndpoint).Port}/sendbird";
+            try
+            {
+                using var h = await TestHost.StartAsync();
+                await h.SignUpAsync();
+                await Task.Delay(2000);
+                Assert.InRange(connects, 1, 3);
+            }
+            finally
+            {
+                SendBirdClient.ApiUrl = api;
+                down.Stop();
+            }
+        }
+
         // Job 31: one gun sends a message through the app; the other receives it through the chat stand-in.
         [Fact]
         public async Task ChatMessageSentByOneGunReachesTheOther()

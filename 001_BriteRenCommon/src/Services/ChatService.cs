@@ -302,14 +302,14 @@ namespace BriteRen.Common.Services
         }
 
         /// <summary>
-        /// On error it retries Connect immediately with no limit or delay, recursing through this
-        /// same callback.
+        /// On error the connected flag is cleared, so the next ConnectChat, when a screen appears,
+        /// tries again.
         /// </summary>
         void HandleConnectedToSendBird(SendBird.User user, SendBirdException exception)
         {
             if (exception != null)
             {
-                Connect(_authenticationService.UserDetails.UserId, HandleConnectedToSendBird);
+                _chatConnected = false;
                 return;
             }
             _chatConnected = exception == null;
