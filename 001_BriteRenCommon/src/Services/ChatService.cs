@@ -128,9 +128,8 @@ namespace BriteRen.Common.Services
 
             groupChannelListQuery.Next((channels, e ) =>
             {
-                // Runs before the error check, so this relies on channels being non-null when e is
-                // set.
-                foreach (var channel in channels)
+                // Runs before the error check; a failed query may give null channels.
+                foreach (var channel in channels ?? new List<GroupChannel>())
                 {
                     channel.SetPushPreference(true, PushResponseHandler);
                 }
