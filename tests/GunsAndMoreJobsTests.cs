@@ -144,6 +144,19 @@ namespace BriteRen.Tests
             await h.WaitFor<ChatViewModel>(vm => vm.Items.OfType<ChatRecommendItemViewModel>().Any(r => r.LocationName == "Fenmarsh" && r.LocationId == "loc1" && r.RecommendMessage == "Free on 10/12?"));
         }
 
+        // Job 31, no channel: a chat screen opened with parameters lacking a channel closes without error.
+        [Fact]
+        public async Task ChatOpenedWithoutChannelClosesQuietly()
+        {
+            using var h = await TestHost.StartAsync();
+            await h.SignUpAsync();
+
+            await TestHost.Resolve<IMvxNavigationService>().Navigate<ChatViewModel, ChatViewModel.Parameters>(new ChatViewModel.Parameters());
+
+            await h.WaitFor<GunChatContainerViewModel>();
+            Assert.DoesNotContain("[error]", h.Output);
+        }
+
         // Job 32: phone contacts (one with an e-mail, one with a number only) are invited with a message.
         [Fact]
         public async Task InviteGunsFromPhoneContacts()

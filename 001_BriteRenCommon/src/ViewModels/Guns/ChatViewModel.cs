@@ -165,6 +165,11 @@ namespace BriteRen.Common.ViewModels.Guns
         {
             base.ViewCreated();
 
+            if (_chatChannel == null)
+            {
+                return;
+            }
+
             var members = _chatChannel.Members.Select(item => item.Nickname).ToArray();
             Title = HandleChatTitleName(_syndicateChat, _knownGuns, members);
         }
@@ -177,10 +182,11 @@ namespace BriteRen.Common.ViewModels.Guns
         {
             base.ViewAppeared();
 
-            // Close does not return here, so the code below still runs against a null channel.
+            // Close does not end this method, so it returns before the code below reads the channel.
             if (_chatChannel == null)
             {
                 NavigationService.Close(this);
+                return;
             }
 
             // Page size for history loads.
@@ -243,7 +249,7 @@ namespace BriteRen.Common.ViewModels.Guns
                 _messenger.Publish(new ReloadDataMessage(this));
             }
 
-            _chatChannel.EndTyping();
+            _chatChannel?.EndTyping();
             _chatService.ClearChatEvents();
         }
 
