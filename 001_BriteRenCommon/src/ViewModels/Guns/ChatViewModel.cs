@@ -709,8 +709,8 @@ namespace BriteRen.Common.ViewModels.Guns
                                     // here.
                                     _chatService.OnListOfChannelsReceived += (object sender, ChatEventArguments args) =>
                                     {
-                                        var channel = args.GroupChannels.FirstOrDefault(c => c.Url == message.CustomSyndicate.ChatUrl);
-                                        channel.InviteWithUserId(_gun.Id, (e) =>
+                                        var channel = args?.GroupChannels.FirstOrDefault(c => c.Url == message.CustomSyndicate.ChatUrl);
+                                        channel?.InviteWithUserId(_gun.Id, (e) =>
                                         {
                                             if (e != null)
                                             {
