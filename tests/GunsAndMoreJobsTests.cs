@@ -285,6 +285,14 @@ namespace BriteRen.Tests
             var syndicate = Assert.Single((await Api.Call(me, HttpMethod.Get, "/syndicates"))["contents"].AsArray());
             Assert.Contains(bob.Id, syndicate["guns"].AsArray().Select(g => (string)g["_id"]));
             Assert.Contains(bob.Id, (await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}"))["members"].AsArray().Select(m => (string)m["user_id"]));
+
+            // Bob leaves the syndicate's chat; the guns tab's next channel list does not invite him back.
+            await Api.Send(HttpMethod.Put, $"{Api.Chat}group_channels/{Uri.EscapeDataString(url)}/leave", null, null, bob);
+            await h.Run("back");
+            await h.Run("tab 3");
+            await h.WaitFor<GunsViewModel>(vm => !vm.Loading && vm.SyndicateChats?.Count == 1);
+            await Task.Delay(1000);
+            Assert.DoesNotContain(bob.Id, (await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}"))["members"].AsArray().Select(m => (string)m["user_id"]));
         }
 
         // Job 36: what the user has in common with a gun (a shared gun), then arrange a shoot with them.
@@ -424,7 +432,7 @@ namespace BriteRen.Tests
         private static class Api
         {
             private static readonly HttpClient Http = new HttpClient { BaseAddress = new Uri("http://localhost:5080/") };
-            private static string Chat => $"sendbird/{SharedConfig.Instance.SendBirdAppID}/v3/";
+            public static string Chat => $"sendbird/{SharedConfig.Instance.SendBirdAppID}/v3/";
 
             public sealed record User(string Id, string Token, string Email);
 
@@ -494,7 +502,7 @@ namespace BriteRen.Tests
                 return url;
             }
 
-            private static async Task<JsonNode> Send(HttpMethod method, string path, string token, object body, User chatUser = null)
+            public static async Task<JsonNode> Send(HttpMethod method, string path, string token, object body, User chatUser = null)
             {
                 using var request = new HttpRequestMessage(method, path);
                 if (token != null)

@@ -705,12 +705,19 @@ namespace BriteRen.Common.ViewModels.Guns
                 // here, is received.
                 await AddGunToSyndicate(_gun.Id, message.CustomSyndicate, () =>
                                 {
-                                    // A new handler is attached on each call and is never removed
-                                    // here.
-                                    _chatService.OnListOfChannelsReceived += (object sender, ChatEventArguments args) =>
+                                    // A new handler is attached on each call; it removes itself
+                                    // once a list holding the channel arrives, so later lists do
+                                    // not invite the gun again.
+                                    EventHandler<ChatEventArguments> invite = null;
+                                    invite = (object sender, ChatEventArguments args) =>
                                     {
                                         var channel = args?.GroupChannels.FirstOrDefault(c => c.Url == message.CustomSyndicate.ChatUrl);
-                                        channel?.InviteWithUserId(_gun.Id, (e) =>
+                                        if (channel == null)
+                                        {
+                                            return;
+                                        }
+                                        _chatService.OnListOfChannelsReceived -= invite;
+                                        channel.InviteWithUserId(_gun.Id, (e) =>
                                         {
                                             if (e != null)
                                             {
@@ -722,6 +729,7 @@ namespace BriteRen.Common.ViewModels.Guns
                                             }
                                         });
                                     };
+                                    _chatService.OnListOfChannelsReceived += invite;
                                     _chatService.GetListOfChannels();
                                 });
             }
