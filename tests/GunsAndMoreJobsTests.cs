@@ -324,6 +324,37 @@ namespace BriteRen.Tests
             await h.WaitFor<ArrangeShootViewModel>();
         }
 
+        // Job 36, reload: once no shoot is shared any more, the reload empties the shoots in common.
+        [Fact]
+        public async Task InCommonReloadWithNoShootLeftEmptiesTheShoots()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var bob = await Api.Register("Bob");
+            await Api.Friends(me, bob);
+            var shoot = (string)(await Api.Send(HttpMethod.Post, "api/events", me.Token,
+                new { privateEventLocation = "Home Farm", privateEventPostcode = "AB1 2CD", date = DateTimeOffset.UtcNow.AddDays(7).ToUnixTimeMilliseconds(), guns = new[] { bob.Id } }))["_id"];
+            await OpenFirstGunChat(h);
+            await ChooseOption(h, StringResources.InCommonWithYou);
+            var inCommon = await h.WaitFor<InCommonViewModel>(vm => !vm.Loading && vm.HasShootsInCommon);
+
+            await h.Run("SeeAllShootInCommand");
+            await h.WaitFor<InCommonListViewModel>(vm => vm.Items?.Count == 1);
+            await h.Run("ItemClickCommand Items[0]");
+            await h.WaitFor<UpcomingShootViewModel>();
+            // The host takes Bob off the shoot (as on its guns list), then cancels it, which reloads the screen below.
+            await Api.Send(HttpMethod.Post, $"api/events/{shoot}/guns?action=remove", me.Token, new[] { bob.Id });
+            h.Answer("y");
+            await h.Run("CancelOrLeaveEventCommand");
+
+            for (var i = 0; i < 200 && (inCommon.Loading || inCommon.ShootsInCommon.Count > 0); i++)
+            {
+                await Task.Delay(50);
+            }
+            Assert.Empty(inCommon.ShootsInCommon);
+            Assert.False(inCommon.HasShootsInCommon);
+        }
+
         // Job 37: accept a received invitation and delete a sent one; then chat with the accepted gun, in place of the invitations.
         [Fact]
         public async Task PendingInvitationsAcceptReceivedAndDeleteSent()

@@ -230,13 +230,11 @@ namespace BriteRen.Common.ViewModels
                 _shootDates = await _shootService.GetShootDatesAsync();
 
                 var inCommonDetails = await _gunService.CheckDetailsInCommonAsync(Gun.Id);
-                // When a list comes back empty the previous collection is kept, so a reload that
-                // returns no items leaves old items on screen.
-                if (inCommonDetails.Guns.Count > 0)
-                    GunsInCommon = BuildGunsInCommon(inCommonDetails.Guns, SyndicateCloudinaryOptions);
+                // Empty lists replace the previous collections too, so a reload that returns no
+                // items clears them.
+                GunsInCommon = BuildGunsInCommon(inCommonDetails.Guns, SyndicateCloudinaryOptions);
 
-                if (inCommonDetails.Events.Count > 0)
-                    BuildShootsInCommon(inCommonDetails.Events);
+                BuildShootsInCommon(inCommonDetails.Events);
             }
             catch (Exception ex)
             {
