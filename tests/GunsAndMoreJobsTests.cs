@@ -432,6 +432,24 @@ namespace BriteRen.Tests
             Assert.Equal(2, (int)Assert.Single(catGuns)["accepted"]);
         }
 
+        // Job 38, syndicate invite: the alert's gallery of the syndicate's guns shows their avatars at the alert's size.
+        [Fact]
+        public async Task SyndicateInviteAlertShowsGunsAtItsSize()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var bob = await Api.Register("Bob");
+            await Api.Call(bob, HttpMethod.Put, "", new { avatar = "http://localhost:5080/image/upload/bob.png" });
+            await Api.Syndicate(bob, me);
+
+            await h.Run("HomeDrawerOpenCommand");
+            await h.WaitFor<MainScreenViewModel>(vm => vm.HomeDrawer.AlertCount == 1);
+            await h.Run("ShowAlertsCommand");
+            var alerts = await h.WaitFor<AlertsViewModel>();
+            var invite = Assert.IsType<SyndicateInviteItemViewModel>(Assert.Single(alerts.Items));
+            Assert.Contains(invite.UserGalleryItemCollection, g => g.Image == CloudinaryHelper.ToCloudinaryUrl("http://localhost:5080/image/upload/bob.png", alerts.SyndicateOptions));
+        }
+
         private static async Task<ChatViewModel> OpenFirstGunChat(TestHost h, int gunCount = 1)
         {
             await h.Run("tab 3");

@@ -16,8 +16,8 @@ namespace BriteRen.Common.ViewModels.Alerts
             set
             {
                 base.Notification = value;
-                // Runs from the base constructor, before _cloudinaryOptions is assigned, so the
-                // first gallery is built with null options.
+                // Also runs from the base constructor, before _cloudinaryOptions is assigned; the
+                // constructor then builds the gallery again with the options.
                 BuildUsersList();
             }
         }
@@ -26,6 +26,7 @@ namespace BriteRen.Common.ViewModels.Alerts
             : base(notification)
         {
             _cloudinaryOptions = cloudinaryOptions;
+            BuildUsersList();
         }
 
         private MvxObservableCollection<GunsInviteGunItemViewModel> _userGalleryItemCollection;
