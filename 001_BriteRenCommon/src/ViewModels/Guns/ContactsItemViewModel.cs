@@ -25,11 +25,13 @@ namespace BriteRen.Common.ViewModels.Guns
             get => _contact;
             set
             {
-                // Avatar and ShowEmailLabel are computed from Contact, so bindings must be told
-                // they changed whenever Contact is replaced.
+                // Avatar, ShowEmailLabel, ContactName and EmailPhoneNumber are computed from
+                // Contact, so bindings must be told they changed whenever Contact is replaced.
                 SetProperty(ref _contact, value);
                 RaisePropertyChanged(() => Avatar);
                 RaisePropertyChanged(() => ShowEmailLabel);
+                RaisePropertyChanged(() => ContactName);
+                RaisePropertyChanged(() => EmailPhoneNumber);
             }
         }
 
