@@ -87,7 +87,7 @@ namespace BriteRen.Common.Models
                 // ones, so six guns with one unnamed gives "+2".
                 var notLoggedInMemberTotal = Guns.Count + notLoggedInMemberCount - index;
                 var notLoggedInMemberString = $" +{notLoggedInMemberTotal}";
-                syndicateName += notLoggedInMemberString;
+                syndicateName = syndicateName.TrimEnd(',', ' ') + notLoggedInMemberString;
             }
 
             _memberSyndicateName = syndicateName;
