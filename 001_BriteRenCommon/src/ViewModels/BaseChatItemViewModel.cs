@@ -23,7 +23,7 @@ namespace BriteRen.Common.ViewModels
       {
         SetProperty(ref _channel, value);
         
-        RaisePropertyChanged(() => HasUnreadMessages);
+        HasUnreadMessages = _channel?.UnreadMessageCount > 0;
         
         // With no last message, the earlier values are not cleared. The row keeps them until a
         // channel with a message arrives.
