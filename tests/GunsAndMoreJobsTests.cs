@@ -1,18 +1,25 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Threading.Tasks;
 using BriteRen.Common;
+using BriteRen.Common.Helpers;
 using BriteRen.Common.Resources;
+using BriteRen.Common.Services.Interfaces;
 using BriteRen.Common.ViewModels;
 using BriteRen.Common.ViewModels.Alerts;
 using BriteRen.Common.ViewModels.Guns;
 using BriteRen.Common.ViewModels.Shoots;
+using MvvmCross.Core.Navigation;
+using SendBird;
 using Xunit;
 
 namespace BriteRen.Tests
@@ -39,6 +46,46 @@ namespace BriteRen.Tests
             Assert.True(guns.GunChats[0].HasUnreadMessages);
             Assert.Equal("Bob: Morning!", guns.GunChats[0].Message);
             Assert.Equal(1, ((MainScreenViewModel)h.Host.Presenter.CurrentViewModel).UnreadChatCount);
+
+            // The chat service's page of earlier messages holds the message, once loaded.
+            var page = await TestHost.Resolve<IChatService>().LoadPreviousMessages(guns.GunChats[0].Channel, 10, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+            Assert.Equal("Morning!", Assert.IsType<UserMessage>(Assert.Single(page)).Message);
+        }
+
+        // Job 30, chat server down: a failed connect is tried again when a screen appears, not at once in a loop.
+        [Fact]
+        public async Task ChatConnectNotRetriedInALoopWhileTheChatServerIsDown()
+        {
+            var down = new TcpListener(IPAddress.Loopback, 0);
+            down.Start();
+            var connects = 0;
+            _ = Task.Run(async () =>
+            {
+                while (true)
+                {
+                    using var client = await down.AcceptTcpClientAsync();
+                    var stream = client.GetStream();
+                    if ((await new StreamReader(stream).ReadLineAsync())?.Contains("/connect") == true)
+                    {
+                        Interlocked.Increment(ref connects);
+                    }
+                    await stream.WriteAsync(Encoding.ASCII.GetBytes("HTTP/1.1 503 Service Unavailable\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"));
+                }
+            });
+            var api = SendBirdClient.ApiUrl;
+            SendBirdClient.ApiUrl = $"http://127.0.0.1:{((IPEndPoint)down.LocalEndpoint).Port}/sendbird";
+            try
+            {
+                using var h = await TestHost.StartAsync();
+                await h.SignUpAsync();
+                await Task.Delay(2000);
+                Assert.InRange(connects, 1, 3);
+            }
+            finally
+            {
+                SendBirdClient.ApiUrl = api;
+                down.Stop();
+            }
         }
 
         // Job 31: one gun sends a message through the app; the other receives it through the chat stand-in.
@@ -95,6 +142,19 @@ namespace BriteRen.Tests
             // A recommendation arriving live shows as one, as it does from the history.
             await Api.Recommend(bob, await Api.Channel(bob, me), "Fenmarsh", "loc1/Free on 10/12?");
             await h.WaitFor<ChatViewModel>(vm => vm.Items.OfType<ChatRecommendItemViewModel>().Any(r => r.LocationName == "Fenmarsh" && r.LocationId == "loc1" && r.RecommendMessage == "Free on 10/12?"));
+        }
+
+        // Job 31, no channel: a chat screen opened with parameters lacking a channel closes without error.
+        [Fact]
+        public async Task ChatOpenedWithoutChannelClosesQuietly()
+        {
+            using var h = await TestHost.StartAsync();
+            await h.SignUpAsync();
+
+            await TestHost.Resolve<IMvxNavigationService>().Navigate<ChatViewModel, ChatViewModel.Parameters>(new ChatViewModel.Parameters());
+
+            await h.WaitFor<GunChatContainerViewModel>();
+            Assert.DoesNotContain("[error]", h.Output);
         }
 
         // Job 32: phone contacts (one with an e-mail, one with a number only) are invited with a message.
@@ -228,9 +288,14 @@ namespace BriteRen.Tests
             var syndicate = Assert.Single((await Api.Call(me, HttpMethod.Get, "/syndicates"))["contents"].AsArray());
             Assert.Contains(bob.Id, syndicate["guns"].AsArray().Select(g => (string)g["_id"]));
             Assert.Contains(bob.Id, (await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}"))["members"].AsArray().Select(m => (string)m["user_id"]));
-            // The closed invite screen no longer rebuilds when the guns tab asks for the channels.
+            // Bob leaves the syndicate's chat; the guns tab's next channel list does not invite him back,
+            // and the closed invite screen no longer rebuilds when the guns tab asks for the channels.
+            await Api.Send(HttpMethod.Put, $"{Api.Chat}group_channels/{Uri.EscapeDataString(url)}/leave", null, null, bob);
             await h.Run("back");
+            await h.Run("tab 3");
             await h.WaitFor<GunsViewModel>(vm => !vm.Loading && vm.SyndicateChats?.Count == 1);
+            await Task.Delay(1000);
+            Assert.DoesNotContain(bob.Id, (await Api.ChatGet(me, $"group_channels/{Uri.EscapeDataString(url)}"))["members"].AsArray().Select(m => (string)m["user_id"]));
             Assert.Same(listed, invite.SyndicateList);
         }
 
@@ -261,6 +326,37 @@ namespace BriteRen.Tests
             await h.WaitFor<InCommonViewModel>(vm => !vm.Loading);
             await h.Run("CreateShootWithGunCommand");
             await h.WaitFor<ArrangeShootViewModel>();
+        }
+
+        // Job 36, reload: once no shoot is shared any more, the reload empties the shoots in common.
+        [Fact]
+        public async Task InCommonReloadWithNoShootLeftEmptiesTheShoots()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var bob = await Api.Register("Bob");
+            await Api.Friends(me, bob);
+            var shoot = (string)(await Api.Send(HttpMethod.Post, "api/events", me.Token,
+                new { privateEventLocation = "Home Farm", privateEventPostcode = "AB1 2CD", date = DateTimeOffset.UtcNow.AddDays(7).ToUnixTimeMilliseconds(), guns = new[] { bob.Id } }))["_id"];
+            await OpenFirstGunChat(h);
+            await ChooseOption(h, StringResources.InCommonWithYou);
+            var inCommon = await h.WaitFor<InCommonViewModel>(vm => !vm.Loading && vm.HasShootsInCommon);
+
+            await h.Run("SeeAllShootInCommand");
+            await h.WaitFor<InCommonListViewModel>(vm => vm.Items?.Count == 1);
+            await h.Run("ItemClickCommand Items[0]");
+            await h.WaitFor<UpcomingShootViewModel>();
+            // The host takes Bob off the shoot (as on its guns list), then cancels it, which reloads the screen below.
+            await Api.Send(HttpMethod.Post, $"api/events/{shoot}/guns?action=remove", me.Token, new[] { bob.Id });
+            h.Answer("y");
+            await h.Run("CancelOrLeaveEventCommand");
+
+            for (var i = 0; i < 200 && (inCommon.Loading || inCommon.ShootsInCommon.Count > 0); i++)
+            {
+                await Task.Delay(50);
+            }
+            Assert.Empty(inCommon.ShootsInCommon);
+            Assert.False(inCommon.HasShootsInCommon);
         }
 
         // Job 37: accept a received invitation and delete a sent one; then chat with the accepted gun, in place of the invitations.
@@ -340,6 +436,24 @@ namespace BriteRen.Tests
             Assert.Equal(2, (int)Assert.Single(catGuns)["accepted"]);
         }
 
+        // Job 38, syndicate invite: the alert's gallery of the syndicate's guns shows their avatars at the alert's size.
+        [Fact]
+        public async Task SyndicateInviteAlertShowsGunsAtItsSize()
+        {
+            using var h = await TestHost.StartAsync();
+            var me = await Api.Login(await h.SignUpAsync());
+            var bob = await Api.Register("Bob");
+            await Api.Call(bob, HttpMethod.Put, "", new { avatar = "http://localhost:5080/image/upload/bob.png" });
+            await Api.Syndicate(bob, me);
+
+            await h.Run("HomeDrawerOpenCommand");
+            await h.WaitFor<MainScreenViewModel>(vm => vm.HomeDrawer.AlertCount == 1);
+            await h.Run("ShowAlertsCommand");
+            var alerts = await h.WaitFor<AlertsViewModel>();
+            var invite = Assert.IsType<SyndicateInviteItemViewModel>(Assert.Single(alerts.Items));
+            Assert.Contains(invite.UserGalleryItemCollection, g => g.Image == CloudinaryHelper.ToCloudinaryUrl("http://localhost:5080/image/upload/bob.png", alerts.SyndicateOptions));
+        }
+
         private static async Task<ChatViewModel> OpenFirstGunChat(TestHost h, int gunCount = 1)
         {
             await h.Run("tab 3");
@@ -371,7 +485,7 @@ namespace BriteRen.Tests
         private static class Api
         {
             private static readonly HttpClient Http = new HttpClient { BaseAddress = new Uri("http://localhost:5080/") };
-            private static string Chat => $"sendbird/{SharedConfig.Instance.SendBirdAppID}/v3/";
+            public static string Chat => $"sendbird/{SharedConfig.Instance.SendBirdAppID}/v3/";
 
             public sealed record User(string Id, string Token, string Email);
 
@@ -441,7 +555,7 @@ namespace BriteRen.Tests
                 return url;
             }
 
-            private static async Task<JsonNode> Send(HttpMethod method, string path, string token, object body, User chatUser = null)
+            public static async Task<JsonNode> Send(HttpMethod method, string path, string token, object body, User chatUser = null)
             {
                 using var request = new HttpRequestMessage(method, path);
                 if (token != null)

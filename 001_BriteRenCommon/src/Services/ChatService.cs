@@ -128,9 +128,8 @@ namespace BriteRen.Common.Services
 
             groupChannelListQuery.Next((channels, e ) =>
             {
-                // Runs before the error check, so this relies on channels being non-null when e is
-                // set.
-                foreach (var channel in channels)
+                // Runs before the error check; a failed query may give null channels.
+                foreach (var channel in channels ?? new List<GroupChannel>())
                 {
                     channel.SetPushPreference(true, PushResponseHandler);
                 }
@@ -156,25 +155,20 @@ namespace BriteRen.Common.Services
         }
 
         /// <summary>
-        /// The list is returned immediately and Load completes later through its callback, so
-        /// callers normally get the empty list; the loaded page replaces the local variable after
-        /// return.
+        /// The task completes when Load's callback gives the page; on error it gives an empty list.
         /// </summary>
-        public List<BaseMessage> LoadPreviousMessages(GroupChannel groupChannel, int messagesPerPage, long fromTime)
+        public Task<List<BaseMessage>> LoadPreviousMessages(GroupChannel groupChannel, int messagesPerPage, long fromTime)
         {
-            List<BaseMessage> list = new List<BaseMessage>();
+            var list = new TaskCompletionSource<List<BaseMessage>>();
 
             // fromTime is a timestamp; messagesPerPage is used both before and after it, and true
             // reverses the order.
             groupChannel.CreateMessageListQuery().Load(fromTime, messagesPerPage, messagesPerPage, true, (queryResult, e) =>
             {
-                if (e == null)
-                {
-                    list = queryResult;
-                }
+                list.SetResult(e == null ? queryResult : new List<BaseMessage>());
             });
 
-            return list;
+            return list.Task;
         }
 
         /// <summary>
@@ -307,14 +301,14 @@ namespace BriteRen.Common.Services
         }
 
         /// <summary>
-        /// On error it retries Connect immediately with no limit or delay, recursing through this
-        /// same callback.
+        /// On error the connected flag is cleared, so the next ConnectChat, when a screen appears,
+        /// tries again.
         /// </summary>
         void HandleConnectedToSendBird(SendBird.User user, SendBirdException exception)
         {
             if (exception != null)
             {
-                Connect(_authenticationService.UserDetails.UserId, HandleConnectedToSendBird);
+                _chatConnected = false;
                 return;
             }
             _chatConnected = exception == null;

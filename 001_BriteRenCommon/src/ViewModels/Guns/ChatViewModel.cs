@@ -165,6 +165,11 @@ namespace BriteRen.Common.ViewModels.Guns
         {
             base.ViewCreated();
 
+            if (_chatChannel == null)
+            {
+                return;
+            }
+
             var members = _chatChannel.Members.Select(item => item.Nickname).ToArray();
             Title = HandleChatTitleName(_syndicateChat, _knownGuns, members);
         }
@@ -177,10 +182,11 @@ namespace BriteRen.Common.ViewModels.Guns
         {
             base.ViewAppeared();
 
-            // Close does not return here, so the code below still runs against a null channel.
+            // Close does not end this method, so it returns before the code below reads the channel.
             if (_chatChannel == null)
             {
                 NavigationService.Close(this);
+                return;
             }
 
             // Page size for history loads.
@@ -243,7 +249,7 @@ namespace BriteRen.Common.ViewModels.Guns
                 _messenger.Publish(new ReloadDataMessage(this));
             }
 
-            _chatChannel.EndTyping();
+            _chatChannel?.EndTyping();
             _chatService.ClearChatEvents();
         }
 
@@ -699,11 +705,18 @@ namespace BriteRen.Common.ViewModels.Guns
                 // here, is received.
                 await AddGunToSyndicate(_gun.Id, message.CustomSyndicate, () =>
                                 {
-                                    // A new handler is attached on each call and is never removed
-                                    // here.
-                                    _chatService.OnListOfChannelsReceived += (object sender, ChatEventArguments args) =>
+                                    // A new handler is attached on each call; it removes itself
+                                    // once a list holding the channel arrives, so later lists do
+                                    // not invite the gun again.
+                                    EventHandler<ChatEventArguments> invite = null;
+                                    invite = (object sender, ChatEventArguments args) =>
                                     {
-                                        var channel = args.GroupChannels.FirstOrDefault(c => c.Url == message.CustomSyndicate.ChatUrl);
+                                        var channel = args?.GroupChannels.FirstOrDefault(c => c.Url == message.CustomSyndicate.ChatUrl);
+                                        if (channel == null)
+                                        {
+                                            return;
+                                        }
+                                        _chatService.OnListOfChannelsReceived -= invite;
                                         channel.InviteWithUserId(_gun.Id, (e) =>
                                         {
                                             if (e != null)
@@ -716,6 +729,7 @@ namespace BriteRen.Common.ViewModels.Guns
                                             }
                                         });
                                     };
+                                    _chatService.OnListOfChannelsReceived += invite;
                                     _chatService.GetListOfChannels();
                                 });
             }
