@@ -147,11 +147,11 @@ namespace BriteRen.Common.ViewModels
                 }
                 if (notification.NotificationType == AlertType.GunInvite)
                 {
-                    var checkIn = new Alerts.GunInviteItemViewModel(notification, CloudinaryOptions, _gunService);
-                    checkIn.Accept += (sender, e) => _publishChanges = true;
-                    checkIn.Decline += (sender, e) => _publishChanges = true;
-                    checkIn.Chat += OpenChat;
-                    items.Add(checkIn);
+                    var gunInvite = new Alerts.GunInviteItemViewModel(notification, CloudinaryOptions, _gunService);
+                    gunInvite.Accept += (sender, e) => _publishChanges = true;
+                    gunInvite.Decline += (sender, e) => _publishChanges = true;
+                    gunInvite.Chat += OpenChat;
+                    items.Add(gunInvite);
                 }
                 if (notification.NotificationType == AlertType.SyndicateInvite)
                 {
