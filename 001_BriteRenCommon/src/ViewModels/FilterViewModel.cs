@@ -41,16 +41,16 @@ namespace BriteRen.Common.ViewModels
         /// </summary>
         private const float _maxDistance = 250f;
         private float _distance = _maxDistance;
-        private float _bagsizeMax;
+        private float _bagSize;
 
         private bool _showDistanceFilter;
 
         public float BagSize
         {
-            get => _bagsizeMax;
+            get => _bagSize;
             set
             {
-                SetProperty(ref _bagsizeMax, value);
+                SetProperty(ref _bagSize, value);
                 RaisePropertyChanged(() => BagSizeText);
             }
         }
