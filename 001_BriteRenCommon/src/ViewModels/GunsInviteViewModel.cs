@@ -415,7 +415,7 @@ namespace BriteRen.Common.ViewModels
                     if (gun.Id != _authenticationService?.UserDetails?.UserId)
                     {
                         var item = new GunsInviteGunItemViewModel(gun, GunOptions);
-                        var contains = existingGuns.FirstOrDefault(item1 => item1.Id == gun.Id);
+                        var contains = existingGuns.FirstOrDefault(existingGun => existingGun.Id == gun.Id);
                         if (contains != null)
                         {
                             item.Selected = true;
@@ -449,8 +449,8 @@ namespace BriteRen.Common.ViewModels
                         var item = new GunsInviteGunItemViewModel(gun, SyndicateOptions);
                         // An existing user passed in is matched by Id or Email and starts out
                         // selected.
-                        var inContact = existingGuns.FirstOrDefault(item1 =>
-                                                                        item1.Id == gun.Id || item1.Email == gun.Email);
+                        var inContact = existingGuns.FirstOrDefault(existingGun =>
+                                                                        existingGun.Id == gun.Id || existingGun.Email == gun.Email);
                         if (inContact != null)
                         {
                             item.Selected = true;
@@ -574,8 +574,8 @@ namespace BriteRen.Common.ViewModels
 
                 // Emails of syndicate members with an Id are added unless already present, so each
                 // email appears once.
-                var gunsIds = syndicateItemViewModel.Syndicate.Guns.Where(gun => !string.IsNullOrWhiteSpace(gun.Id) && !gunEmails.Contains(gun.Email)).Select(gun => gun.Email);
-                gunEmails.AddRange(gunsIds);
+                var memberEmails = syndicateItemViewModel.Syndicate.Guns.Where(gun => !string.IsNullOrWhiteSpace(gun.Id) && !gunEmails.Contains(gun.Email)).Select(gun => gun.Email);
+                gunEmails.AddRange(memberEmails);
             }
 
             foreach (var gunItemViewModel in SelectedUserList)
