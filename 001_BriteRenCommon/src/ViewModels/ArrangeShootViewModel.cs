@@ -437,7 +437,7 @@ namespace BriteRen.Common.ViewModels
             if (_selectedLocation == null || string.IsNullOrWhiteSpace(_selectedLocation.Id))
             {
                 var quarryList = SelectedQuarryList
-                                 ?.Select(arg => new Quarry(arg.ItemId, arg.Caption))
+                                 ?.Select(item => new Quarry(item.ItemId, item.Caption))
                                  ?.ToList() ?? new List<Quarry>();
                 return new ArrangeEvent(
                     organiserId: _authenticationService.UserDetails.UserId,
