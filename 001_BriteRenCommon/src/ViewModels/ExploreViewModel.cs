@@ -561,9 +561,7 @@ namespace BriteRen.Common.ViewModels
 
             // A bag size of 0 means no bag filter. Otherwise a ground is kept when the chosen size
             // lies inside its range. For example, 30 keeps a ground with a range of 20 to 40.
-            var filteredLocations = _bagSize > 0 ? locations.Where(location => _bagSize >= location.BagRangeMin && _bagSize <= location.BagRangeMax).ToList() : locations;
-
-            return filteredLocations;
+            return _bagSize > 0 ? locations.Where(location => _bagSize >= location.BagRangeMin && _bagSize <= location.BagRangeMax).ToList() : locations;
         }
 
         private async Task<ICollection<Advert>> GetAdvertsAsync(CancellationToken cancellationToken)
