@@ -325,14 +325,14 @@ namespace BriteRen.Common.ViewModels
         {
             // Stays false on failure or exception, which lets the finally clear IsBusy. On
             // success, busy state is held until OnChatDisconnected.
-            var to = false;
+            var loggedOut = false;
             try
             {
                 AnalyticsService.TrackEvent("More",
                     new Dictionary<string, string> { { "Click", "User logout" } });
                 IsBusy = true;
-                to = await _authenticationService.LogoutAsync();
-                if (to)
+                loggedOut = await _authenticationService.LogoutAsync();
+                if (loggedOut)
                 {
                     AnalyticsService.TrackEvent("More",
                         new Dictionary<string, string> { { "Logout", "Successful" } });
@@ -350,7 +350,7 @@ namespace BriteRen.Common.ViewModels
             }
             finally
             {
-                if (!to)
+                if (!loggedOut)
                 {
                     IsBusy = false;
                 }
