@@ -341,12 +341,12 @@ namespace BriteRen.Common.ViewModels
         private async Task LogoutFromApp()
         {
             // False keeps the finally clearing IsBusy. True defers it to OnChatDisconnected.
-            var to = false;
+            var loggedOut = false;
             try
             {
                 IsBusy = true;
-                to = await _authenticationService.LogoutAsync();
-                if (to)
+                loggedOut = await _authenticationService.LogoutAsync();
+                if (loggedOut)
                 {
                     AnalyticsService.TrackEvent("UpdateUserDetails",
                         new Dictionary<string, string> { { "Logout", "Successful" } });
@@ -362,7 +362,7 @@ namespace BriteRen.Common.ViewModels
             }
             finally
             {
-                if (!to)
+                if (!loggedOut)
                 {
                     IsBusy = false;
                 }
