@@ -744,10 +744,10 @@ namespace BriteRen.Common.ViewModels
 
         private async Task AddToCalendarAsync()
         {
-            var isPermissionGranted = await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Calendar);
+            var permissionStatus = await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Calendar);
             // Only Denied or Unknown prompt for permission. Any other status, Granted included,
             // falls through and adds the event directly, and only that path is tracked.
-            if (isPermissionGranted == PermissionStatus.Denied || isPermissionGranted == PermissionStatus.Unknown)
+            if (permissionStatus == PermissionStatus.Denied || permissionStatus == PermissionStatus.Unknown)
             {
                 var permissionsResults = await CrossPermissions.Current.RequestPermissionsAsync(Permission.Calendar);
                 if (permissionsResults.ContainsKey(Permission.Calendar) &&
