@@ -515,11 +515,11 @@ namespace BriteRen.Common.ViewModels
             // UploadImageToCloudinary returns null after a cancel or a handled error; the image
             // is then not sent to the event service.
             Image shootImage = await UploadImageToCloudinary();
-            string eventId = shootImage == null ? null : await ConnectImageToEvent(shootImage);
+            string imageId = shootImage == null ? null : await ConnectImageToEvent(shootImage);
 
             // With no image or no id from the event service, the image is not stored; the
             // dropdown closes and the uploading flags are cleared.
-            if (eventId == null)
+            if (imageId == null)
             {
                 OnDropDownClose?.Invoke(this, EventArgs.Empty);
                 EventDropdownMenuVM.IsUploading = false;
@@ -527,12 +527,12 @@ namespace BriteRen.Common.ViewModels
                 return;
             }
 
-            shootImage.Id = eventId;
+            shootImage.Id = imageId;
 
             // The cache key is built from the id returned by the event service, not from the
             // uploaded URL, so a later CacheImages run sees the same Id and does not store the
             // image twice.
-            await AddImageInDB(shootImage, eventId);
+            await AddImageInDB(shootImage, imageId);
 
             // The large list gets its own copy, which keeps the full-size URL.
             Image largeImage = new List<Image> { shootImage }.Clone()[0];
@@ -559,15 +559,15 @@ namespace BriteRen.Common.ViewModels
             {
                 AnalyticsService.TrackEvent("ShootEventGallery",
                     new Dictionary<string, string> {{"Data", "Uploads new image to cloudinary"}});
-                CloudinaryImage imageUrl = await _capturePictureService.UploadImageAsync(CloudinaryUploadPresets.ShootEvent,
+                CloudinaryImage cloudinaryImage = await _capturePictureService.UploadImageAsync(CloudinaryUploadPresets.ShootEvent,
                     _imageToUpload, false, _uploadImageCancellationTokenSource.Token);
 
-                if (imageUrl == null)
+                if (cloudinaryImage == null)
                 {
                     return null;
                 }
 
-                shootImage = new Image(StringHelper.GetImageIdFromUrl(imageUrl.Url), imageUrl.Url,
+                shootImage = new Image(StringHelper.GetImageIdFromUrl(cloudinaryImage.Url), cloudinaryImage.Url,
                     _authenticationService.UserDetails.UserId, new List<ImageState>(),
                     string.Empty, EventId);
             }
@@ -664,7 +664,7 @@ namespace BriteRen.Common.ViewModels
             // cached by CacheImages had an empty EventId replaced with the event id before they
             // were stored.
             List<Image> cachedImages = DeserializeAllImages(jsonsToDeserialize).Where(item => item.EventId == _selectedShoot.Id).ToList();
-            cachedImages = cachedImages.DistinctBy(imageId => imageId.CloudinaryId).ToList();
+            cachedImages = cachedImages.DistinctBy(image => image.CloudinaryId).ToList();
 
             // _listOfImages was just reset to an empty list, so the Id and CloudinaryId filters
             // remove nothing here; the event filter only repeats the Where above. The result is
