@@ -311,16 +311,16 @@ namespace BriteRen.Common.ViewModels
     private ICollection<QuarryItemViewModel> ReturnQuarryList()
     {
       var returnQuarryList = new List<QuarryItemViewModel>();
-      if (ExploreItem is Location quarryList && quarryList.Quarry != null)
+      if (ExploreItem is Location location && location.Quarry != null)
       {
-        foreach (var currQuarry in quarryList.Quarry)
+        foreach (var currQuarry in location.Quarry)
         {
-          var quarryArray = new QuarryItemViewModel
+          var quarryItem = new QuarryItemViewModel
           {
             QuarryName = currQuarry.Name
           };
 
-          returnQuarryList.Add(quarryArray);
+          returnQuarryList.Add(quarryItem);
         }
       }
       
