@@ -204,8 +204,7 @@ namespace BriteRen.Common.ViewModels
             // "...", which keeps the result at 24 characters.
             if (Shoot?.Location != null && !_showFullEventDetails && Shoot?.Location?.Title?.Length > 24)
             {
-                var index = 21;
-                name = $"{name.Substring(0, index)}...";
+                name = $"{name.Substring(0, 21)}...";
             }
 
             // When PrivateEventLocation is set, it replaces the venue title untruncated in both
