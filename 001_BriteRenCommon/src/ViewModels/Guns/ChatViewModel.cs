@@ -608,10 +608,10 @@ namespace BriteRen.Common.ViewModels.Guns
 
         void RenameSyndicate()
         {
-            var successAction = new Action<string>(new Action<string>((name) =>
+            var successAction = new Action<string>((name) =>
             {
                 _chatService.ChangeChannelName(_chatChannel, name);
-            }));
+            });
             UserInteractionService.ShowTextInputDialog(StringResources.RenameThisSyndicate, StringResources.Name, StringResources.Rename, successAction, StringResources.Cancel);
         }
 
