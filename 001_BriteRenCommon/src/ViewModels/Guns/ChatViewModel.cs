@@ -556,11 +556,11 @@ namespace BriteRen.Common.ViewModels.Guns
             {
                 var bundle = new ConfirmImageMessageViewModel.Parameters { ImagePath = image };
                 AnalyticsService.TrackEvent("UpcomingShoot", new Dictionary<string, string> { { "Navigation", "Navigates to Confirm Image Message screen" } });
-                var path = await NavigationService.Navigate<ConfirmImageMessageViewModel, ConfirmImageMessageViewModel.Parameters, CloudinaryImage>(bundle);
+                var uploadedImage = await NavigationService.Navigate<ConfirmImageMessageViewModel, ConfirmImageMessageViewModel.Parameters, CloudinaryImage>(bundle);
                 // Null means the confirm screen was closed without an upload, so nothing is sent.
-                if (path != null)
+                if (uploadedImage != null)
                 {
-                    _chatService.SendImageMessage(_chatChannel, path);
+                    _chatService.SendImageMessage(_chatChannel, uploadedImage);
                 }
             }
         }
