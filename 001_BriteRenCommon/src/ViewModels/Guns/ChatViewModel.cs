@@ -556,11 +556,11 @@ namespace BriteRen.Common.ViewModels.Guns
             {
                 var bundle = new ConfirmImageMessageViewModel.Parameters { ImagePath = image };
                 AnalyticsService.TrackEvent("UpcomingShoot", new Dictionary<string, string> { { "Navigation", "Navigates to Confirm Image Message screen" } });
-                var path = await NavigationService.Navigate<ConfirmImageMessageViewModel, ConfirmImageMessageViewModel.Parameters, CloudinaryImage>(bundle);
+                var uploadedImage = await NavigationService.Navigate<ConfirmImageMessageViewModel, ConfirmImageMessageViewModel.Parameters, CloudinaryImage>(bundle);
                 // Null means the confirm screen was closed without an upload, so nothing is sent.
-                if (path != null)
+                if (uploadedImage != null)
                 {
-                    _chatService.SendImageMessage(_chatChannel, path);
+                    _chatService.SendImageMessage(_chatChannel, uploadedImage);
                 }
             }
         }
@@ -608,10 +608,10 @@ namespace BriteRen.Common.ViewModels.Guns
 
         void RenameSyndicate()
         {
-            var successAction = new Action<string>(new Action<string>((name) =>
+            var successAction = new Action<string>((name) =>
             {
                 _chatService.ChangeChannelName(_chatChannel, name);
-            }));
+            });
             UserInteractionService.ShowTextInputDialog(StringResources.RenameThisSyndicate, StringResources.Name, StringResources.Rename, successAction, StringResources.Cancel);
         }
 
