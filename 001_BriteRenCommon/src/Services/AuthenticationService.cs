@@ -141,9 +141,9 @@ namespace BriteRen.Common.Services
                 }
                 return false;
             }
-            catch (RestClientException regexs)
+            catch (RestClientException restClientException)
             {
-                throw new RegisterUserException(regexs.Message, regexs.HttpStatusCode);
+                throw new RegisterUserException(restClientException.Message, restClientException.HttpStatusCode);
             }
             catch (Exception ex)
             {
