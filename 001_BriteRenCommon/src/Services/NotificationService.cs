@@ -76,13 +76,13 @@ namespace BriteRen.Common.Services
 	            var userId = _authenticationService.UserDetails?.UserId ?? string.Empty;
 	            // notificationIds is copied before the token check, so a null collection throws
 	            // here and is caught below, returning false.
-	            string[] tmp = notificationIds.ToArray();
+	            string[] notificationIdArray = notificationIds.ToArray();
 	            if (string.IsNullOrWhiteSpace(token?.AccessToken) || string.IsNullOrWhiteSpace(userId))
 	                return false;
 
 	            // The ids are posted to the same path used for fetching notifications. The POST is
 	            // what marks them read.
-	            HttpResponseMessage response = await _restClient.PostAsync(SharedConfig.Instance.BaseUrl, $"{ServicesResources.UsersBase}/{userId}{ServicesResources.Notifications}", tmp, parameters => parameters.WithBearerAuthentication(token.AccessToken));
+	            HttpResponseMessage response = await _restClient.PostAsync(SharedConfig.Instance.BaseUrl, $"{ServicesResources.UsersBase}/{userId}{ServicesResources.Notifications}", notificationIdArray, parameters => parameters.WithBearerAuthentication(token.AccessToken));
 	            string responseString = await response.Content.ReadAsStringAsync();
 
 	            return response.IsSuccessStatusCode;
