@@ -159,16 +159,16 @@ namespace BriteRen.Common.Services
         /// </summary>
         public Task<List<BaseMessage>> LoadPreviousMessages(GroupChannel groupChannel, int messagesPerPage, long fromTime)
         {
-            var list = new TaskCompletionSource<List<BaseMessage>>();
+            var completionSource = new TaskCompletionSource<List<BaseMessage>>();
 
             // fromTime is a timestamp; messagesPerPage is used both before and after it, and true
             // reverses the order.
             groupChannel.CreateMessageListQuery().Load(fromTime, messagesPerPage, messagesPerPage, true, (queryResult, e) =>
             {
-                list.SetResult(e == null ? queryResult : new List<BaseMessage>());
+                completionSource.SetResult(e == null ? queryResult : new List<BaseMessage>());
             });
 
-            return list.Task;
+            return completionSource.Task;
         }
 
         /// <summary>
