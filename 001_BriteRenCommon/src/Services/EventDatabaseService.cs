@@ -48,8 +48,8 @@ namespace BriteRen.Common.Services
         public async Task<string> FindAsync(string id, CancellationToken cancellationToken = new CancellationToken())
         {
 
-            var eventDataJson = await _eventDataRepository.FindAsync(data => data.Id.Equals(id), cancellationToken);
-            return eventDataJson?.JsonData;
+            var eventData = await _eventDataRepository.FindAsync(data => data.Id.Equals(id), cancellationToken);
+            return eventData?.JsonData;
         }
 
         /// <summary>
