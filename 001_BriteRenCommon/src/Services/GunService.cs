@@ -460,11 +460,11 @@ namespace BriteRen.Common.Services
                     return inCommonDetails;
                 }
 
-                var searchResultDto = JsonConvert.DeserializeObject<InCommonDetailsDto>(jsonContent, settings);
+                var inCommonDetailsDto = JsonConvert.DeserializeObject<InCommonDetailsDto>(jsonContent, settings);
 
-                if (searchResultDto != null)
+                if (inCommonDetailsDto != null)
                 {
-                    inCommonDetails = _inCommonTransformer.Transform(searchResultDto);
+                    inCommonDetails = _inCommonTransformer.Transform(inCommonDetailsDto);
                 }
 
                 return inCommonDetails;
