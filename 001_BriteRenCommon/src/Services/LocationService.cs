@@ -139,8 +139,8 @@ namespace BriteRen.Common.Services
                     if (string.IsNullOrWhiteSpace(responseString))
                         return null;
 
-                    LocationDto locationDtoCollection = JsonConvert.DeserializeObject<LocationDto>(responseString, jsonSettings);
-                    return _locationTransformer.Transform(locationDtoCollection);
+                    LocationDto locationDto = JsonConvert.DeserializeObject<LocationDto>(responseString, jsonSettings);
+                    return _locationTransformer.Transform(locationDto);
                 }
 
                 return null;
