@@ -83,10 +83,10 @@ namespace BriteRen.Common.Services {
                 // to be sent to the server.
                 latestShoot.NotesUpdatedOffline = true;
                 var userId = _authenticationService.UserDetails.UserId;
-                var jsonSyndicate = JsonConvert.SerializeObject(latestShoot);
+                var latestShootJson = JsonConvert.SerializeObject(latestShoot);
                 // The cached shoot is stored under the user's id, which is the key
                 // LookForLatestShootAsync reads back.
-                await _eventDatabaseService.UpdateAsync(new EventData() {Id = userId, JsonData = jsonSyndicate});
+                await _eventDatabaseService.UpdateAsync(new EventData() {Id = userId, JsonData = latestShootJson});
             }
         }
 
