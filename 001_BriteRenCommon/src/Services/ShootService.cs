@@ -512,7 +512,7 @@ namespace BriteRen.Common.Services
 		/// </summary>
 		private ICollection<Shoot> RemoveUnattendedPastShoots(ICollection<Shoot> shoots)
 		{
-			var toList = new List<Shoot>();
+			var keptShoots = new List<Shoot>();
 
 			foreach (var shoot in shoots)
 			{
@@ -525,11 +525,11 @@ namespace BriteRen.Common.Services
 
 				if (include)
 				{
-					toList.Add(shoot);
+					keptShoots.Add(shoot);
 				}
 			}
 
-			return toList;
+			return keptShoots;
 		}
 
 		public async System.Threading.Tasks.Task<bool> SendFeedbackAsync(string feedbackType, string message)
