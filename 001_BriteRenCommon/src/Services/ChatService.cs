@@ -28,14 +28,14 @@ namespace BriteRen.Common.Services
         private readonly IAnalyticsService _analyticsService;
 
         public bool ChatConnected => _chatConnected;
-        private string _iosToken = "";
+        private string _fireBaseToken = "";
         private bool _triedToGetChats;
         private bool _chatConnected;
 
         public string FireBaseToken
         {
-            get => _iosToken;
-            set => _iosToken = value;
+            get => _fireBaseToken;
+            set => _fireBaseToken = value;
         }
 
         public Action OnChanelChangedAction { get; set; }
