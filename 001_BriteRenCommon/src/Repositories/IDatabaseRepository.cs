@@ -19,7 +19,7 @@ namespace BriteRen.Common.Repositories
 
         Task<int> DeleteAsync(T entity, CancellationToken cancellationToken = default(CancellationToken));
 
-        Task<int> DeleteAllAsync<T>(CancellationToken cancellationToken = default(CancellationToken));
+        Task<int> DeleteAllAsync<TEntity>(CancellationToken cancellationToken = default(CancellationToken));
 
         Task<T> GetFirstAsync(CancellationToken cancellationToken = default(CancellationToken));
 
