@@ -28,14 +28,14 @@ namespace BriteRen.Common.Services
         private readonly IAnalyticsService _analyticsService;
 
         public bool ChatConnected => _chatConnected;
-        private string _iosToken = "";
+        private string _fireBaseToken = "";
         private bool _triedToGetChats;
         private bool _chatConnected;
 
         public string FireBaseToken
         {
-            get => _iosToken;
-            set => _iosToken = value;
+            get => _fireBaseToken;
+            set => _fireBaseToken = value;
         }
 
         public Action OnChanelChangedAction { get; set; }
@@ -159,16 +159,16 @@ namespace BriteRen.Common.Services
         /// </summary>
         public Task<List<BaseMessage>> LoadPreviousMessages(GroupChannel groupChannel, int messagesPerPage, long fromTime)
         {
-            var list = new TaskCompletionSource<List<BaseMessage>>();
+            var completionSource = new TaskCompletionSource<List<BaseMessage>>();
 
             // fromTime is a timestamp; messagesPerPage is used both before and after it, and true
             // reverses the order.
             groupChannel.CreateMessageListQuery().Load(fromTime, messagesPerPage, messagesPerPage, true, (queryResult, e) =>
             {
-                list.SetResult(e == null ? queryResult : new List<BaseMessage>());
+                completionSource.SetResult(e == null ? queryResult : new List<BaseMessage>());
             });
 
-            return list.Task;
+            return completionSource.Task;
         }
 
         /// <summary>
