@@ -37,9 +37,9 @@ namespace BriteRen.Common.Transformers.Base
 			return transferred.Select(Transform);
 		}
 
-		public IEnumerable<TTransferred> Transform(IEnumerable<TPersisted> transferred)
+		public IEnumerable<TTransferred> Transform(IEnumerable<TPersisted> persisted)
 		{
-			return transferred.Select(Transform);
+			return persisted.Select(Transform);
 		}
 	}
 }
