@@ -18,10 +18,9 @@ using BriteRen.Droid.Extensions;
 namespace BriteRen.Droid.Views
 {
     /// <summary>
-    /// Shown over the details container in the shared content frame; the two large numbers are
-    /// passed as raw resource ids for the transition animations.
+    /// Shown over the details container in the shared content frame.
     /// </summary>
-    [MvxFragmentPresentation(typeof(ExploreDetailsContainerViewModel), Resource.Id.content_frame, true, int.MinValue, 2130968595, 2130968592)]
+    [MvxFragmentPresentation(typeof(ExploreDetailsContainerViewModel), Resource.Id.content_frame, true, int.MinValue, Resource.Animation.slide_out_to_right, Resource.Animation.slide_in_from_left)]
     [Register(nameof(LocationDetailsFragment))]
     public class LocationDetailsFragment : BaseFragment<LocationDetailsViewModel>, IOnMapReadyCallback, ValueAnimator.IAnimatorUpdateListener
     {

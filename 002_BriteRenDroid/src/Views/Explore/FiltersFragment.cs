@@ -13,8 +13,8 @@ namespace BriteRen.Droid.Views.Explore
     typeof(ExploreDetailsContainerViewModel),
     Resource.Id.content_frame, true,
     int.MinValue,
-    2130968595,
-    2130968592,
+    Resource.Animation.slide_out_to_right,
+    Resource.Animation.slide_in_from_left,
     int.MinValue)
     ]
     [Register("briteren.droid.views.FiltersFragment")]

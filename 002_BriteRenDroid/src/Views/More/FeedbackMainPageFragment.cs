@@ -13,8 +13,8 @@ namespace BriteRen.Droid.Views.More
     /// </summary>
     [Register("FeedbackMainPageFragment")]
     [MvxFragmentPresentation(typeof(MoreContainerViewModel), Resource.Id.content_frame, true,
-         int.MinValue, 2130968595,
-         2130968592, int.MinValue)]
+         int.MinValue, Resource.Animation.slide_out_to_right,
+         Resource.Animation.slide_in_from_left, int.MinValue)]
     public class FeedbackMainPageFragment : BaseFragment<FeedbackMainPageViewModel>
     {
         protected override int LayoutId => Resource.Layout.fragment_feedback_main_page;

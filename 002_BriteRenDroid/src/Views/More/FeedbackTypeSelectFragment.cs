@@ -12,8 +12,8 @@ namespace BriteRen.Droid.Views.More
    /// </summary>
    [Register("FeedbackTypeSelectFragment")]
    [MvxFragmentPresentation(typeof(MoreContainerViewModel), Resource.Id.content_frame, true,
-        int.MinValue, 2130968595,
-        2130968592, int.MinValue)]
+        int.MinValue, Resource.Animation.slide_out_to_right,
+        Resource.Animation.slide_in_from_left, int.MinValue)]
     public class FeedbackTypeSelectFragment : BaseFragment<FeedbackTypeSelectViewModel>
     {
         protected override int LayoutId => Resource.Layout.fragment_feedback_type_select;

@@ -16,8 +16,8 @@ namespace BriteRen.Droid.Views.Offline
     /// </summary>
     [Register("OfflineEmptyGameCardFragment")]
     [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.content_frame, true,
-        int.MinValue, 2130968595,
-        2130968592, int.MinValue)]
+        int.MinValue, Resource.Animation.slide_out_to_right,
+        Resource.Animation.slide_in_from_left, int.MinValue)]
     public class OfflineEmptyGameCardFragment : BaseFragment<OfflineEmptyGameCardViewModel>
     {
         private View _view;

@@ -13,8 +13,8 @@ namespace BriteRen.Droid.Views.Offline
     /// </summary>
     [Register("OfflineInfoScreenFragment")]
     [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.content_frame, true,
-        int.MinValue, 2130968595,
-        2130968592, int.MinValue)]
+        int.MinValue, Resource.Animation.slide_out_to_right,
+        Resource.Animation.slide_in_from_left, int.MinValue)]
     public class OfflineInfoScreenFragment : BaseFragment<OfflineInfoScreenViewModel>
     {
         protected override int LayoutId => Resource.Layout.fragment_offline_info_screen;
