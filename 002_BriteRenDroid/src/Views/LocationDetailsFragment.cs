@@ -129,10 +129,9 @@ namespace BriteRen.Droid.Views
             {
                 LinearLayout linIsVerified = view.FindViewById<LinearLayout>(Resource.Id.frag_location_is_verified_ad);
                 RelativeLayout.LayoutParams param = (RelativeLayout.LayoutParams)linIsVerified.LayoutParameters;
-                // Named as horizontal, but the value is added to the top margin, so the badge
-                // moves 30 dp down for adverts.
-                int horizontalNudge = (int)view.Context.ConvertDpToPixels(30);
-                param.SetMargins(param.LeftMargin, param.TopMargin + horizontalNudge, param.RightMargin, param.BottomMargin);
+                // The value is added to the top margin, so the badge moves 30 dp down for adverts.
+                int verticalNudge = (int)view.Context.ConvertDpToPixels(30);
+                param.SetMargins(param.LeftMargin, param.TopMargin + verticalNudge, param.RightMargin, param.BottomMargin);
                 linIsVerified.LayoutParameters = param;
             }
 
