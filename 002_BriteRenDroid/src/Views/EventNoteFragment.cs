@@ -34,10 +34,10 @@ namespace BriteRen.Droid.Views
             var view = base.OnCreateView(inflater, container, savedInstanceState);
             _view = view;
 
-            var radiusItemRecycler = view.FindViewById<MvxExpandableHeightRecyclerView>(Resource.Id.event_note_recyclerview);
+            var noteRecyclerView = view.FindViewById<MvxExpandableHeightRecyclerView>(Resource.Id.event_note_recyclerview);
             // Expanded makes the list take its full content height, presumably so it can sit
             // inside a scrolling parent.
-            radiusItemRecycler.Expanded = true;
+            noteRecyclerView.Expanded = true;
 
             _offlineBannerView = view.FindViewById<TextView>(Resource.Id.offlineBanner);
             _offlineButtonView = view.FindViewById<LinearLayout>(Resource.Id.offlineButton);
