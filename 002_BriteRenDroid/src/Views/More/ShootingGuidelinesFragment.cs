@@ -63,8 +63,8 @@ namespace BriteRen.Droid.Views.More
         /// </summary>
         public void OnAnimationUpdate(ValueAnimator animation)
         {
-            var test = (int)animation.AnimatedValue;
-            _guidelineImage.LayoutParameters.Height = test;
+            var height = (int)animation.AnimatedValue;
+            _guidelineImage.LayoutParameters.Height = height;
             _guidelineImage.RequestLayout();
         }
 
