@@ -251,14 +251,14 @@ namespace BriteRen.Droid.Views
                 _selectedMarker.SetIcon(BitmapDescriptorFactory.FromResource(smallIconId));
             }
 
-            var tempIconId = Resource.Drawable.big_marker;
+            var bigIconId = Resource.Drawable.big_marker;
 
             if (_featuredMarkers.Any(mark => mark.Id == marker.Id))
             {
-                tempIconId = Resource.Drawable.big_marker_featured;
+                bigIconId = Resource.Drawable.big_marker_featured;
             }
 
-            marker.SetIcon(BitmapDescriptorFactory.FromResource(tempIconId));
+            marker.SetIcon(BitmapDescriptorFactory.FromResource(bigIconId));
             _selectedMarker = marker;
 
             // The user location marker is not in the map, so only location markers change the
