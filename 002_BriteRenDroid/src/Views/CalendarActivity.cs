@@ -88,8 +88,7 @@ namespace BriteRen.Droid.Views
 
                     _changingMonth = true;
 
-                    var tempY = e.GetY();
-                    var delta = _touchYPosition - tempY;
+                    var delta = _touchYPosition - e.GetY();
                     var moveToNextMonth = delta > 0;
 
                     ViewModel.ChangeCalendar(moveToNextMonth);
