@@ -10,8 +10,7 @@ namespace BriteRen.Droid
         /// </summary>
         public new TViewModel ViewModel
         {
-            // Cast through object so it compiles whatever base.ViewModel's declared type is.
-            get => (TViewModel)(object)base.ViewModel;
+            get => (TViewModel)base.ViewModel;
             set => base.ViewModel = value;
         }
     }
