@@ -18,10 +18,9 @@ using BriteRen.Droid.Extensions;
 namespace BriteRen.Droid.Views
 {
     /// <summary>
-    /// Shown over the details container in the shared content frame; the two large numbers are
-    /// passed as raw resource ids for the transition animations.
+    /// Shown over the details container in the shared content frame.
     /// </summary>
-    [MvxFragmentPresentation(typeof(ExploreDetailsContainerViewModel), Resource.Id.content_frame, true, int.MinValue, 2130968595, 2130968592)]
+    [MvxFragmentPresentation(typeof(ExploreDetailsContainerViewModel), Resource.Id.content_frame, true, int.MinValue, Resource.Animation.slide_out_to_right, Resource.Animation.slide_in_from_left)]
     [Register(nameof(LocationDetailsFragment))]
     public class LocationDetailsFragment : BaseFragment<LocationDetailsViewModel>, IOnMapReadyCallback, ValueAnimator.IAnimatorUpdateListener
     {
@@ -130,10 +129,9 @@ namespace BriteRen.Droid.Views
             {
                 LinearLayout linIsVerified = view.FindViewById<LinearLayout>(Resource.Id.frag_location_is_verified_ad);
                 RelativeLayout.LayoutParams param = (RelativeLayout.LayoutParams)linIsVerified.LayoutParameters;
-                // Named as horizontal, but the value is added to the top margin, so the badge
-                // moves 30 dp down for adverts.
-                int horizontalNudge = (int)view.Context.ConvertDpToPixels(30);
-                param.SetMargins(param.LeftMargin, param.TopMargin + horizontalNudge, param.RightMargin, param.BottomMargin);
+                // The value is added to the top margin, so the badge moves 30 dp down for adverts.
+                int verticalNudge = (int)view.Context.ConvertDpToPixels(30);
+                param.SetMargins(param.LeftMargin, param.TopMargin + verticalNudge, param.RightMargin, param.BottomMargin);
                 linIsVerified.LayoutParameters = param;
             }
 
