@@ -27,8 +27,8 @@ namespace BriteRen.Droid.Views.Guns
     typeof(GunChatContainerViewModel),
     Resource.Id.content_frame, true,
     int.MinValue,
-    2130968595,
-    2130968592,
+    Resource.Animation.slide_out_to_right,
+    Resource.Animation.slide_in_from_left,
     int.MinValue)]
     [Register("ChatFragment")]
     public class ChatFragment : BaseFragment<ChatViewModel>

@@ -18,16 +18,16 @@ namespace BriteRen.Droid.Views.Guns
     typeof(GunsContainerViewModel),
     Resource.Id.content_frame, true,
     int.MinValue,
-    2130968595,
-    2130968592,
+    Resource.Animation.slide_out_to_right,
+    Resource.Animation.slide_in_from_left,
     int.MinValue)
     ]
     [MvxFragmentPresentation(
     typeof(ExploreDetailsContainerViewModel),
     Resource.Id.content_frame, true,
     int.MinValue,
-    2130968595,
-    2130968592,
+    Resource.Animation.slide_out_to_right,
+    Resource.Animation.slide_in_from_left,
     int.MinValue)]
     [Register("InCommonFragment")]
     public class InCommonFragment : BaseFragment<InCommonViewModel>
