@@ -15,7 +15,7 @@ using BriteRen.Common.Resources;
 
 namespace BriteRen.Droid.Views.Shoots
 {
-    [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.ShootContentFrame, addToBackStack: true, exitAnimation: 2130968595, popEnterAnimation: 2130968592)]
+    [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.ShootContentFrame, addToBackStack: true, exitAnimation: Resource.Animation.slide_out_to_right, popEnterAnimation: Resource.Animation.slide_in_from_left)]
     [Register("briteren.droid.views.ArrangeShootFragment")]
     public class ArrangeShootFragment : BaseFragment<ArrangeShootViewModel>
     {

@@ -15,9 +15,9 @@ namespace BriteRen.Droid.Views.Shoots
     /// The same screen is registered for three containers so it can end the booking flow started
     /// from each of them.
     /// </summary>
-    [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.ShootContentFrame, addToBackStack: true, enterAnimation: 2130968593, exitAnimation: 2130968595, popEnterAnimation: 2130968592, popExitAnimation: 2130968594)]
-    [MvxFragmentPresentation(typeof(ExploreDetailsContainerViewModel), Resource.Id.ShootContentFrame, addToBackStack: true, enterAnimation: 2130968593, exitAnimation: 2130968595, popEnterAnimation: 2130968592, popExitAnimation: 2130968594)]
-    [MvxFragmentPresentation(typeof(GunsContainerViewModel), Resource.Id.ShootContentFrame, addToBackStack: true, enterAnimation: 2130968593, exitAnimation: 2130968595, popEnterAnimation: 2130968592, popExitAnimation: 2130968594)]
+    [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.ShootContentFrame, addToBackStack: true, enterAnimation: Resource.Animation.slide_in_from_right, exitAnimation: Resource.Animation.slide_out_to_right, popEnterAnimation: Resource.Animation.slide_in_from_left, popExitAnimation: Resource.Animation.slide_out_to_left)]
+    [MvxFragmentPresentation(typeof(ExploreDetailsContainerViewModel), Resource.Id.ShootContentFrame, addToBackStack: true, enterAnimation: Resource.Animation.slide_in_from_right, exitAnimation: Resource.Animation.slide_out_to_right, popEnterAnimation: Resource.Animation.slide_in_from_left, popExitAnimation: Resource.Animation.slide_out_to_left)]
+    [MvxFragmentPresentation(typeof(GunsContainerViewModel), Resource.Id.ShootContentFrame, addToBackStack: true, enterAnimation: Resource.Animation.slide_in_from_right, exitAnimation: Resource.Animation.slide_out_to_right, popEnterAnimation: Resource.Animation.slide_in_from_left, popExitAnimation: Resource.Animation.slide_out_to_left)]
     public class ConfirmationScreenFragment : BaseFragment<ConfirmationScreenViewModel>
     {
         protected override int LayoutId => Resource.Layout.fragment_confirmation_screen_layout;

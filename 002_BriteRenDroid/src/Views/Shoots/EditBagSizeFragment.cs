@@ -12,7 +12,7 @@ namespace BriteRen.Droid.Views.Shoots
     /// Placed in the shoots container with no enter or pop-exit animation.
     /// </summary>
     [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.content_frame, true,
-        int.MinValue, 2130968595, 2130968592, int.MinValue)]
+        int.MinValue, Resource.Animation.slide_out_to_right, Resource.Animation.slide_in_from_left, int.MinValue)]
     public class EditBagSizeFragment : BaseFragment<EditBagSizeViewModel>
     {
         private CustomRangeSliderControl _slider;

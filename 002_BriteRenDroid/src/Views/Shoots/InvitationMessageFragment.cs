@@ -13,14 +13,14 @@ namespace BriteRen.Droid.Views.Shoots
     /// </summary>
     [Register("InvitationMessageFragment")]
     [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.content_frame, true,
-        2130968593, 2130968595,
-        2130968592, 2130968594)]
+        Resource.Animation.slide_in_from_right, Resource.Animation.slide_out_to_right,
+        Resource.Animation.slide_in_from_left, Resource.Animation.slide_out_to_left)]
     [MvxFragmentPresentation(typeof(GunsContainerViewModel), Resource.Id.content_frame, true,
-        2130968593, 2130968595,
-        2130968592, 2130968594)]
+        Resource.Animation.slide_in_from_right, Resource.Animation.slide_out_to_right,
+        Resource.Animation.slide_in_from_left, Resource.Animation.slide_out_to_left)]
     [MvxFragmentPresentation(typeof(ExploreDetailsContainerViewModel), Resource.Id.content_frame, true,
-        2130968593, 2130968595,
-        2130968592, 2130968594)]
+        Resource.Animation.slide_in_from_right, Resource.Animation.slide_out_to_right,
+        Resource.Animation.slide_in_from_left, Resource.Animation.slide_out_to_left)]
     public class InvitationMessageFragment : BaseFragment<InvitationMessageViewModel>
     {
         protected override int LayoutId => Resource.Layout.fragment_invitation_message;

@@ -27,8 +27,8 @@ namespace BriteRen.Droid.Views.Shoots
     typeof(ShootsContainerViewModel),
     Resource.Id.content_frame,
     true,
-    exitAnimation: 2130968595,
-    popEnterAnimation: 2130968592)]
+    exitAnimation: Resource.Animation.slide_out_to_right,
+    popEnterAnimation: Resource.Animation.slide_in_from_left)]
     public class ShootEventGalleryFragment : BaseFragment<ShootEventGalleryViewModel>
     {
         private View _dropdownView;

@@ -21,7 +21,7 @@ using BriteRen.Droid.Helpers;
 
 namespace BriteRen.Droid.Views.Shoots
 {
-    [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.ShootContentFrame, addToBackStack: true, exitAnimation: 2130968595, popEnterAnimation: 2130968592)]
+    [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.ShootContentFrame, addToBackStack: true, exitAnimation: Resource.Animation.slide_out_to_right, popEnterAnimation: Resource.Animation.slide_in_from_left)]
     public class ShootEventGalleryPreviewFragment : BaseFragment<ShootEventGalleryPreviewViewModel>
     {
         private View _view;

@@ -23,7 +23,7 @@ using static Android.Views.ViewGroup;
 
 namespace BriteRen.Droid.Views.Shoots
 {
-    [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.ShootContentFrame, addToBackStack: true, exitAnimation: 2130968595, popEnterAnimation: 2130968592)]
+    [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.ShootContentFrame, addToBackStack: true, exitAnimation: Resource.Animation.slide_out_to_right, popEnterAnimation: Resource.Animation.slide_in_from_left)]
     [Register("briteren.droid.views.ShootListOfGunsFragment")]
     public class ShootListOfGunsFragment : BaseFragment<ShootListOfGunsViewModel>
     {

@@ -16,7 +16,7 @@ namespace BriteRen.Droid.Views.Shoots
     /// Picker screen for inviting guns; it has no code of its own beyond its layout, and all
     /// behaviour comes from the view model binding.
     /// </summary>
-    [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.ShootContentFrame, addToBackStack: true, exitAnimation: 2130968595, popEnterAnimation: 2130968592)]
+    [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.ShootContentFrame, addToBackStack: true, exitAnimation: Resource.Animation.slide_out_to_right, popEnterAnimation: Resource.Animation.slide_in_from_left)]
     [Register("SimpleGunPickerFragment")]
     class SimpleGunPickerFragment : BaseFragment<SimpleGunPickerViewModel>
     {

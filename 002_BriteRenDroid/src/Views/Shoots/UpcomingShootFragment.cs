@@ -27,8 +27,8 @@ namespace BriteRen.Droid.Views.Shoots
     /// Shown inside the shoots container with no enter or pop-exit animation, but with animations
     /// when opened from explore details.
     /// </summary>
-    [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.content_frame, true, int.MinValue, 2130968595, 2130968592, int.MinValue)]
-    [MvxFragmentPresentation(typeof(ExploreDetailsContainerViewModel), Resource.Id.content_frame, true, 2130968593, 2130968595, 2130968592, 2130968594)]
+    [MvxFragmentPresentation(typeof(ShootsContainerViewModel), Resource.Id.content_frame, true, int.MinValue, Resource.Animation.slide_out_to_right, Resource.Animation.slide_in_from_left, int.MinValue)]
+    [MvxFragmentPresentation(typeof(ExploreDetailsContainerViewModel), Resource.Id.content_frame, true, Resource.Animation.slide_in_from_right, Resource.Animation.slide_out_to_right, Resource.Animation.slide_in_from_left, Resource.Animation.slide_out_to_left)]
     public class UpcomingShootFragment : BaseFragment<UpcomingShootViewModel>, IOnMapReadyCallback
     {
         /// <summary>
