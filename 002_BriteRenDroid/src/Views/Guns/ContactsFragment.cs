@@ -59,8 +59,8 @@ namespace BriteRen.Droid.Views.Guns
             // throws on this cast.
             FastScrollRecyclerView fastScrollRecyclerView = (FastScrollRecyclerView)parent;
             var textSize = fastScrollRecyclerView.ScaledWidth;
-            var section = fastScrollRecyclerView.Sx;
-            var sectionIndex = fastScrollRecyclerView.Sy;
+            var sx = fastScrollRecyclerView.Sx;
+            var sy = fastScrollRecyclerView.Sy;
             // 27 slots: index 0 holds "#", and indices 1–26 hold 'A' up to the character before
             // '[', which is 'Z'.
             var possibleSections = new string[27];
@@ -92,7 +92,7 @@ namespace BriteRen.Droid.Views.Guns
                     // height lower: with a text size of 20, letter k lands at Sy + top padding +
                     // 20·(k+1).
                     paint.TextSize = textSize / 2;
-                    canvas.DrawText(possibleSections[currentIndex].ToUpper(), (float)(section + paint.TextSize), (float)(sectionIndex + parent.PaddingTop
+                    canvas.DrawText(possibleSections[currentIndex].ToUpper(), (float)(sx + paint.TextSize), (float)(sy + parent.PaddingTop
                         + paint.TextSize * (currentIndex + 1)), paint);
                     // Text size is restored after the highlighted letter, but the next pass sets
                     // it again anyway.
@@ -104,7 +104,7 @@ namespace BriteRen.Droid.Views.Guns
                     paint.Alpha = 200;
                     paint.FakeBoldText = false;
                     paint.TextSize = textSize / 2;
-                    canvas.DrawText(possibleSections[currentIndex].ToUpper(), (float)(section + paint.TextSize), (float)(sectionIndex + parent.PaddingTop
+                    canvas.DrawText(possibleSections[currentIndex].ToUpper(), (float)(sx + paint.TextSize), (float)(sy + parent.PaddingTop
                         + paint.TextSize * (currentIndex + 1)), paint);
                 }
 
