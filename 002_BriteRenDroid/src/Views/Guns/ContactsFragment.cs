@@ -92,8 +92,8 @@ namespace BriteRen.Droid.Views.Guns
                     // height lower: with a text size of 20, letter k lands at Sy + top padding +
                     // 20·(k+1).
                     paint.TextSize = textSize / 2;
-                    canvas.DrawText(possibleSections[currentIndex].ToUpper(), (float)(sx + paint.TextSize), (float)(sy + parent.PaddingTop
-                        + paint.TextSize * (currentIndex + 1)), paint);
+                    canvas.DrawText(possibleSections[currentIndex].ToUpper(), sx + paint.TextSize, sy + parent.PaddingTop
+                        + paint.TextSize * (currentIndex + 1), paint);
                     // Text size is restored after the highlighted letter, but the next pass sets
                     // it again anyway.
                     paint.TextSize = textSize;
@@ -104,8 +104,8 @@ namespace BriteRen.Droid.Views.Guns
                     paint.Alpha = 200;
                     paint.FakeBoldText = false;
                     paint.TextSize = textSize / 2;
-                    canvas.DrawText(possibleSections[currentIndex].ToUpper(), (float)(sx + paint.TextSize), (float)(sy + parent.PaddingTop
-                        + paint.TextSize * (currentIndex + 1)), paint);
+                    canvas.DrawText(possibleSections[currentIndex].ToUpper(), sx + paint.TextSize, sy + parent.PaddingTop
+                        + paint.TextSize * (currentIndex + 1), paint);
                 }
 
             }
